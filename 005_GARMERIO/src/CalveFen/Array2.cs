@@ -7,8 +7,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.AutoCAD.ApplicationServices.PreferencesEditor;
-using Autodesk.AutoCAD.Colors;
 namespace CalveFen
 {
     public static class Array2

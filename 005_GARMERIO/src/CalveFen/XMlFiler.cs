@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Xml;
 using System.IO;
-using RALREVAN_Draw;
 namespace CalveFen
 {
     /// <summary>

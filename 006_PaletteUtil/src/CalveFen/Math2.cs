@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace CalveFen
 {
-    class Math2
+    public class Math2
     {
         public const float PI = (float)Math.PI;//圆周率
         public const float PI_2 = (float)Math.PI / 2.0f;//π/2度数

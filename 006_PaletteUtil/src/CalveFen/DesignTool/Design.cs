@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CalveFen;
 using CalveFen.SteelBarDef;
-using CalveFen.FloatValue;
 using System.Drawing;
 
 namespace CalveFen.DesignTool

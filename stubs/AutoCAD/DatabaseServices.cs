@@ -1,0 +1,195 @@
+// Stand-in for AutoCAD's Autodesk.AutoCAD.DatabaseServices (not the real product): an in-memory
+// drawing database with a block table, model space, handles, ObjectIds and transactions, and the
+// entities the project calls with their real geometry.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Autodesk.AutoCAD.Geometry;
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public enum OpenMode { ForRead, ForWrite, ForNotify }
+
+    public struct ObjectId
+    {
+        internal ObjectId(DBObject obj) { Target = obj; }
+        internal DBObject Target { get; }
+        public static ObjectId Null => new ObjectId(null);
+        public bool IsNull => Target == null;
+        public bool IsErased => Target != null && Target.IsErased;
+        public long Handle => Target?.Handle ?? 0;
+        public Database Database => Target?.Database;
+        public static bool operator ==(ObjectId a, ObjectId b) => a.Target == b.Target;
+        public static bool operator !=(ObjectId a, ObjectId b) => a.Target != b.Target;
+        public override bool Equals(object obj) => obj is ObjectId o && o.Target == Target;
+        public override int GetHashCode() => Target?.GetHashCode() ?? 0;
+    }
+
+    public abstract class DBObject : GraphicsInterface.Drawable, IDisposable
+    {
+        public Database Database { get; internal set; }
+        public long Handle { get; internal set; }
+        public ObjectId ObjectId => Database == null ? ObjectId.Null : new ObjectId(this);
+        public ObjectId Id => ObjectId;
+        public bool IsErased { get; private set; }
+        public void Erase() { Erase(true); }
+        public void Erase(bool erasing) { IsErased = erasing; }
+        /// <summary>A copy that belongs to no database.</summary>
+        public virtual object Clone()
+        {
+            var c = (DBObject)MemberwiseClone();
+            c.Database = null; c.Handle = 0; c.IsErased = false;
+            return c;
+        }
+        public void Dispose() { }
+    }
+
+    public abstract class Entity : DBObject
+    {
+        public int ColorIndex { get; set; } = 256;
+        public string Layer { get; set; } = "0";
+        public abstract void TransformBy(Matrix3d transform);
+    }
+
+    public abstract class Curve : Entity
+    {
+        public virtual Point3d StartPoint { get; set; }
+        public virtual Point3d EndPoint { get; set; }
+    }
+
+    public class Line : Curve
+    {
+        public Line() { }
+        public Line(Point3d pointer1, Point3d pointer2) { StartPoint = pointer1; EndPoint = pointer2; }
+        public double Length => StartPoint.DistanceTo(EndPoint);
+        public override void TransformBy(Matrix3d transform)
+        {
+            StartPoint = StartPoint.TransformBy(transform); EndPoint = EndPoint.TransformBy(transform);
+        }
+    }
+
+    public class Ellipse : Curve
+    {
+        public Point3d Center { get; private set; }
+        public Vector3d Normal { get; private set; } = Vector3d.ZAxis;
+        public Vector3d MajorAxis { get; private set; }
+        public double RadiusRatio { get; private set; }
+        public double StartAngle { get; private set; }
+        public double EndAngle { get; private set; }
+        public void Set(Point3d center, Vector3d unitNormal, Vector3d majorAxis, double radiusRatio, double startAngle, double endAngle)
+        {
+            Center = center; Normal = unitNormal; MajorAxis = majorAxis; RadiusRatio = radiusRatio; StartAngle = startAngle; EndAngle = endAngle;
+        }
+        public override void TransformBy(Matrix3d transform)
+        {
+            Center = Center.TransformBy(transform); MajorAxis = transform.Apply(MajorAxis); Normal = transform.Apply(Normal).GetNormal();
+        }
+    }
+
+    public abstract class SymbolTableRecord : DBObject
+    {
+        public string Name { get; set; }
+    }
+
+    public abstract class SymbolTable : DBObject, IEnumerable
+    {
+        internal readonly Dictionary<string, SymbolTableRecord> records = new Dictionary<string, SymbolTableRecord>(StringComparer.OrdinalIgnoreCase);
+        public ObjectId this[string key] => records.TryGetValue(key, out var r) && !r.IsErased ? r.ObjectId : throw new ArgumentException("eKeyNotFound: " + key);
+        public bool Has(string key) => records.TryGetValue(key, out var r) && !r.IsErased;
+        public ObjectId Add(SymbolTableRecord value)
+        {
+            records[value.Name] = value;
+            return Database.Register(value);
+        }
+        public IEnumerator GetEnumerator()
+        {
+            foreach (var r in records.Values) if (!r.IsErased) yield return r.ObjectId;
+        }
+    }
+
+    public sealed class BlockTable : SymbolTable { }
+
+    public sealed class BlockTableRecord : SymbolTableRecord, IEnumerable
+    {
+        public static string ModelSpace => "*Model_Space";
+        internal readonly List<Entity> entities = new List<Entity>();
+        public ObjectId AppendEntity(Entity entity)
+        {
+            if (Database == null) throw new InvalidOperationException("eNoDatabase");
+            entities.Add(entity);
+            Database.OnAppended(this, entity);
+            return Database.Register(entity);
+        }
+        public IEnumerator GetEnumerator()
+        {
+            foreach (var e in entities.ToArray()) if (!e.IsErased) yield return e.ObjectId;
+        }
+        internal void Remove(Entity e) { entities.Remove(e); }
+    }
+
+    public sealed class Database : IDisposable
+    {
+        private long nextHandle = 0x20;
+        private Transaction current;
+        public Database(bool buildDefaultDrawing, bool noDocument)
+        {
+            TransactionManager = new TransactionManager(this);
+            var bt = new BlockTable();
+            BlockTableId = Register(bt);
+            var ms = new BlockTableRecord { Name = BlockTableRecord.ModelSpace };
+            bt.Add(ms);
+        }
+        public ObjectId BlockTableId { get; }
+        public TransactionManager TransactionManager { get; }
+        internal ObjectId Register(DBObject obj)
+        {
+            if (obj.Database == null) { obj.Database = this; obj.Handle = nextHandle++; }
+            return obj.ObjectId;
+        }
+        internal void Begin(Transaction t) { if (current == null) current = t; }
+        internal void End(Transaction t) { if (current == t) current = null; }
+        internal void OnAppended(BlockTableRecord owner, Entity e) { current?.Appended.Add(Tuple.Create(owner, e)); }
+        public void Dispose() { }
+    }
+
+    public class TransactionManager
+    {
+        private readonly Database db;
+        internal TransactionManager(Database db) { this.db = db; }
+        public Transaction StartTransaction() => new Transaction(db);
+    }
+
+    /// <summary>Objects appended while it is open stay only when it is committed.</summary>
+    public class Transaction : IDisposable
+    {
+        private readonly Database db;
+        private bool committed, disposed;
+        internal readonly List<Tuple<BlockTableRecord, Entity>> Appended = new List<Tuple<BlockTableRecord, Entity>>();
+        internal Transaction(Database db) { this.db = db; db.Begin(this); }
+        public DBObject GetObject(ObjectId id, OpenMode mode)
+        {
+            if (id.IsNull) throw new ArgumentException("eNullObjectId");
+            return id.Target;
+        }
+        public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased) => GetObject(id, mode);
+        public void AddNewlyCreatedDBObject(DBObject obj, bool add)
+        {
+            if (obj.Database != db) throw new InvalidOperationException("eNotInDatabase");
+        }
+        public void Commit() { committed = true; }
+        public void Abort() { Dispose(); }
+        public void Dispose()
+        {
+            if (disposed) return;
+            disposed = true;
+            if (!committed)
+                foreach (var a in Appended) a.Item1.Remove(a.Item2);
+            db.End(this);
+        }
+    }
+
+    /// <summary>What a custom object saves and reads; the stand-in keeps the values in order.</summary>
+    public abstract class DwgFiler
+    {
+    }
+}

@@ -1,0 +1,92 @@
+// Stand-in for AutoCAD's Autodesk.AutoCAD.Geometry (not the real product): the points, vectors and
+// matrices the project calls, with their real arithmetic.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Autodesk.AutoCAD.Geometry
+{
+    public struct Tolerance
+    {
+        public Tolerance(double equalVector, double equalPoint) { EqualVector = equalVector; EqualPoint = equalPoint; }
+        public double EqualVector { get; }
+        public double EqualPoint { get; }
+        public static Tolerance Global => new Tolerance(1e-10, 1e-10);
+    }
+
+    public struct Vector3d
+    {
+        public Vector3d(double x, double y, double z) { X = x; Y = y; Z = z; }
+        public double X { get; }
+        public double Y { get; }
+        public double Z { get; }
+        public static Vector3d XAxis => new Vector3d(1, 0, 0);
+        public static Vector3d YAxis => new Vector3d(0, 1, 0);
+        public static Vector3d ZAxis => new Vector3d(0, 0, 1);
+        public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
+        public Vector3d GetNormal() { double l = Length; return l == 0 ? this : this / l; }
+        public Vector3d MultiplyBy(double value) => this * value;
+        public double DotProduct(Vector3d v) => X * v.X + Y * v.Y + Z * v.Z;
+        public Vector3d CrossProduct(Vector3d v) => new Vector3d(Y * v.Z - Z * v.Y, Z * v.X - X * v.Z, X * v.Y - Y * v.X);
+        public static Vector3d operator *(Vector3d v, double d) => new Vector3d(v.X * d, v.Y * d, v.Z * d);
+        public static Vector3d operator *(double d, Vector3d v) => v * d;
+        public static Vector3d operator /(Vector3d v, double d) => new Vector3d(v.X / d, v.Y / d, v.Z / d);
+        public static Vector3d operator +(Vector3d a, Vector3d b) => new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
+        public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
+        public static Vector3d operator -(Vector3d a) => new Vector3d(-a.X, -a.Y, -a.Z);
+        public override string ToString() => $"({X},{Y},{Z})";
+    }
+
+    public struct Point3d
+    {
+        public Point3d(double x, double y, double z) { X = x; Y = y; Z = z; }
+        public double X { get; }
+        public double Y { get; }
+        public double Z { get; }
+        public static Point3d Origin => new Point3d(0, 0, 0);
+        public Vector3d GetVectorTo(Point3d p) => new Vector3d(p.X - X, p.Y - Y, p.Z - Z);
+        public double DistanceTo(Point3d p) => GetVectorTo(p).Length;
+        public Point3d TransformBy(Matrix3d m) => m.Apply(this);
+        public static Point3d operator +(Point3d p, Vector3d v) => new Point3d(p.X + v.X, p.Y + v.Y, p.Z + v.Z);
+        public static Point3d operator -(Point3d p, Vector3d v) => new Point3d(p.X - v.X, p.Y - v.Y, p.Z - v.Z);
+        public static Vector3d operator -(Point3d a, Point3d b) => b.GetVectorTo(a);
+        public override string ToString() => $"({X},{Y},{Z})";
+    }
+
+    /// <summary>A 4 x 4 affine transform, row-major, applied to column vectors.</summary>
+    public struct Matrix3d
+    {
+        private readonly double[] m;
+        private Matrix3d(double[] m) { this.m = m; }
+        private double[] M => m ?? new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
+        public static Matrix3d Identity => new Matrix3d(null);
+        public static Matrix3d Displacement(Vector3d v) => new Matrix3d(new double[] { 1, 0, 0, v.X, 0, 1, 0, v.Y, 0, 0, 1, v.Z, 0, 0, 0, 1 });
+        public static Matrix3d operator *(Matrix3d a, Matrix3d b)
+        {
+            double[] x = a.M, y = b.M, r = new double[16];
+            for (int i = 0; i < 4; i++)
+                for (int j = 0; j < 4; j++)
+                    for (int k = 0; k < 4; k++) r[i * 4 + j] += x[i * 4 + k] * y[k * 4 + j];
+            return new Matrix3d(r);
+        }
+        internal Point3d Apply(Point3d p)
+        {
+            double[] a = M;
+            return new Point3d(a[0] * p.X + a[1] * p.Y + a[2] * p.Z + a[3], a[4] * p.X + a[5] * p.Y + a[6] * p.Z + a[7], a[8] * p.X + a[9] * p.Y + a[10] * p.Z + a[11]);
+        }
+        internal Vector3d Apply(Vector3d v)
+        {
+            double[] a = M;
+            return new Vector3d(a[0] * v.X + a[1] * v.Y + a[2] * v.Z, a[4] * v.X + a[5] * v.Y + a[6] * v.Z, a[8] * v.X + a[9] * v.Y + a[10] * v.Z);
+        }
+    }
+
+    public class Point3dCollection : IEnumerable
+    {
+        private readonly List<Point3d> items = new List<Point3d>();
+        public int Count => items.Count;
+        public int Add(Point3d value) { items.Add(value); return items.Count - 1; }
+        public Point3d this[int index] { get => items[index]; set => items[index] = value; }
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+}

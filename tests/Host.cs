@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>Sets up a new drawing in the stand-in and types the prompts' answers.</summary>
+    static class Host
+    {
+        public static Document NewDrawing(params string[] answers)
+        {
+            Console.SetIn(new StringReader(string.Join("\n", answers) + "\n"));
+            return Application.DocumentManager.Add("acad.dwt");
+        }
+
+        public static BlockTableRecord ModelSpace(Document doc)
+        {
+            using (Transaction t = doc.Database.TransactionManager.StartTransaction())
+            {
+                var bt = (BlockTable)t.GetObject(doc.Database.BlockTableId, OpenMode.ForRead);
+                return (BlockTableRecord)t.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForRead);
+            }
+        }
+
+        public static System.Collections.Generic.List<T> Entities<T>(Document doc) where T : Entity
+        {
+            var list = new System.Collections.Generic.List<T>();
+            using (Transaction t = doc.Database.TransactionManager.StartTransaction())
+                foreach (ObjectId id in ModelSpace(doc))
+                    if (t.GetObject(id, OpenMode.ForRead) is T e) list.Add(e);
+            return list;
+        }
+    }
+}

@@ -52,7 +52,7 @@ namespace GARMERIO
                     Ft.MoveBlock(pFt);
                     // The volume is reported before the views are added, so it still prints if a
                     // later add throws and the transaction is not committed.
-                    ed.WriteMessage("\n混凝土数量:{0}m3\n", gearblock.GetCreateMount());
+                    ed.WriteMessage("\n混凝土数量:{0}m3\n", gearblock.GetCreateMount() * 1e-9);
                     LM.AddToAutoCAD(trans, btr);
                     PM.AddToAutoCAD(trans, btr);
                     DM.AddToAutoCAD(trans, btr);

@@ -11,6 +11,8 @@ namespace Autodesk.AutoCAD.ApplicationServices
     public sealed class Application
     {
         public static DocumentCollection DocumentManager { get; } = new DocumentCollection();
+        /// <summary>Shows the form as a modal dialog over the host.</summary>
+        public static System.Windows.Forms.DialogResult ShowModalDialog(System.Windows.Forms.Form formToShow) => formToShow.ShowDialog();
     }
 
     public sealed class DocumentCollection : IEnumerable

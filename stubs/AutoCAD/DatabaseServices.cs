@@ -138,8 +138,20 @@ namespace Autodesk.AutoCAD.DatabaseServices
             BlockTableId = Register(bt);
             var ms = new BlockTableRecord { Name = BlockTableRecord.ModelSpace };
             bt.Add(ms);
+            var lt = new LayerTable();
+            LayerTableId = Register(lt);
+            lt.Add(new LayerTableRecord { Name = "0" });
+            var ts = new TextStyleTable();
+            TextStyleTableId = Register(ts);
+            ts.Add(new TextStyleTableRecord { Name = "Standard" });
+            var ds = new DimStyleTable();
+            DimStyleTableId = Register(ds);
+            ds.Add(new DimStyleTableRecord { Name = "Standard" });
         }
         public ObjectId BlockTableId { get; }
+        public ObjectId LayerTableId { get; }
+        public ObjectId TextStyleTableId { get; }
+        public ObjectId DimStyleTableId { get; }
         public TransactionManager TransactionManager { get; }
         internal ObjectId Register(DBObject obj)
         {
@@ -175,7 +187,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void AddNewlyCreatedDBObject(DBObject obj, bool add)
         {
             if (obj.Database != db) throw new InvalidOperationException("eNotInDatabase");
+            if (obj is SymbolTableRecord r) Added.Add(r);
         }
+        internal readonly List<SymbolTableRecord> Added = new List<SymbolTableRecord>();
         public void Commit() { committed = true; }
         public void Abort() { Dispose(); }
         public void Dispose()
@@ -183,7 +197,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
             if (disposed) return;
             disposed = true;
             if (!committed)
+            {
                 foreach (var a in Appended) a.Item1.Remove(a.Item2);
+                foreach (var r in Added) r.Erase();
+            }
             db.End(this);
         }
     }

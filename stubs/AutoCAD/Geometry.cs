@@ -25,6 +25,18 @@ namespace Autodesk.AutoCAD.Geometry
         public static Vector3d ZAxis => new Vector3d(0, 0, 1);
         public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
         public Vector3d GetNormal() { double l = Length; return l == 0 ? this : this / l; }
+        /// <summary>Turned by angle (radians, right-handed) about axis.</summary>
+        public Vector3d RotateBy(double angle, Vector3d axis)
+        {
+            Vector3d k = axis.GetNormal();
+            double c = Math.Cos(angle), s = Math.Sin(angle);
+            return this * c + k.CrossProduct(this) * s + k * (k.DotProduct(this) * (1 - c));
+        }
+        public double GetAngleTo(Vector3d v)
+        {
+            double d = Length * v.Length;
+            return d == 0 ? 0 : Math.Acos(Math.Max(-1, Math.Min(1, DotProduct(v) / d)));
+        }
         public Vector3d MultiplyBy(double value) => this * value;
         public double DotProduct(Vector3d v) => X * v.X + Y * v.Y + Z * v.Z;
         public Vector3d CrossProduct(Vector3d v) => new Vector3d(Y * v.Z - Z * v.Y, Z * v.X - X * v.Z, X * v.Y - Y * v.X);
@@ -45,6 +57,7 @@ namespace Autodesk.AutoCAD.Geometry
         public double Z { get; }
         public static Point3d Origin => new Point3d(0, 0, 0);
         public Vector3d GetVectorTo(Point3d p) => new Vector3d(p.X - X, p.Y - Y, p.Z - Z);
+        public Vector3d GetAsVector() => new Vector3d(X, Y, Z);
         public double DistanceTo(Point3d p) => GetVectorTo(p).Length;
         public Point3d TransformBy(Matrix3d m) => m.Apply(this);
         public static Point3d operator +(Point3d p, Vector3d v) => new Point3d(p.X + v.X, p.Y + v.Y, p.Z + v.Z);
@@ -61,6 +74,23 @@ namespace Autodesk.AutoCAD.Geometry
         private double[] M => m ?? new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
         public static Matrix3d Identity => new Matrix3d(null);
         public static Matrix3d Displacement(Vector3d v) => new Matrix3d(new double[] { 1, 0, 0, v.X, 0, 1, 0, v.Y, 0, 0, 1, v.Z, 0, 0, 0, 1 });
+        /// <summary>Turns by angle (radians) about the axis through center.</summary>
+        public static Matrix3d Rotation(double angle, Vector3d axis, Point3d center)
+        {
+            Vector3d x = Vector3d.XAxis.RotateBy(angle, axis), y = Vector3d.YAxis.RotateBy(angle, axis), z = Vector3d.ZAxis.RotateBy(angle, axis);
+            var r = new Matrix3d(new double[] { x.X, y.X, z.X, 0, x.Y, y.Y, z.Y, 0, x.Z, y.Z, z.Z, 0, 0, 0, 0, 1 });
+            return Displacement(center.GetAsVector()) * r * Displacement(-center.GetAsVector());
+        }
+        public static Matrix3d Scaling(double scaleAll, Point3d center)
+        {
+            var r = new Matrix3d(new double[] { scaleAll, 0, 0, 0, 0, scaleAll, 0, 0, 0, 0, scaleAll, 0, 0, 0, 0, 1 });
+            return Displacement(center.GetAsVector()) * r * Displacement(-center.GetAsVector());
+        }
+        /// <summary>Scale of lengths in the XY plane; negative when the transform mirrors.</summary>
+        internal double PlaneScale
+        {
+            get { double[] a = M; double det = a[0] * a[5] - a[1] * a[4]; return Math.Sign(det) * Math.Sqrt(Math.Abs(det)); }
+        }
         public static Matrix3d operator *(Matrix3d a, Matrix3d b)
         {
             double[] x = a.M, y = b.M, r = new double[16];
@@ -79,6 +109,15 @@ namespace Autodesk.AutoCAD.Geometry
             double[] a = M;
             return new Vector3d(a[0] * v.X + a[1] * v.Y + a[2] * v.Z, a[4] * v.X + a[5] * v.Y + a[6] * v.Z, a[8] * v.X + a[9] * v.Y + a[10] * v.Z);
         }
+    }
+
+    public struct Point2d
+    {
+        public Point2d(double x, double y) { X = x; Y = y; }
+        public double X { get; }
+        public double Y { get; }
+        public double GetDistanceTo(Point2d p) => Math.Sqrt((p.X - X) * (p.X - X) + (p.Y - Y) * (p.Y - Y));
+        public override string ToString() => $"({X},{Y})";
     }
 
     public class Point3dCollection : IEnumerable

@@ -1,0 +1,55 @@
+using Autodesk.AutoCAD.Geometry;
+using GARMERIO;
+
+namespace TX_IllustratorNet
+{
+    /// <summary>
+    /// 图形块: 子类在Draw中把图形加入DatabaseToAcad
+    /// </summary>
+    public class EntityDM
+    {
+        public double DimScale { get; set; } = 1;//标注比例
+        public double DrawScale { get; set; } = 1;//绘图比例
+        public double DimLfac { get; set; } = 1;//标注测量值的比例因子
+        public int DimDec { get; set; }//标注的小数位数
+        public bool IsDrawScaleWithDim { get; set; }//按绘图比例缩放后标注仍显示原尺寸
+        public double Rotate { get; set; }//绕原点的转角
+
+        public virtual void Draw(DatabaseToAcad block)
+        {
+        }
+
+        /// <summary>
+        /// 下一个块的对齐点
+        /// </summary>
+        public virtual Point3d GetAlignPoint()
+        {
+            return Point3d.Origin;
+        }
+
+        /// <summary>
+        /// 绘制后按DrawScale缩放、按Rotate旋转, 并设置标注的比例因子和小数位数
+        /// </summary>
+        public DatabaseToAcad GetTransformDatabase()
+        {
+            DatabaseToAcad db = new DatabaseToAcad(DimScale);
+            Draw(db);
+            db.TransformBy(Matrix3d.Scaling(DrawScale, Point3d.Origin));
+            db.TransformBy(Matrix3d.Rotation(Rotate, Vector3d.ZAxis, Point3d.Origin));
+            foreach (var ent in db.result)
+            {
+                if (ent is Autodesk.AutoCAD.DatabaseServices.Dimension dim)
+                {
+                    dim.Dimlfac = IsDrawScaleWithDim ? DimLfac / DrawScale : DimLfac;
+                    dim.Dimdec = DimDec;
+                }
+            }
+            return db;
+        }
+
+        public object Clone()
+        {
+            return this.MemberwiseClone();
+        }
+    }
+}

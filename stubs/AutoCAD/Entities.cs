@@ -1,0 +1,150 @@
+// Stand-in for AutoCAD's entity classes in Autodesk.AutoCAD.DatabaseServices (not the real
+// product): polylines, circles, texts and dimensions with their geometry.
+using System;
+using System.Collections.Generic;
+using Autodesk.AutoCAD.Geometry;
+
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public enum TextHorizontalMode { TextLeft = 0, TextCenter = 1, TextRight = 2, TextAlign = 3, TextMid = 4, TextFit = 5 }
+    public enum TextVerticalMode { TextBase = 0, TextBottom = 1, TextVerticalMid = 2, TextTop = 3 }
+
+    /// <summary>A lightweight polyline in the XY plane; a vertex's bulge shapes the segment after it.</summary>
+    public class Polyline : Curve
+    {
+        private readonly List<Point2d> points = new List<Point2d>();
+        private readonly List<double> bulges = new List<double>();
+        private readonly List<double[]> widths = new List<double[]>();
+        public bool Closed { get; set; }
+        public int NumberOfVertices => points.Count;
+        public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth)
+        {
+            points.Insert(index, pt); bulges.Insert(index, bulge); widths.Insert(index, new[] { startWidth, endWidth });
+        }
+        public Point2d GetPoint2dAt(int index) => points[index];
+        public Point3d GetPoint3dAt(int index) => new Point3d(points[index].X, points[index].Y, 0);
+        public double GetBulgeAt(int index) => bulges[index];
+        public double GetStartWidthAt(int index) => widths[index][0];
+        public override Point3d StartPoint { get => GetPoint3dAt(0); set => points[0] = new Point2d(value.X, value.Y); }
+        public override Point3d EndPoint
+        {
+            get => GetPoint3dAt(Closed ? 0 : points.Count - 1);
+            set => points[points.Count - 1] = new Point2d(value.X, value.Y);
+        }
+        public override object Clone()
+        {
+            var c = (Polyline)base.Clone();
+            typeof(Polyline).GetField("points", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c, new List<Point2d>(points));
+            typeof(Polyline).GetField("bulges", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c, new List<double>(bulges));
+            typeof(Polyline).GetField("widths", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c, new List<double[]>(widths));
+            return c;
+        }
+        public override void TransformBy(Matrix3d transform)
+        {
+            bool mirror = transform.PlaneScale < 0;
+            for (int i = 0; i < points.Count; i++)
+            {
+                Point3d p = GetPoint3dAt(i).TransformBy(transform);
+                points[i] = new Point2d(p.X, p.Y);
+                if (mirror) bulges[i] = -bulges[i];
+            }
+        }
+    }
+
+    public class Circle : Curve
+    {
+        public Circle() { }
+        public Circle(Point3d center, Vector3d normal, double radius) { Center = center; Normal = normal; Radius = radius; }
+        public Point3d Center { get; set; }
+        public Vector3d Normal { get; set; } = Vector3d.ZAxis;
+        public double Radius { get; set; }
+        public override void TransformBy(Matrix3d transform)
+        {
+            Center = Center.TransformBy(transform); Radius *= Math.Abs(transform.PlaneScale);
+        }
+    }
+
+    public class DBText : Entity
+    {
+        public Point3d Position { get; set; }
+        public Point3d AlignmentPoint { get; set; }
+        public string TextString { get; set; } = "";
+        public double Height { get; set; } = 2.5;
+        public double Rotation { get; set; }
+        public double WidthFactor { get; set; } = 1;
+        public ObjectId TextStyleId { get; set; }
+        public TextHorizontalMode HorizontalMode { get; set; }
+        public TextVerticalMode VerticalMode { get; set; }
+        public override void TransformBy(Matrix3d transform)
+        {
+            Position = Position.TransformBy(transform); AlignmentPoint = AlignmentPoint.TransformBy(transform);
+            Height *= Math.Abs(transform.PlaneScale);
+            Rotation += Math.Atan2(transform.Apply(Vector3d.XAxis).Y, transform.Apply(Vector3d.XAxis).X);
+        }
+    }
+
+    public abstract class Dimension : Entity
+    {
+        /// <summary>"" shows the measurement; "<>" inside the text stands for it.</summary>
+        public string DimensionText { get; set; } = "";
+        public ObjectId DimensionStyle { get; set; }
+        public double Dimscale { get; set; } = 1;
+        public double Dimlfac { get; set; } = 1;
+        public int Dimdec { get; set; }
+        public abstract double Measurement { get; }
+    }
+
+    /// <summary>A linear dimension measured along Rotation between the two extension-line points.</summary>
+    public class RotatedDimension : Dimension
+    {
+        public RotatedDimension() { }
+        public RotatedDimension(double rotation, Point3d xLine1Point, Point3d xLine2Point, Point3d dimLinePoint, string dimensionText, ObjectId dimensionStyle)
+        {
+            Rotation = rotation; XLine1Point = xLine1Point; XLine2Point = xLine2Point; DimLinePoint = dimLinePoint; DimensionText = dimensionText; DimensionStyle = dimensionStyle;
+        }
+        public double Rotation { get; set; }
+        public Point3d XLine1Point { get; set; }
+        public Point3d XLine2Point { get; set; }
+        public Point3d DimLinePoint { get; set; }
+        public override double Measurement => Math.Abs(XLine1Point.GetVectorTo(XLine2Point).DotProduct(new Vector3d(Math.Cos(Rotation), Math.Sin(Rotation), 0)));
+        public override void TransformBy(Matrix3d transform)
+        {
+            XLine1Point = XLine1Point.TransformBy(transform); XLine2Point = XLine2Point.TransformBy(transform); DimLinePoint = DimLinePoint.TransformBy(transform);
+            Vector3d d = transform.Apply(new Vector3d(Math.Cos(Rotation), Math.Sin(Rotation), 0));
+            Rotation = Math.Atan2(d.Y, d.X);
+        }
+    }
+
+    /// <summary>The angle at CenterPoint between the lines to XLine1Point and XLine2Point.</summary>
+    public class Point3AngularDimension : Dimension
+    {
+        public Point3AngularDimension(Point3d centerPoint, Point3d xLine1Point, Point3d xLine2Point, Point3d arcPoint, string dimensionText, ObjectId dimensionStyle)
+        {
+            CenterPoint = centerPoint; XLine1Point = xLine1Point; XLine2Point = xLine2Point; ArcPoint = arcPoint; DimensionText = dimensionText; DimensionStyle = dimensionStyle;
+        }
+        public Point3d CenterPoint { get; set; }
+        public Point3d XLine1Point { get; set; }
+        public Point3d XLine2Point { get; set; }
+        public Point3d ArcPoint { get; set; }
+        public override double Measurement => CenterPoint.GetVectorTo(XLine1Point).GetAngleTo(CenterPoint.GetVectorTo(XLine2Point));
+        public override void TransformBy(Matrix3d transform)
+        {
+            CenterPoint = CenterPoint.TransformBy(transform); XLine1Point = XLine1Point.TransformBy(transform);
+            XLine2Point = XLine2Point.TransformBy(transform); ArcPoint = ArcPoint.TransformBy(transform);
+        }
+    }
+
+    public sealed class LayerTable : SymbolTable { }
+    public sealed class LayerTableRecord : SymbolTableRecord { }
+    public sealed class TextStyleTable : SymbolTable { }
+    public sealed class TextStyleTableRecord : SymbolTableRecord
+    {
+        public string FileName { get; set; }
+        public double XScale { get; set; } = 1;
+    }
+    public sealed class DimStyleTable : SymbolTable { }
+    public sealed class DimStyleTableRecord : SymbolTableRecord
+    {
+        public ObjectId Dimtxsty { get; set; }
+    }
+}

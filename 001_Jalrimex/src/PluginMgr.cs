@@ -18,9 +18,9 @@ namespace Jalrimex
         public static List<T> LoadPlugin<T>(string pluginFileName, string sectionName)
         {
             Assembly executingAssembly = Assembly.GetExecutingAssembly();
-            // CodeBase is a URI string, so the directory keeps its file scheme prefix;
-            // Path.Combine then builds the settings and assembly paths from it.
-            string assemblyPath = Path.GetDirectoryName(executingAssembly.GetName().CodeBase);
+            // Location is the assembly's file path; Path.Combine builds the settings and assembly
+            // paths from its folder.
+            string assemblyPath = Path.GetDirectoryName(executingAssembly.Location);
 
             List<string> assemblys = ReadPluginFile(assemblyPath, pluginFileName, sectionName);
             List<T> plugins = new List<T>();

@@ -10,7 +10,7 @@ namespace Jalrimex
     /// <summary>
     /// Sample object that draws a fixed rectangle coloured from its parent entity.
     /// </summary>
-    public class RealEntity : IDisposable
+    public class RealEntity : IRealEntity, IDisposable
     {
         private Entity parent;
         
@@ -32,6 +32,12 @@ namespace Jalrimex
 		{
 			this.parent = parent;
 		}
+
+        public Entity Proxy
+        {
+            get { return parent; }
+            set { parent = value; }
+        }
 
         public void DwgInFields(DwgFiler filer)
         {
@@ -64,6 +70,10 @@ namespace Jalrimex
             wd.Geometry.Polygon(pts);                                    
             
             return true;
+        }
+
+        public void TransformBy(Matrix3d transform)
+        {
         }
 
         public void Dispose()

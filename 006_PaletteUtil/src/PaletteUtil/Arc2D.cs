@@ -53,7 +53,8 @@ namespace PaletteUtil
             this.radius = arc.m_R;
             this.startAngle = arc.StartAngle360;
             this.endAngle = arc.EndAngle360;
-            if (arc.StartAngle360 > arc.EndAngle360)
+            // A negative bulge runs clockwise from pt1 to pt2, so the arc goes from pt2 to pt1.
+            if (buldge < 0)
             {
                 this.startAngle = arc.EndAngle360;
                 this.endAngle = arc.StartAngle360;
@@ -75,6 +76,11 @@ namespace PaletteUtil
                 startAngle += 360;
             if(endAngle<0)
                 endAngle+=360;
+            // Clicks turning clockwise: the arc through pt2 runs from pt3 to pt1.
+            if ((pt2.X - pt1.X) * (pt3.Y - pt1.Y) < (pt2.Y - pt1.Y) * (pt3.X - pt1.X))
+            {
+                float a = startAngle; startAngle = endAngle; endAngle = a;
+            }
         }
 
         public override void Draw(Graphics graph, Transform trans)

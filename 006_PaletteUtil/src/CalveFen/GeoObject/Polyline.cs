@@ -8,6 +8,7 @@ namespace CalveFen.GeoObject
     /// A polyline whose vertex bulge describes the arc to the next vertex; SegementsLength reads
     /// the bulge from the end vertex, while GetCoordY reads it from the start vertex.
     /// </summary>
+    [Serializable]
     public class Polyline 
     {
         #region 属性成员
@@ -192,6 +193,7 @@ namespace CalveFen.GeoObject
         #endregion
 
         #region PolylineVertex 子类
+        [Serializable]
         public class PolylineVertex
         {
             public PointF m_vertex; // 点的坐标

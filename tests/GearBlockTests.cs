@@ -107,5 +107,24 @@ namespace Tests
             Assert.Equal(0, pl.GetPoint2dAt(1).GetDistanceTo(new Point2d(100, 20)), 9);
             Assert.Equal(Math.Tan(Math.PI / 8), pl.GetBulgeAt(0), 9);
         }
+
+        [Fact]
+        public void CurveHelpersExtendLinesOffsetCornersAndTrimInOrder()
+        {
+            var corner = new Polyline();
+            corner.AddVertexAt(0, new Point2d(0, 100), 0, 0, 0);
+            corner.AddVertexAt(1, new Point2d(0, 0), 0, 0, 0);
+            corner.AddVertexAt(2, new Point2d(100, 0), 0, 0, 0);
+            // a short line is taken as unbounded
+            var hit = CalveFen.Acad2012Helper.GetIntersectionPoint(corner, new Line(new Point3d(50, 50, 0), new Point3d(50, 40, 0)));
+            Assert.Equal(0, hit.DistanceTo(new Point3d(50, 0, 0)), 9);
+            // offsetting to the right of travel moves the corner outwards, joined at the corner
+            var off = (Polyline)CalveFen.Acad2012Helper.GetOffsetCurveToRight(corner, 10);
+            Assert.Equal(3, off.NumberOfVertices);
+            Assert.Equal(0, off.GetPoint3dAt(1).DistanceTo(new Point3d(-10, -10, 0)), 9);
+            var mid = CalveFen.Acad2012Helper.TrimCurveGetMid(corner, new Point3d(50, 0, 0), new Point3d(0, 50, 0));
+            Assert.Equal(new Point3d(50, 0, 0), mid.StartPoint);
+            Assert.Equal(100, mid.GetDistAtPoint(mid.EndPoint), 9);
+        }
     }
 }

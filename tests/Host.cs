@@ -17,6 +17,18 @@ namespace Tests
             return Application.DocumentManager.Add("acad.dwt");
         }
 
+        /// <summary>Types the answers of the next prompts.</summary>
+        public static void Answer(params string[] answers)
+        {
+            Console.SetIn(new StringReader(string.Join("\n", answers) + "\n"));
+        }
+
+        public static BlockTableRecord ModalSpaceForWrite(Transaction t, Document doc)
+        {
+            var bt = (BlockTable)t.GetObject(doc.Database.BlockTableId, OpenMode.ForRead);
+            return (BlockTableRecord)t.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
+        }
+
         public static BlockTableRecord ModelSpace(Document doc)
         {
             using (Transaction t = doc.Database.TransactionManager.StartTransaction())

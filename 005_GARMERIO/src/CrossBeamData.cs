@@ -4,7 +4,6 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Runtime;
-using Autodesk.AutoCAD.Colors;
 using TX_IllustratorNet;
 using System.Management;
 using System.Net;
@@ -58,7 +57,7 @@ namespace GARMERIO
         {
             NormalSect.isDrawStructNoDim = true;
             NormalSect.Draw(block);
-            Point3d[] refPoints = new Point3d[] { };
+            Point3d[] refPoints = NormalSect.GetSectOutPoints();
             double y1 = NormalSect.H;
             Polyline upperline = new Polyline();
             Polyline lowline = new Polyline();
@@ -221,7 +220,7 @@ namespace GARMERIO
         /// <param name="block"></param>
         internal void DrawDM1(DatabaseToAcad block)
         {
-            Point3d[] refPoints = new Point3d[] { };
+            Point3d[] refPoints = NormalSect.GetSectOutPoints();
             List<double> maogu = new List<double>();
             List<double> PerYdist = new List<double>();
             List<double> dowmYdist = new List<double>();
@@ -250,7 +249,7 @@ namespace GARMERIO
         /// <param name="block"></param>
         internal void DrawDM2(DatabaseToAcad block)
         {
-            Point3d[] refPoints = new Point3d[] { };
+            Point3d[] refPoints = NormalSect.GetSectOutPoints();
             double height = NormalSect.H;
             List<double> maogu = new List<double>();
             List<double> PerYdist = new List<double>();
@@ -276,7 +275,7 @@ namespace GARMERIO
         /// <param name="block"></param>
         internal void DrawDM3(DatabaseToAcad block)
         {
-            Point3d[] refPoints = new Point3d[] { };
+            Point3d[] refPoints = NormalSect.GetSectOutPoints();
             List<double> maogu = new List<double>();
             List<double> centerDist = new List<double>();
             Polyline globalLine = new Polyline();

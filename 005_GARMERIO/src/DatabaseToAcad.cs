@@ -120,6 +120,23 @@ namespace GARMERIO
             Add(pl, layer);
         }
 
+        public void AddPolyline(Polyline pl, string layer)
+        {
+            AddCurve(pl, layer);
+        }
+
+        /// <summary>
+        /// 箭头: 尖端在pt, 指向dir
+        /// </summary>
+        public void AddArrow(Point3d pt, Vector3d dir)
+        {
+            Point3d tail = pt - dir.GetNormal() * (3 * style.BlockScale);
+            Polyline pl = new Polyline();
+            pl.AddVertexAt(0, new Point2d(tail.X, tail.Y), 0, style.BlockScale, 0);
+            pl.AddVertexAt(1, new Point2d(pt.X, pt.Y), 0, 0, 0);
+            Add(pl, CommonLayer.dimlayer);
+        }
+
         public void AddCircle(Point3d center, double r, string layer)
         {
             Add(new Circle(center, Vector3d.ZAxis, r), layer);
@@ -223,6 +240,16 @@ namespace GARMERIO
                 TextHorizontalMode.TextCenter, TextVerticalMode.TextBottom), CommonLayer.dimlayer);
         }
 
+        /// <summary>
+        /// 从pt引线到p2, 文字在p2处线上方, 转角为angle
+        /// </summary>
+        public void AddTextDimAngle(Point3d pt, string text, Point3d p2, double angle)
+        {
+            AddLine(pt, p2, CommonLayer.dimlayer);
+            Add(NewText(p2 + Vector3d.YAxis * (0.5 * style.DimOffset), text, style.RealTextHeigth, angle,
+                TextHorizontalMode.TextLeft, TextVerticalMode.TextBottom), CommonLayer.dimlayer);
+        }
+
         public void AddTextDim(Point3d pt, string text, int dir)
         {
             AddTextDim(pt, text, dir, style.DimFirstLayer);
@@ -263,6 +290,44 @@ namespace GARMERIO
             Vector3d v = p1.GetVectorTo(p2);
             Vector3d n = v.GetNormal().RotateBy(Math.PI * 0.5, Vector3d.ZAxis);
             AddDim(p1, p2, p1 + n * offset, Math.Atan2(v.Y, v.X), "");
+        }
+
+        /// <summary>
+        /// 同AddDimRotated, 尺寸界线倾斜oblique
+        /// </summary>
+        public void AddDimRotated(Point3d p1, Point3d p2, double offset, double oblique)
+        {
+            AddDimRotated(p1, p2, offset);
+            ((RotatedDimension)GetLastEntity()).Oblique = oblique;
+        }
+
+        /// <summary>
+        /// 对齐标注, 尺寸线在p1→p2的左侧offset处
+        /// </summary>
+        public void AddDimAligned(Point3d p1, Point3d p2, double offset)
+        {
+            AddDimRotated(p1, p2, offset);
+        }
+
+        /// <summary>
+        /// 沿各点的连续对齐标注, 尺寸线在各段左侧offset处
+        /// </summary>
+        public void AddDimContinueAlign(List<Point3d> points, double offset)
+        {
+            for (int i = 1; i < points.Count; i++)
+                AddDimAligned(points[i - 1], points[i], offset);
+        }
+
+        /// <summary>
+        /// start到end方向上的连续标注, positions为各点在该方向上的坐标(水平时即X); 尺寸线在左侧offset处
+        /// </summary>
+        public void AddDimContinue(Point3d start, Point3d end, List<double> positions, double offset)
+        {
+            Vector3d dir = start.GetVectorTo(end).GetNormal();
+            Vector3d n = dir.RotateBy(Math.PI * 0.5, Vector3d.ZAxis);
+            double s0 = start.GetAsVector().DotProduct(dir);
+            for (int i = 1; i < positions.Count; i++)
+                AddDim(start + dir * (positions[i - 1] - s0), start + dir * (positions[i] - s0), start + n * offset, Math.Atan2(dir.Y, dir.X), "");
         }
 
         /// <summary>

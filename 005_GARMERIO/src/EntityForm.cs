@@ -2,12 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
 using CalveFen;
+using AcadApp = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace GARMERIO
 {
     /// <summary>
-    /// 通用的数据窗体: 列出对象的数值、文字和开关字段供编辑, “绘图”按钮应用修改后调用绘图方法
+    /// 通用的数据窗体: 列出对象的数值、文字和开关字段供编辑, 曲线字段从图中选择, 下级对象另开窗体编辑;
+    /// “绘图”按钮应用修改后调用绘图方法
     /// </summary>
     public class EntityForm : Form
     {
@@ -28,7 +32,7 @@ namespace GARMERIO
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
                 {
-                    Control c = NewEditor(f, f.GetValue(target));
+                    Control c = NewEditor(f, f.GetValue(target)) ?? NewButton(f);
                     if (c == null || f.Name.Contains("<"))
                         continue;
                     editors[f] = c;
@@ -61,6 +65,46 @@ namespace GARMERIO
         }
 
         /// <summary>
+        /// 曲线列表字段: 按钮从图中选择曲线; 本程序的下级对象: 按钮打开其窗体
+        /// </summary>
+        private Button NewButton(FieldInfo f)
+        {
+            if (f.FieldType == typeof(List<Curve>))
+            {
+                Button pick = new Button { Text = "选择曲线(" + ((List<Curve>)f.GetValue(target)).Count + ")", AutoSize = true };
+                pick.Click += (s, e) => { f.SetValue(target, PickCurves(f.Name)); pick.Text = "选择曲线(" + ((List<Curve>)f.GetValue(target)).Count + ")"; };
+                return pick;
+            }
+            if (f.FieldType.Namespace == typeof(EntityForm).Namespace && f.FieldType.IsClass && f.GetValue(target) != null)
+            {
+                Button edit = new Button { Text = "编辑...", AutoSize = true };
+                edit.Click += (s, e) => AcadApp.ShowModalDialog(new EntityForm(f.GetValue(target), null));
+                return edit;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 在图中选择直线、多段线、圆弧, 返回其副本; 取消时返回空表
+        /// </summary>
+        internal static List<Curve> PickCurves(string message)
+        {
+            var doc = AcadApp.DocumentManager.MdiActiveDocument;
+            PromptSelectionOptions opts = new PromptSelectionOptions();
+            opts.MessageForAdding = "选择" + message;
+            PromptSelectionResult res = doc.Editor.GetSelection(opts, new SelectionFilter(new TypedValue[] { new TypedValue((int)DxfCode.Start, "LINE,LWPOLYLINE,ARC") }));
+            List<Curve> curves = new List<Curve>();
+            if (res.Status != PromptStatus.OK)
+                return curves;
+            using (Transaction trans = doc.Database.TransactionManager.StartTransaction())
+            {
+                foreach (ObjectId id in res.Value.GetObjectIds())
+                    curves.Add((Curve)trans.GetObject(id, OpenMode.ForRead).Clone());
+            }
+            return curves;
+        }
+
+        /// <summary>
         /// 把窗体中的值写回对象
         /// </summary>
         public void Apply()
@@ -68,6 +112,8 @@ namespace GARMERIO
             foreach (var pair in editors)
             {
                 FieldInfo f = pair.Key;
+                if (pair.Value is Button)
+                    continue;
                 if (pair.Value is CheckBox cb)
                     f.SetValue(target, cb.Checked);
                 else if (f.FieldType == typeof(List<double>))

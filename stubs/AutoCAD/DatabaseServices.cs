@@ -10,6 +10,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
 {
     public enum OpenMode { ForRead, ForWrite, ForNotify }
 
+    public enum DxfCode { Start = 0 }
+
+    public struct TypedValue
+    {
+        public TypedValue(int typeCode, object value) { TypeCode = (short)typeCode; Value = value; }
+        public short TypeCode { get; }
+        public object Value { get; }
+    }
+
     public struct ObjectId
     {
         internal ObjectId(DBObject obj) { Target = obj; }
@@ -51,7 +60,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public abstract void TransformBy(Matrix3d transform);
     }
 
-    public abstract class Curve : Entity
+    public abstract partial class Curve : Entity
     {
         public virtual Point3d StartPoint { get; set; }
         public virtual Point3d EndPoint { get; set; }
@@ -66,6 +75,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             StartPoint = StartPoint.TransformBy(transform); EndPoint = EndPoint.TransformBy(transform);
         }
+        internal override List<Seg> Segs() => new List<Seg> { new Seg(StartPoint, EndPoint, 0) };
+        public override void ReverseCurve() { Point3d p = StartPoint; StartPoint = EndPoint; EndPoint = p; }
     }
 
     public class Ellipse : Curve
@@ -84,6 +95,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             Center = Center.TransformBy(transform); MajorAxis = transform.Apply(MajorAxis); Normal = transform.Apply(Normal).GetNormal();
         }
+        internal override List<Seg> Segs() => throw new NotSupportedException("Ellipse geometry");
+        public override void ReverseCurve() => throw new NotSupportedException("Ellipse geometry");
     }
 
     public abstract class SymbolTableRecord : DBObject
@@ -108,6 +121,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     public sealed class BlockTable : SymbolTable { }
+
+    public class DBObjectCollection : IEnumerable
+    {
+        private readonly List<DBObject> items = new List<DBObject>();
+        public int Count => items.Count;
+        public DBObject this[int index] { get => items[index]; set => items[index] = value; }
+        public int Add(DBObject value) { items.Add(value); return items.Count - 1; }
+        public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
 
     public sealed class BlockTableRecord : SymbolTableRecord, IEnumerable
     {
@@ -153,11 +175,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId TextStyleTableId { get; }
         public ObjectId DimStyleTableId { get; }
         public TransactionManager TransactionManager { get; }
+        private readonly Dictionary<long, DBObject> byHandle = new Dictionary<long, DBObject>();
         internal ObjectId Register(DBObject obj)
         {
-            if (obj.Database == null) { obj.Database = this; obj.Handle = nextHandle++; }
+            if (obj.Database == null) { obj.Database = this; obj.Handle = nextHandle++; byHandle[obj.Handle] = obj; }
             return obj.ObjectId;
         }
+        internal DBObject FromHandle(long handle) => byHandle.TryGetValue(handle, out var o) && !o.IsErased ? o : null;
         internal void Begin(Transaction t) { if (current == null) current = t; }
         internal void End(Transaction t) { if (current == t) current = null; }
         internal void OnAppended(BlockTableRecord owner, Entity e) { current?.Appended.Add(Tuple.Create(owner, e)); }

@@ -39,6 +39,25 @@ namespace Autodesk.AutoCAD.DatabaseServices
             typeof(Polyline).GetField("widths", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c, new List<double[]>(widths));
             return c;
         }
+        public double Length => TotalLength;
+        internal override List<Seg> Segs()
+        {
+            var list = new List<Seg>();
+            int n = points.Count;
+            for (int i = 0; i < (Closed ? n : n - 1); i++)
+                list.Add(new Seg(GetPoint3dAt(i), GetPoint3dAt((i + 1) % n), bulges[i]));
+            return list;
+        }
+        public void SetBulgeAt(int index, double bulge) { bulges[index] = bulge; }
+        public override void ReverseCurve()
+        {
+            int n = points.Count, m = Closed ? n : n - 1;
+            var nb = new List<double>(bulges);
+            for (int i = 0; i < m; i++) nb[n - 2 - i < 0 ? n - 1 : n - 2 - i] = -bulges[i];
+            if (!Closed) nb[n - 1] = 0;
+            points.Reverse(); widths.Reverse();
+            bulges.Clear(); bulges.AddRange(nb);
+        }
         public override void TransformBy(Matrix3d transform)
         {
             bool mirror = transform.PlaneScale < 0;
@@ -62,6 +81,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
         {
             Center = Center.TransformBy(transform); Radius *= Math.Abs(transform.PlaneScale);
         }
+        public override Point3d StartPoint { get => Center + Vector3d.XAxis * Radius; set { } }
+        public override Point3d EndPoint { get => StartPoint; set { } }
+        internal override List<Seg> Segs() => new List<Seg> { new Seg(StartPoint, Center - Vector3d.XAxis * Radius, 1), new Seg(Center - Vector3d.XAxis * Radius, StartPoint, 1) };
+        public override void ReverseCurve() { }
     }
 
     public class DBText : Entity
@@ -103,6 +126,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
             Rotation = rotation; XLine1Point = xLine1Point; XLine2Point = xLine2Point; DimLinePoint = dimLinePoint; DimensionText = dimensionText; DimensionStyle = dimensionStyle;
         }
         public double Rotation { get; set; }
+        /// <summary>Slant of the extension lines from the normal to the dimension line.</summary>
+        public double Oblique { get; set; }
         public Point3d XLine1Point { get; set; }
         public Point3d XLine2Point { get; set; }
         public Point3d DimLinePoint { get; set; }

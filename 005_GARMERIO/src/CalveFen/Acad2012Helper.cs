@@ -1,5 +1,7 @@
 global using AcadAssist = CalveFen.Acad2012Helper;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 
@@ -36,6 +38,187 @@ namespace CalveFen
             pl.AddVertexAt(0, new Point2d(t1.X, t1.Y), sign * Math.Tan(turn / 4), 0, 0);
             pl.AddVertexAt(1, new Point2d(t2.X, t2.Y), 0, 0, 0);
             return pl;
+        }
+
+        public static Point3d ToPoint3D(this Point3d pt)
+        {
+            return pt;
+        }
+
+        public static IEnumerable<double> GetPointsX(this Point3d[] points)
+        {
+            return points.Select(p => p.X);
+        }
+
+        /// <summary>
+        /// 反向后的曲线副本
+        /// </summary>
+        public static Curve ReverseCurve(Curve curve)
+        {
+            Curve c = (Curve)curve.Clone();
+            c.ReverseCurve();
+            return c;
+        }
+
+        public static Polyline ReversePolyline(Polyline pl)
+        {
+            return (Polyline)ReverseCurve(pl);
+        }
+
+        #region 交点
+        /// <summary>
+        /// 两曲线的交点, 直线按无限长计; 有直线时取离其起点最近的交点, 否则取离第一条曲线起点最近的
+        /// </summary>
+        public static Point3d GetIntersectionPoint(Curve c1, Curve c2)
+        {
+            Intersect mode = c1 is Line ? (c2 is Line ? Intersect.ExtendBoth : Intersect.ExtendThis) : (c2 is Line ? Intersect.ExtendArgument : Intersect.OnBothOperands);
+            Point3dCollection pts = new Point3dCollection();
+            c1.IntersectWith(c2, mode, pts, IntPtr.Zero, IntPtr.Zero);
+            Point3d from = c2 is Line ? c2.StartPoint : c1.StartPoint;
+            return pts.Cast<Point3d>().OrderBy(p => p.DistanceTo(from)).First();
+        }
+
+        /// <summary>
+        /// 直线p1p2与直线p3p4(均无限长)的交点
+        /// </summary>
+        public static Point3d GetIntersectionPoint(Point3d p1, Point3d p2, Point3d p3, Point3d p4)
+        {
+            return GetIntersectionPoint(new Line(p1, p2), new Line(p3, p4));
+        }
+
+        /// <summary>
+        /// 曲线上X坐标为x的点, 有多个时取沿曲线最先的
+        /// </summary>
+        public static Point3d GetPoint3dAtCurveX(Curve curve, double x)
+        {
+            Point3dCollection pts = new Point3dCollection();
+            curve.IntersectWith(new Line(new Point3d(x, 0, 0), new Point3d(x, 1, 0)), Intersect.ExtendArgument, pts, IntPtr.Zero, IntPtr.Zero);
+            return pts.Cast<Point3d>().OrderBy(p => curve.GetDistAtPoint(p)).First();
+        }
+        #endregion
+
+        #region 偏移
+        public static Line GetOffsetLineToLeft(Line line, double dist)
+        {
+            Vector3d n = line.StartPoint.GetVectorTo(line.EndPoint).GetNormal().RotateBy(Math.PI * 0.5, Vector3d.ZAxis) * dist;
+            return new Line(line.StartPoint + n, line.EndPoint + n);
+        }
+
+        /// <summary>
+        /// 曲线向右偏移dist(负值向左); 多段线各段偏移后在转角处相交
+        /// </summary>
+        public static Curve GetOffsetCurveToRight(Curve curve, double dist)
+        {
+            if (curve is Line line)
+                return GetOffsetLineToLeft(line, -dist);
+            return OffsetPolylineToLeft((Polyline)curve, -dist);
+        }
+
+        private static Polyline OffsetPolylineToLeft(Polyline pl, double dist)
+        {
+            int n = pl.NumberOfVertices - 1;
+            Point3d[] s = new Point3d[n], e = new Point3d[n], c = new Point3d[n];
+            for (int i = 0; i < n; i++)
+            {
+                Point3d a = pl.GetPoint3dAt(i), b = pl.GetPoint3dAt(i + 1);
+                double bulge = pl.GetBulgeAt(i);
+                if (bulge == 0)
+                {
+                    Line l = GetOffsetLineToLeft(new Line(a, b), dist);
+                    s[i] = l.StartPoint;
+                    e[i] = l.EndPoint;
+                }
+                else
+                {
+                    // 逆时针弧的左侧为圆心一侧
+                    c[i] = ArcCenter(a, b, bulge);
+                    double r = c[i].DistanceTo(a) - Math.Sign(bulge) * dist;
+                    s[i] = c[i] + c[i].GetVectorTo(a).GetNormal() * r;
+                    e[i] = c[i] + c[i].GetVectorTo(b).GetNormal() * r;
+                }
+            }
+            List<Point3d> vertex = new List<Point3d> { s[0] };
+            for (int i = 0; i < n - 1; i++)
+            {
+                if (e[i].DistanceTo(s[i + 1]) < 1e-6)
+                {
+                    vertex.Add(e[i]);
+                    continue;
+                }
+                Curve c1 = pl.GetBulgeAt(i) == 0 ? (Curve)new Line(s[i], e[i]) : new Circle(c[i], Vector3d.ZAxis, c[i].DistanceTo(s[i]));
+                Curve c2 = pl.GetBulgeAt(i + 1) == 0 ? (Curve)new Line(s[i + 1], e[i + 1]) : new Circle(c[i + 1], Vector3d.ZAxis, c[i + 1].DistanceTo(s[i + 1]));
+                Point3dCollection pts = new Point3dCollection();
+                c1.IntersectWith(c2, Intersect.ExtendBoth, pts, IntPtr.Zero, IntPtr.Zero);
+                Point3d mid = Mid(e[i], s[i + 1]);
+                vertex.Add(pts.Count == 0 ? e[i] : pts.Cast<Point3d>().OrderBy(p => p.DistanceTo(mid)).First());
+            }
+            vertex.Add(e[n - 1]);
+            Polyline res = new Polyline();
+            for (int i = 0; i <= n; i++)
+            {
+                double bulge = 0;
+                if (i < n && pl.GetBulgeAt(i) != 0)
+                {
+                    // 同一圆心上新端点间的转角
+                    Vector3d va = c[i].GetVectorTo(vertex[i]), vb = c[i].GetVectorTo(vertex[i + 1]);
+                    double sweep = Math.Atan2(va.X * vb.Y - va.Y * vb.X, va.DotProduct(vb));
+                    if (Math.Sign(sweep) != Math.Sign(pl.GetBulgeAt(i)))
+                        sweep += Math.Sign(pl.GetBulgeAt(i)) * 2 * Math.PI;
+                    bulge = Math.Tan(sweep / 4);
+                }
+                res.AddVertexAt(i, new Point2d(vertex[i].X, vertex[i].Y), bulge, 0, 0);
+            }
+            return res;
+        }
+
+        private static Point3d ArcCenter(Point3d a, Point3d b, double bulge)
+        {
+            Vector3d chord = a.GetVectorTo(b);
+            double h = chord.Length / 2 / Math.Tan(2 * Math.Atan(bulge));
+            return Mid(a, b) + chord.GetNormal().RotateBy(Math.PI * 0.5, Vector3d.ZAxis) * h;
+        }
+
+        /// <summary>
+        /// 折线p1-p2-p3的两段分别向左偏移offset1、offset2后的交点
+        /// </summary>
+        public static Point3d XOffsetLinesToLeft(Point3d p1, Point3d p2, Point3d p3, double offset1, double offset2)
+        {
+            return GetIntersectionPoint(GetOffsetLineToLeft(new Line(p1, p2), offset1), GetOffsetLineToLeft(new Line(p2, p3), offset2));
+        }
+
+        /// <summary>
+        /// 直线p1p2向左偏移offset后与直线p3p4的交点
+        /// </summary>
+        public static Point3d XOffsetLinesToLeft(Point3d p1, Point3d p2, Point3d p3, Point3d p4, double offset)
+        {
+            return GetIntersectionPoint(GetOffsetLineToLeft(new Line(p1, p2), offset), new Line(p3, p4));
+        }
+
+        /// <summary>
+        /// 直线向右偏移dist后与曲线的第index个交点(沿直线方向排序)
+        /// </summary>
+        public static Point3d XOffsetCurveToRight(Line line, Polyline pl, double dist, int index)
+        {
+            Line l = GetOffsetLineToLeft(line, -dist);
+            Point3dCollection pts = new Point3dCollection();
+            l.IntersectWith(pl, Intersect.ExtendThis, pts, IntPtr.Zero, IntPtr.Zero);
+            return pts.Cast<Point3d>().OrderBy(p => l.StartPoint.GetVectorTo(p).DotProduct(l.StartPoint.GetVectorTo(l.EndPoint))).ElementAt(index);
+        }
+        #endregion
+
+        /// <summary>
+        /// 曲线上p1与p2之间的部分, 从p1到p2
+        /// </summary>
+        public static Curve TrimCurveGetMid(Curve curve, Point3d p1, Point3d p2)
+        {
+            double d1 = curve.GetDistAtPoint(p1), d2 = curve.GetDistAtPoint(p2);
+            Point3dCollection pts = new Point3dCollection();
+            pts.Add(p1);
+            pts.Add(p2);
+            DBObjectCollection pieces = curve.GetSplitCurves(pts);
+            // 起点处没有切开时第一段即为中间段
+            Curve mid = (Curve)pieces[Math.Min(d1, d2) > 1e-9 ? 1 : 0];
+            return d1 <= d2 ? mid : ReverseCurve(mid);
         }
     }
 }

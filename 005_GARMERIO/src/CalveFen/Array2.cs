@@ -15,6 +15,14 @@ namespace CalveFen
         /// Returns the differences between neighbours, so the result is one shorter than the input:
         /// [1, 4, 6] gives [3, 2]. Fewer than two values give an empty list.
         /// </summary>
+        /// <summary>
+        /// 求和
+        /// </summary>
+        public static double sum(this List<double> array)
+        {
+            return array.Sum();
+        }
+
         public static List<double> SubstructPre(List<double> arr)
         {
             List<double> a = new List<double>();
@@ -55,7 +63,7 @@ namespace CalveFen
         /// Keeps existing items and pads the end with new T() up to newSize, then trims from the
         /// end if the list is longer. newSize of zero or less leaves an empty list.
         /// </summary>
-        public static void ResizeNotClean2<T>(ref List<T> array, int newSize) where T : new()
+        public static void ResizeNotClean<T>(ref List<T> array, int newSize) where T : new()
         {
             if (array.Count == 0)
                 for (int i = 0; i < newSize; i++)

@@ -22,6 +22,9 @@ namespace GARMERIO.Command
         {
             GearBlockData gear = new GearBlockData { Name = "齿块" };
             Add(gear, () => GearBlockCommand.DrawGearBlockMethod(gear));
+            CrossBeamData cross = CrossBeamData.GetCrossBeam();
+            cross.Name = "横梁";
+            Add(cross, () => CrossBeamCommand.DrawCrossBeamMethod(cross));
         }
 
         private static void Add(BaseEntity entity, Action draw)

@@ -6,7 +6,7 @@ namespace GARMERIO
     /// <summary>
     /// 连续箱权、T梁等
     /// </summary>
-    class BeamSectBaseBlock:BaseBlock
+    class BeamBase:BaseBlock
     {
 
         /// <summary>
@@ -72,7 +72,9 @@ namespace GARMERIO
         /// </summary>
         internal double DownWidth { get { return TopWidth - XuanBiLeft - XuanBiRight; } }
 
-        internal virtual double BeamH { get { return 0; } }
+        internal virtual double BeamH { get { return 0; }
+            set { }
+        }
 
         internal virtual double BeamZX { get { return 0; } }
 
@@ -86,7 +88,7 @@ namespace GARMERIO
         ///梁板位置 
         /// </summary>
         internal BeamLocate type = BeamLocate.Mid;
-        public BeamSectBaseBlock()
+        public BeamBase()
         { }
     }
 }

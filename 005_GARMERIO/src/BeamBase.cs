@@ -88,6 +88,18 @@ namespace GARMERIO
         ///梁板位置 
         /// </summary>
         internal BeamLocate type = BeamLocate.Mid;
+
+        /// <summary>
+        /// 梁顶在桥面上的定位点
+        /// </summary>
+        internal Point3d DeckPoint;
+
+        /// <summary>
+        /// 绘制断面, 由各梁型实现
+        /// </summary>
+        internal virtual void DrawDM(DatabaseToAcad block)
+        {
+        }
         public BeamBase()
         { }
     }

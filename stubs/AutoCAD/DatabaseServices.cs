@@ -131,7 +131,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
-    public sealed class BlockTableRecord : SymbolTableRecord, IEnumerable
+    public sealed partial class BlockTableRecord : SymbolTableRecord, IEnumerable
     {
         public static string ModelSpace => "*Model_Space";
         internal readonly List<Entity> entities = new List<Entity>();
@@ -149,7 +149,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         internal void Remove(Entity e) { entities.Remove(e); }
     }
 
-    public sealed class Database : IDisposable
+    public sealed partial class Database : IDisposable
     {
         private long nextHandle = 0x20;
         private Transaction current;

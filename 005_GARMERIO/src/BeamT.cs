@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.DatabaseServices;
+using CalveFen;
 
 namespace GARMERIO
 {
@@ -298,7 +299,7 @@ namespace GARMERIO
                 Point3d pt = borderDn.StartPoint;
                 if (pt.X > borderDn.EndPoint.X)
                 {
-                    borderDn = borderDn.ReverseCurve();
+                    borderDn = AcadAssist.ReverseCurve(borderDn);
                 }
             }
             if (borderUp != null)
@@ -306,7 +307,7 @@ namespace GARMERIO
                 Point3d pt = borderUp.StartPoint;
                 if (pt.X > borderUp.EndPoint.X)
                 {
-                    borderUp = borderUp.ReverseCurve();
+                    borderUp = AcadAssist.ReverseCurve(borderUp);
                 }
             }
             for (int i = 0; i < midHL.Count; i++)
@@ -408,14 +409,14 @@ namespace GARMERIO
             {
                 if (this.borderDn.StartPoint.X > this.borderDn.EndPoint.X)
                 {
-                    this.borderDn = this.borderDn.ReverseCurve();
+                    this.borderDn = AcadAssist.ReverseCurve(this.borderDn);
                 }
             }
             if (this.borderUp != null)
             {
                 if (this.borderUp.StartPoint.X > this.borderUp.EndPoint.X)
                 {
-                    this.borderUp = this.borderUp.ReverseCurve();
+                    this.borderUp = AcadAssist.ReverseCurve(this.borderUp);
                 }
             }
             Line center = null;

@@ -12,5 +12,11 @@ namespace GARMERIO
         /// </summary>
         public static ObjectId textStyleId;
         public static ObjectId dimStyleId;
+        public static ObjectId lineTypeCENT;//中心线线型
+
+        /// <summary>
+        /// 空心板的板宽(米)
+        /// </summary>
+        public static double kxbWidth = 0.99;
     }
 }

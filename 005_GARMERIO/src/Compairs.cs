@@ -44,6 +44,15 @@ namespace GARMERIO
         }
     }
 
+    // 直线按起点Y从小到大排序
+    internal class CompairLineStartY : Comparer<Line>
+    {
+        public override int Compare(Line l1, Line l2)
+        {
+            return new CompairPoint3dY().Compare(l1.StartPoint, l2.StartPoint);
+        }
+    }
+
     // 曲线按起点Y从小到大排序
     internal class CompairCurveStartY : Comparer<Curve>
     {

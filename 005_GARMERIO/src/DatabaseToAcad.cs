@@ -71,6 +71,16 @@ namespace GARMERIO
             return result[result.Count - 1];
         }
 
+        /// <summary>
+        /// 按毫米显示以drawScale(1为米, 1000为毫米)绘制的标注
+        /// </summary>
+        public void DimensionScale(int drawScale)
+        {
+            foreach (Entity ent in result)
+                if (ent is Dimension dim)
+                    dim.Dimlfac = 1000.0 / drawScale;
+        }
+
         public void RemoveDimLayer()
         {
             RemoveLayer(CommonLayer.dimlayer);
@@ -118,6 +128,14 @@ namespace GARMERIO
             for (int i = 0; i < points.Count; i++)
                 pl.AddVertexAt(i, new Point2d(points[i].X, points[i].Y), 0, 0, 0);
             Add(pl, layer);
+        }
+
+        /// <summary>
+        /// 不给图层的曲线放在标注层
+        /// </summary>
+        public void AddCurve(Curve curve)
+        {
+            AddCurve(curve, CommonLayer.dimlayer);
         }
 
         public void AddPolyline(Polyline pl, string layer)
@@ -241,13 +259,70 @@ namespace GARMERIO
         }
 
         /// <summary>
-        /// 从pt引线到p2, 文字在p2处线上方, 转角为angle
+        /// 文字: center为真时以pt为中心, 否则pt为左下角
         /// </summary>
-        public void AddTextDimAngle(Point3d pt, string text, Point3d p2, double angle)
+        public void AddText(Point3d pt, string text, double height, double angle, string layer, bool center)
+        {
+            Add(NewText(pt, text, height, angle, center ? TextHorizontalMode.TextCenter : TextHorizontalMode.TextLeft,
+                center ? TextVerticalMode.TextVerticalMid : TextVerticalMode.TextBase), layer);
+        }
+
+        public void AddText(Point3d pt, string text, double height, double angle, string layer, TextHorizontalMode hm, TextVerticalMode vm)
+        {
+            Add(NewText(pt, text, height, angle, hm, vm), layer);
+        }
+
+        /// <summary>
+        /// 从pt引线到p2, 再沿textAngle(度)画文字下的横线, 文字在线上方; 朝左时文字转正、右对齐
+        /// </summary>
+        public void AddTextDimAngle(Point3d pt, string text, Point3d p2, double textAngle)
         {
             AddLine(pt, p2, CommonLayer.dimlayer);
-            Add(NewText(p2 + Vector3d.YAxis * (0.5 * style.DimOffset), text, style.RealTextHeigth, angle,
-                TextHorizontalMode.TextLeft, TextVerticalMode.TextBottom), CommonLayer.dimlayer);
+            double a = textAngle * Math.PI / 180;
+            Vector3d dir = new Vector3d(Math.Cos(a), Math.Sin(a), 0);
+            bool left = dir.X < -1e-9;
+            Vector3d read = left ? -dir : dir;
+            Point3d p3 = p2 + dir * (style.RealTextHeigth * 0.7 * text.Length);
+            AddLine(p2, p3, CommonLayer.dimlayer);
+            Vector3d up = read.RotateBy(Math.PI * 0.5, Vector3d.ZAxis) * (0.5 * style.DimOffset);
+            Add(NewText(p2 + up, text, style.RealTextHeigth, Math.Atan2(read.Y, read.X),
+                left ? TextHorizontalMode.TextRight : TextHorizontalMode.TextLeft, TextVerticalMode.TextBottom), CommonLayer.dimlayer);
+        }
+
+        /// <summary>
+        /// 从pt沿angle(度)引出len长, 再按textAngle(度)写文字
+        /// </summary>
+        public void AddTextDimAngle(Point3d pt, string text, double angle, double len, double textAngle)
+        {
+            double a = angle * Math.PI / 180;
+            AddTextDimAngle(pt, text, pt + new Vector3d(Math.Cos(a), Math.Sin(a), 0) * len, textAngle);
+        }
+
+        /// <summary>
+        /// 方向说明: 沿dir的箭头, 文字在箭头线上方
+        /// </summary>
+        public void AddDirectText(Point3d pt, Vector3d dir, string text)
+        {
+            Vector3d u = dir.GetNormal();
+            Point3d p2 = pt + u * (style.RealTextHeigth * 0.7 * text.Length + 2 * style.DimOffset);
+            AddLine(pt, p2, CommonLayer.dimlayer);
+            AddArrow(p2, u);
+            Add(NewText(AcadAssist.Mid(pt, p2) + u.RotateBy(Math.PI * 0.5, Vector3d.ZAxis) * (0.5 * style.DimOffset), text, style.RealTextHeigth,
+                Math.Atan2(u.Y, u.X), TextHorizontalMode.TextCenter, TextVerticalMode.TextBottom), CommonLayer.dimlayer);
+        }
+
+        /// <summary>
+        /// 平面上的桩号线: 过pt垂直于路线方向dir的短线
+        /// </summary>
+        public void AddMileStonePlan(Point3d pt, Vector3d dir)
+        {
+            Vector3d n = dir.GetNormal().RotateBy(Math.PI * 0.5, Vector3d.ZAxis) * style.DimFirstLayer;
+            AddLine(pt - n, pt + n, CommonLayer.dimlayer);
+        }
+
+        public void AddMileStonePlan(Point3d pt)
+        {
+            AddMileStonePlan(pt, Vector3d.XAxis);
         }
 
         public void AddTextDim(Point3d pt, string text, int dir)
@@ -404,7 +479,39 @@ namespace GARMERIO
             AddDimToPoints(pos, offset, points, Vector3d.YAxis, Vector3d.XAxis);
         }
 
+        /// <summary>
+        /// 沿points(并入extraPoints)的对齐连续标注, 相邻相等间距合并; 显示值乘以lfac; 尺寸线在左侧offset处
+        /// </summary>
+        public void AddDimAlignedToPointsCombine(List<Point3d> points, double offset, List<Point3d> extraPoints, double lfac)
+        {
+            List<Point3d> all = new List<Point3d>(points);
+            all.AddRange(extraPoints);
+            Vector3d dir = points[0].GetVectorTo(points[points.Count - 1]).GetNormal();
+            all.Sort((a, b) => points[0].GetVectorTo(a).DotProduct(dir).CompareTo(points[0].GetVectorTo(b).DotProduct(dir)));
+            List<double> dists = new List<double>();
+            for (int i = 1; i < all.Count; i++)
+                dists.Add(all[i - 1].GetVectorTo(all[i]).DotProduct(dir));
+            AddDimAlignedToPointsCombine(all[0], all[0] + dir, offset, dists, lfac);
+        }
+
+        /// <summary>
+        /// 从start向end方向依次量dists的对齐连续标注, 相邻相等间距合并; 显示值乘以lfac; 尺寸线在左侧offset处
+        /// </summary>
+        public void AddDimAlignedToPointsCombine(Point3d start, Point3d end, double offset, List<double> dists, double lfac)
+        {
+            Vector3d dir = start.GetVectorTo(end).GetNormal();
+            List<Point3d> points = new List<Point3d> { start };
+            foreach (double d in dists)
+                points.Add(points[points.Count - 1] + dir * d);
+            AddDimToPoints(start, offset, points, dir, dir.RotateBy(Math.PI * 0.5, Vector3d.ZAxis), lfac);
+        }
+
         private void AddDimToPoints(Point3d pos, double offset, List<Point3d> points, Vector3d dir, Vector3d side)
+        {
+            AddDimToPoints(pos, offset, points, dir, side, 1);
+        }
+
+        private void AddDimToPoints(Point3d pos, double offset, List<Point3d> points, Vector3d dir, Vector3d side, double lfac)
         {
             if (points.Count == 0) { return; }
             List<int> listSpacingNumber = new List<int>();
@@ -431,8 +538,9 @@ namespace GARMERIO
             for (int i = 0; i < listSpacingNumber.Count; i++)
             {
                 Point3d temp2 = temp1 + dir * (listSpacingValue[i] * listSpacingNumber[i]);
-                string text = listSpacingNumber[i] > 1 ? listSpacingNumber[i].ToString() + "×" + Math.Abs(listSpacingValue[i]).ToString("0.###") : "";
+                string text = listSpacingNumber[i] > 1 ? listSpacingNumber[i].ToString() + "×" + Math.Abs(listSpacingValue[i] * lfac).ToString("0.###") : "";
                 AddDim(temp1, temp2, pos + side * offset, Math.Atan2(dir.Y, dir.X), text);
+                ((Dimension)GetLastEntity()).Dimlfac = lfac;
                 temp1 = temp2;
             }
         }

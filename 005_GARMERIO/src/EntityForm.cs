@@ -65,17 +65,33 @@ namespace GARMERIO
         }
 
         /// <summary>
-        /// 曲线列表字段: 按钮从图中选择曲线; 本程序的下级对象: 按钮打开其窗体
+        /// 曲线或曲线列表字段: 按钮从图中选择; 本程序的下级对象: 按钮打开其窗体
         /// </summary>
         private Button NewButton(FieldInfo f)
         {
-            if (f.FieldType == typeof(List<Curve>))
+            Type t = f.FieldType;
+            bool many = t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && typeof(Curve).IsAssignableFrom(t.GetGenericArguments()[0]);
+            if (many || typeof(Curve).IsAssignableFrom(t))
             {
-                Button pick = new Button { Text = "选择曲线(" + ((List<Curve>)f.GetValue(target)).Count + ")", AutoSize = true };
-                pick.Click += (s, e) => { f.SetValue(target, PickCurves(f.Name)); pick.Text = "选择曲线(" + ((List<Curve>)f.GetValue(target)).Count + ")"; };
+                Button pick = new Button { Text = PickText(f.GetValue(target)), AutoSize = true };
+                pick.Click += (s, e) =>
+                {
+                    List<Curve> curves = PickCurves(f.Name, many ? t.GetGenericArguments()[0] : t, !many);
+                    if (curves.Count == 0)
+                        return;
+                    if (many)
+                    {
+                        System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(t);
+                        curves.ForEach(c => list.Add(c));
+                        f.SetValue(target, list);
+                    }
+                    else
+                        f.SetValue(target, curves[0]);
+                    pick.Text = PickText(f.GetValue(target));
+                };
                 return pick;
             }
-            if (f.FieldType.Namespace == typeof(EntityForm).Namespace && f.FieldType.IsClass && f.GetValue(target) != null)
+            if (t.Namespace == typeof(EntityForm).Namespace && t.IsClass && f.GetValue(target) != null)
             {
                 Button edit = new Button { Text = "编辑...", AutoSize = true };
                 edit.Click += (s, e) => AcadApp.ShowModalDialog(new EntityForm(f.GetValue(target), null));
@@ -84,15 +100,22 @@ namespace GARMERIO
             return null;
         }
 
+        private static string PickText(object value)
+        {
+            return "选择曲线(" + (value is System.Collections.ICollection c ? c.Count : value == null ? 0 : 1) + ")";
+        }
+
         /// <summary>
-        /// 在图中选择直线、多段线、圆弧, 返回其副本; 取消时返回空表
+        /// 在图中选择type类的曲线(直线、多段线, 或任何直线、多段线、圆弧), 返回其副本; 取消时返回空表
         /// </summary>
-        internal static List<Curve> PickCurves(string message)
+        internal static List<Curve> PickCurves(string message, Type type, bool single)
         {
             var doc = AcadApp.DocumentManager.MdiActiveDocument;
             PromptSelectionOptions opts = new PromptSelectionOptions();
             opts.MessageForAdding = "选择" + message;
-            PromptSelectionResult res = doc.Editor.GetSelection(opts, new SelectionFilter(new TypedValue[] { new TypedValue((int)DxfCode.Start, "LINE,LWPOLYLINE,ARC") }));
+            opts.SingleOnly = single;
+            string names = type == typeof(Line) ? "LINE" : type == typeof(Polyline) ? "LWPOLYLINE" : "LINE,LWPOLYLINE,ARC";
+            PromptSelectionResult res = doc.Editor.GetSelection(opts, new SelectionFilter(new TypedValue[] { new TypedValue((int)DxfCode.Start, names) }));
             List<Curve> curves = new List<Curve>();
             if (res.Status != PromptStatus.OK)
                 return curves;

@@ -46,16 +46,16 @@ namespace GARMERIO {
             DimScale = 0.1;
         }
         public override void Draw(DatabaseToAcad block) {
-            if (user_curveZX == null ||user_cvBoardUp==null||user_cvBoardDn==null||
-                user_pierline1 == null || user_pierline2 == null) {
+            if (this.user_curveZX == null ||this.user_cvBoardUp==null||this.user_cvBoardDn==null||
+                this.user_pierline1 == null || this.user_pierline2 == null) {
                 MessageBox.Show("未选择线。");
                 return;
             }
-            Point3d curveZX_start = AcadAssist.GetIntersectionPoint(user_curveZX, user_pierline1);
-            Point3d curveZX_end = AcadAssist.GetIntersectionPoint(user_curveZX, user_pierline2);
+            Point3d curveZX_start = AcadAssist.GetIntersectionPoint(this.user_curveZX, this.user_pierline1);
+            Point3d curveZX_end = AcadAssist.GetIntersectionPoint(this.user_curveZX, this.user_pierline2);
 
             Vector3d pier_zx_vec = curveZX_start.GetVectorTo(curveZX_end);
-            double alpha = pier_zx_vec.AngleOnPlane(user_curveZX.GetPlane());
+            double alpha = pier_zx_vec.AngleOnPlane(this.user_curveZX.GetPlane());
             // The fields are cloned before rotating so the user's selected entities are never
             // moved; every later step works on these local copies, which shadow the fields.
             Curve user_curveZX = (Curve)this.user_curveZX.Clone();

@@ -29,6 +29,10 @@ namespace GARMERIO
                     if (!lt.Has(name))
                         Add(trans, lt, new LayerTableRecord { Name = name });
                 }
+                LinetypeTable ltt = (LinetypeTable)trans.GetObject(db.LinetypeTableId, OpenMode.ForRead);
+                if (!ltt.Has("CENTER"))
+                    db.LoadLineTypeFile("CENTER", "acad.lin");
+                CommonSimbel.lineTypeCENT = ltt["CENTER"];
                 TextStyleTable ts = (TextStyleTable)trans.GetObject(db.TextStyleTableId, OpenMode.ForWrite);
                 CommonSimbel.textStyleId = ts.Has(StyleName) ? ts[StyleName] : Add(trans, ts, new TextStyleTableRecord { Name = StyleName, FileName = "txt.shx", XScale = 0.7 });
                 DimStyleTable ds = (DimStyleTable)trans.GetObject(db.DimStyleTableId, OpenMode.ForWrite);

@@ -115,6 +115,18 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
+    /// <summary>An unbounded line through BasePoint along UnitDir.</summary>
+    public class Xline : Curve
+    {
+        public Point3d BasePoint { get; set; }
+        public Vector3d UnitDir { get; set; } = Vector3d.XAxis;
+        public override Point3d StartPoint { get => BasePoint; set => BasePoint = value; }
+        public override Point3d EndPoint { get => BasePoint + UnitDir; set => UnitDir = BasePoint.GetVectorTo(value); }
+        internal override List<Seg> Segs() => new List<Seg> { new Seg(BasePoint, BasePoint + UnitDir, 0) { InfiniteBack = true, InfiniteFront = true } };
+        public override void TransformBy(Matrix3d transform) { BasePoint = BasePoint.TransformBy(transform); UnitDir = transform.Apply(UnitDir); }
+        public override void ReverseCurve() { UnitDir = -UnitDir; }
+    }
+
     public abstract partial class Curve
     {
         internal abstract List<Seg> Segs();

@@ -57,6 +57,10 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         public int ColorIndex { get; set; } = 256;
         public string Layer { get; set; } = "0";
+        public Colors.Color Color { get; set; } = new Colors.Color();
+        public ObjectId LinetypeId { get; set; }
+        public Plane GetPlane() => new Plane();
+        public void SetDatabaseDefaults() { }
         public abstract void TransformBy(Matrix3d transform);
     }
 
@@ -163,6 +167,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
             var lt = new LayerTable();
             LayerTableId = Register(lt);
             lt.Add(new LayerTableRecord { Name = "0" });
+            var ltt = new LinetypeTable();
+            LinetypeTableId = Register(ltt);
+            ltt.Add(new LinetypeTableRecord { Name = "Continuous" });
             var ts = new TextStyleTable();
             TextStyleTableId = Register(ts);
             ts.Add(new TextStyleTableRecord { Name = "Standard" });
@@ -173,6 +180,12 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId BlockTableId { get; }
         public ObjectId LayerTableId { get; }
         public ObjectId TextStyleTableId { get; }
+        public ObjectId LinetypeTableId { get; }
+        /// <summary>Defines the named line type (the pattern itself is not kept).</summary>
+        public void LoadLineTypeFile(string ltName, string filename)
+        {
+            ((LinetypeTable)LinetypeTableId.Target).Add(new LinetypeTableRecord { Name = ltName });
+        }
         public ObjectId DimStyleTableId { get; }
         public TransactionManager TransactionManager { get; }
         private readonly Dictionary<long, DBObject> byHandle = new Dictionary<long, DBObject>();

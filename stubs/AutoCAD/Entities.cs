@@ -159,8 +159,52 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
+    public enum HatchPatternType { UserDefined = 0, PreDefined = 1, CustomDefined = 2 }
+    public enum HatchLoopTypes { Default = 0, External = 1, Polyline = 2 }
+
+    public class BulgeVertex
+    {
+        public BulgeVertex(Point2d vertex, double bulge) { Vertex = vertex; Bulge = bulge; }
+        public Point2d Vertex { get; set; }
+        public double Bulge { get; set; }
+    }
+
+    public class BulgeVertexCollection : List<BulgeVertex>
+    {
+        public new int Add(BulgeVertex value) { base.Add(value); return Count - 1; }
+    }
+
+    public class HatchLoop
+    {
+        public HatchLoop(HatchLoopTypes loopType) { LoopType = loopType; }
+        public HatchLoopTypes LoopType { get; }
+        public BulgeVertexCollection Polyline { get; } = new BulgeVertexCollection();
+    }
+
+    /// <summary>A hatch: its pattern and its boundary loops.</summary>
+    public class Hatch : Entity
+    {
+        public List<HatchLoop> Loops { get; } = new List<HatchLoop>();
+        public string PatternName { get; private set; }
+        public HatchPatternType PatternType { get; private set; }
+        public double PatternScale { get; set; } = 1;
+        public void SetHatchPattern(HatchPatternType patType, string patName) { PatternType = patType; PatternName = patName; }
+        public void AppendLoop(HatchLoop loop) { Loops.Add(loop); }
+        public override void TransformBy(Matrix3d transform)
+        {
+            foreach (var loop in Loops)
+                foreach (var v in loop.Polyline)
+                {
+                    Point3d p = new Point3d(v.Vertex.X, v.Vertex.Y, 0).TransformBy(transform);
+                    v.Vertex = new Point2d(p.X, p.Y);
+                }
+        }
+    }
+
     public sealed class LayerTable : SymbolTable { }
     public sealed class LayerTableRecord : SymbolTableRecord { }
+    public sealed class LinetypeTable : SymbolTable { }
+    public sealed class LinetypeTableRecord : SymbolTableRecord { }
     public sealed class TextStyleTable : SymbolTable { }
     public sealed class TextStyleTableRecord : SymbolTableRecord
     {

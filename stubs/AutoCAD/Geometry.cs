@@ -32,6 +32,13 @@ namespace Autodesk.AutoCAD.Geometry
             double c = Math.Cos(angle), s = Math.Sin(angle);
             return this * c + k.CrossProduct(this) * s + k * (k.DotProduct(this) * (1 - c));
         }
+        public bool IsEqualTo(Vector3d vector, Tolerance tolerance) => (this - vector).Length <= tolerance.EqualVector;
+        /// <summary>Angle from the plane's X axis counterclockwise about its normal, 0..2π.</summary>
+        public double AngleOnPlane(Plane plane)
+        {
+            double a = Math.Atan2(Y, X);
+            return a < 0 ? a + 2 * Math.PI : a;
+        }
         public double GetAngleTo(Vector3d v)
         {
             double d = Length * v.Length;
@@ -109,6 +116,12 @@ namespace Autodesk.AutoCAD.Geometry
             double[] a = M;
             return new Vector3d(a[0] * v.X + a[1] * v.Y + a[2] * v.Z, a[4] * v.X + a[5] * v.Y + a[6] * v.Z, a[8] * v.X + a[9] * v.Y + a[10] * v.Z);
         }
+    }
+
+    /// <summary>The XY plane, the only one the drawings use.</summary>
+    public class Plane
+    {
+        public Vector3d Normal => Vector3d.ZAxis;
     }
 
     public struct Point2d

@@ -65,6 +65,64 @@ namespace CalveFen
             return (Polyline)ReverseCurve(pl);
         }
 
+        public static Line ReverseLine(this Line line)
+        {
+            return new Line(line.EndPoint, line.StartPoint);
+        }
+
+        /// <summary>
+        /// 由v1逆时针转到v2的角度(弧度), 在-π到π之间
+        /// </summary>
+        public static double GetRotateAngle(Vector3d v1, Vector3d v2)
+        {
+            double angle = Math.Atan2(v2.Y, v2.X) - Math.Atan2(v1.Y, v1.X);
+            if (angle < -Math.PI)
+                angle += Math.PI * 2.0;
+            if (angle > Math.PI)
+                angle -= Math.PI * 2.0;
+            return angle;
+        }
+
+        /// <summary>
+        /// 是否直线: 直线, 或各点共线且无圆弧的多段线
+        /// </summary>
+        public static bool IsCurveLine(Curve curve)
+        {
+            if (curve is Line)
+                return true;
+            Polyline pl = curve as Polyline;
+            if (pl == null)
+                return false;
+            Vector3d dir = pl.StartPoint.GetVectorTo(pl.EndPoint).GetNormal();
+            for (int i = 0; i < pl.NumberOfVertices; i++)
+            {
+                Vector3d v = pl.StartPoint.GetVectorTo(pl.GetPoint3dAt(i));
+                if (pl.GetBulgeAt(i) != 0 && i < pl.NumberOfVertices - 1 || Math.Abs(dir.X * v.Y - dir.Y * v.X) > 1e-6)
+                    return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// p1到p2等分为n段的中间各点(n-1个)
+        /// </summary>
+        public static List<Point3d> GetDividPoint(Point3d p1, Point3d p2, int n)
+        {
+            List<Point3d> pts = new List<Point3d>();
+            Vector3d step = p1.GetVectorTo(p2) / n;
+            for (int i = 1; i < n; i++)
+                pts.Add(p1 + step * i);
+            return pts;
+        }
+
+        /// <summary>
+        /// 宽度wide内布置宽one、缝宽约sjf的梁的片数, 余量达到tol时多算一片
+        /// </summary>
+        public static int CalBeamCountCombineSjf(double wide, double one, double sjf, double tol)
+        {
+            return (int)Math.Floor((wide + sjf + tol) / (one + sjf));
+        }
+
         #region 交点
         /// <summary>
         /// 两曲线的交点, 直线按无限长计; 有直线时取离其起点最近的交点, 否则取离第一条曲线起点最近的
@@ -204,7 +262,63 @@ namespace CalveFen
             l.IntersectWith(pl, Intersect.ExtendThis, pts, IntPtr.Zero, IntPtr.Zero);
             return pts.Cast<Point3d>().OrderBy(p => l.StartPoint.GetVectorTo(p).DotProduct(l.StartPoint.GetVectorTo(l.EndPoint))).ElementAt(index);
         }
+        /// <summary>
+        /// 直线向左偏移dist后延伸或剪切到两条边界之间
+        /// </summary>
+        public static Line OffsetLineToBoarder(Line line, double dist, Curve border1, Curve border2)
+        {
+            return LineToBorder(GetOffsetLineToLeft(line, dist), border1, border2);
+        }
         #endregion
+
+        #region 延伸与剪切
+        /// <summary>
+        /// 直线(按无限长)在两条边界之间的部分, 从border1到border2
+        /// </summary>
+        public static Line LineToBorder(Line line, Curve border1, Curve border2)
+        {
+            return new Line(GetIntersectionPoint(border1, line), GetIntersectionPoint(border2, line));
+        }
+
+        /// <summary>
+        /// 曲线在两条直线边界之间的部分, 从border1到border2
+        /// </summary>
+        public static Curve CurveToBorder(Curve curve, Line border1, Line border2)
+        {
+            if (curve is Line)
+                return new Line(GetIntersectionPoint(curve, border1), GetIntersectionPoint(curve, border2));
+            return TrimCurveGetMid(curve, GetIntersectionPoint(curve, border1), GetIntersectionPoint(curve, border2));
+        }
+
+        /// <summary>
+        /// 从p1经p2再延长len, 返回新的终点
+        /// </summary>
+        public static Point3d ExtendLine(Point3d p1, Point3d p2, double len)
+        {
+            if (p1.DistanceTo(p2) == 0)
+                return p2;
+            return p2 + p1.GetVectorTo(p2).GetNormal() * len;
+        }
+
+        public static Line ExtendLineBoth(Line line, double len)
+        {
+            return new Line(ExtendLine(line.EndPoint, line.StartPoint, len), ExtendLine(line.StartPoint, line.EndPoint, len));
+        }
+
+        /// <summary>
+        /// 曲线两端沿切线各延长len
+        /// </summary>
+        public static Curve ExtendCurve(Curve curve, double len)
+        {
+            if (curve is Line line)
+                return ExtendLineBoth(line, len);
+            Polyline pl = (Polyline)curve.Clone();
+            Point3d st = pl.StartPoint - curve.GetFirstDerivative(curve.StartPoint).GetNormal() * len;
+            Point3d ed = pl.EndPoint + curve.GetFirstDerivative(curve.EndPoint).GetNormal() * len;
+            pl.AddVertexAt(0, new Point2d(st.X, st.Y), 0, 0, 0);
+            pl.AddVertexAt(pl.NumberOfVertices, new Point2d(ed.X, ed.Y), 0, 0, 0);
+            return pl;
+        }
 
         /// <summary>
         /// 曲线上p1与p2之间的部分, 从p1到p2
@@ -220,5 +334,6 @@ namespace CalveFen
             Curve mid = (Curve)pieces[Math.Min(d1, d2) > 1e-9 ? 1 : 0];
             return d1 <= d2 ? mid : ReverseCurve(mid);
         }
+        #endregion
     }
 }

@@ -20,7 +20,7 @@ namespace CalveFen
         /// </summary>
         public static double sum(this List<double> array)
         {
-            return array.Sum();
+            return Math2.sum(array);
         }
 
         public static List<double> SubstructPre(List<double> arr)

@@ -62,6 +62,11 @@ namespace CalveFen
         /// 求和
         /// </summary>
         /// <returns></returns>
+        public static double sum(List<double> arr)
+        {
+            return sum(arr.ToArray());
+        }
+
         public static double sum(double[] arr)
         {
             double rtn = 0;

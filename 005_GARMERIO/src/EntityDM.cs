@@ -1,12 +1,15 @@
+using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
+using Autodesk.AutoCAD.GraphicsInterface;
 using GARMERIO;
+using Jalrimex;
 
 namespace TX_IllustratorNet
 {
     /// <summary>
-    /// 图形块: 子类在Draw中把图形加入DatabaseToAcad
+    /// 图形块: 子类在Draw中把图形加入DatabaseToAcad; 由DotNetEntity承载时经IRealEntity显示
     /// </summary>
-    public class EntityDM
+    public class EntityDM : IRealEntity
     {
         public double DimScale { get; set; } = 1;//标注比例
         public double DrawScale { get; set; } = 1;//绘图比例
@@ -50,6 +53,48 @@ namespace TX_IllustratorNet
         public object Clone()
         {
             return this.MemberwiseClone();
+        }
+
+        /// <summary>
+        /// 承载本块的DotNetEntity
+        /// </summary>
+        public Entity Proxy { get; set; }
+
+        /// <summary>
+        /// 在Proxy的Position处显示块的图形
+        /// </summary>
+        public bool WorldDraw(WorldDraw wd)
+        {
+            DatabaseToAcad db = new DatabaseToAcad(DimScale);
+            Draw(db);
+            db.MoveBlock(((DotNetEntity)Proxy).Position.GetAsVector());
+            foreach (Entity ent in db.result)
+                wd.Geometry.Draw(ent);
+            return true;
+        }
+
+        /// <summary>
+        /// 位置由Proxy的Position记录, 块本身不变
+        /// </summary>
+        public void TransformBy(Matrix3d transform)
+        {
+        }
+
+        public void DwgInFields(DwgFiler filer)
+        {
+        }
+
+        public void DwgOutFields(DwgFiler filer)
+        {
+        }
+
+        public string List()
+        {
+            return ToString();
+        }
+
+        public void Dispose()
+        {
         }
     }
 }

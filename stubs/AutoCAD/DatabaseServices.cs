@@ -58,6 +58,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public int ColorIndex { get; set; } = 256;
         public string Layer { get; set; } = "0";
         public abstract void TransformBy(Matrix3d transform);
+        /// <summary>The name a selection filter matches (real AutoCAD takes it from the class's registration).</summary>
+        protected internal virtual string DxfName => GetType().Name.ToUpperInvariant();
     }
 
     public abstract partial class Curve : Entity

@@ -88,7 +88,7 @@ namespace Autodesk.AutoCAD.EditorInput
                 case Ellipse _: return "ELLIPSE";
                 case DBText _: return "TEXT";
                 case Dimension _: return "DIMENSION";
-                default: return e.GetType().Name.ToUpperInvariant();
+                default: return e.DxfName;
             }
         }
 

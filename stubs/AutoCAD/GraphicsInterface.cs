@@ -26,6 +26,13 @@ namespace Autodesk.AutoCAD.GraphicsInterface
             Polygons.Add(pts);
             return true;
         }
+        /// <summary>Each object drawn.</summary>
+        public List<Drawable> Drawables { get; } = new List<Drawable>();
+        public bool Draw(Drawable value)
+        {
+            Drawables.Add(value);
+            return true;
+        }
     }
 
     public class WorldDraw

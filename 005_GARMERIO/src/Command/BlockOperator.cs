@@ -1,0 +1,37 @@
+using Autodesk.AutoCAD.ApplicationServices;
+using Autodesk.AutoCAD.DatabaseServices;
+using Jalrimex;
+
+namespace GARMERIO.Command
+{
+    /// <summary>
+    /// 命令提交后把DotNetEntity分解为普通图形
+    /// </summary>
+    public static class BlockOperator
+    {
+        /// <summary>
+        /// 模型空间中的每个DotNetEntity换成它的块在Position处绘出的图形, 并删除DotNetEntity
+        /// </summary>
+        public static void AutoExplodeNetEntities()
+        {
+            Database db = Application.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction trans = db.TransactionManager.StartTransaction())
+            {
+                BlockTable bt = (BlockTable)trans.GetObject(db.BlockTableId, OpenMode.ForRead);
+                BlockTableRecord btr = (BlockTableRecord)trans.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
+                foreach (ObjectId id in btr)
+                {
+                    DotNetEntity dnet = trans.GetObject(id, OpenMode.ForWrite) as DotNetEntity;
+                    if (dnet == null) continue;
+                    BaseBlock block = (BaseBlock)dnet.ManagedObject;
+                    DatabaseToAcad block2 = new DatabaseToAcad(block.DimScale);
+                    block.Draw(block2);
+                    block2.MoveBlock(dnet.Position.GetAsVector());
+                    block2.AddToAutoCAD(trans, btr);
+                    dnet.Erase();
+                }
+                trans.Commit();
+            }
+        }
+    }
+}

@@ -22,6 +22,54 @@ namespace Tests
         }
 
         [Fact]
+        public void TheShippedFrameIsInsertedAsAScaledBlockReference()
+        {
+            var doc = Host.NewDrawing();
+            InsertDocAsBlock.InsertBlock(CommonSimbel.FrameFile, CommonSimbel.FrameBlock, 100, new Point3d(1000, 2000, 0));
+
+            var br = Host.Entities<BlockReference>(doc).Single();
+            Assert.Single(Host.Entities<Entity>(doc));
+            Assert.Equal(new Point3d(1000, 2000, 0), br.Position);
+            Assert.Equal(100, br.ScaleFactors.X);
+            using (Transaction t = doc.Database.TransactionManager.StartTransaction())
+            {
+                var btr = (BlockTableRecord)t.GetObject(br.BlockTableRecord, OpenMode.ForRead);
+                Assert.Equal(CommonSimbel.FrameBlock, btr.Name);
+                var pls = btr.Cast<ObjectId>().Select(id => t.GetObject(id, OpenMode.ForRead)).OfType<Polyline>().ToList();
+                Assert.Equal(new[] { 0, -297, 420, 0.0 }, Box(pls[0]));
+                Assert.Equal(new[] { 30, -287, 410, -10.0 }, Box(pls[1]));
+            }
+        }
+
+        [Fact]
+        public void AMissingFrameFileShowsTheMessageAndDrawsTheFallbackFrame()
+        {
+            var doc = Host.NewDrawing();
+            string file = CommonSimbel.FrameFile, message = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form f = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "MessageBoxForm");
+                if (f == null) return;
+                timer.Stop();
+                message = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                f.Close();
+            };
+            timer.Start();
+            CommonSimbel.FrameFile = "missing.dxf";
+            try { InsertDocAsBlock.InsertBlock(CommonSimbel.FrameFile, CommonSimbel.FrameBlock, 100, new Point3d(1000, 2000, 0)); }
+            finally { CommonSimbel.FrameFile = file; }
+
+            Assert.StartsWith("文件不存在。", message);
+            Assert.EndsWith("missing.dxf", message);
+            Assert.Empty(Host.Entities<BlockReference>(doc));
+            var boxes = Host.Entities<Polyline>(doc).Select(Box).ToList();
+            Assert.Equal(3, boxes.Count);
+            Assert.Equal(new[] { 1000, 2000 - 29700, 1000 + 42000, 2000.0 }, boxes[0]);
+            Assert.Equal(new[] { 4000, 2000 - 28700, 42000, 1000.0 }, boxes[1].Select(v => System.Math.Round(v, 6)));
+        }
+
+        [Fact]
         public void AutoExplodeReplacesEachDotNetEntityByItsBlockDrawnAtItsPosition()
         {
             var doc = Host.NewDrawing();

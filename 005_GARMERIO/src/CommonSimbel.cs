@@ -12,5 +12,11 @@ namespace GARMERIO
         /// </summary>
         public static ObjectId textStyleId;
         public static ObjectId dimStyleId;
+
+        /// <summary>
+        /// 图框文件(插件目录下FrameFile文件夹中的DXF)和图框块名, 两者必须不同
+        /// </summary>
+        public static string FrameFile = "A3Frame.dxf";
+        public static string FrameBlock = "A3Frame";
     }
 }

@@ -8,6 +8,7 @@ using Autodesk.AutoCAD.GraphicsInterface;
 using Autodesk.AutoCAD.Runtime;
 using Autodesk.AutoCAD.ApplicationServices;
 using System.Reflection;
+using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 
 namespace GARMERIO
 {

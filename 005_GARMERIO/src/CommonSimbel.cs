@@ -18,5 +18,11 @@ namespace GARMERIO
         /// 空心板的板宽(米)
         /// </summary>
         public static double kxbWidth = 0.99;
+
+        /// <summary>
+        /// 图框文件(插件目录下FrameFile文件夹中的DXF)和图框块名, 两者必须不同
+        /// </summary>
+        public static string FrameFile = "A3Frame.dxf";
+        public static string FrameBlock = "A3Frame";
     }
 }

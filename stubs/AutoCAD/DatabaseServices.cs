@@ -62,6 +62,8 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Plane GetPlane() => new Plane();
         public void SetDatabaseDefaults() { }
         public abstract void TransformBy(Matrix3d transform);
+        /// <summary>The name a selection filter matches (real AutoCAD takes it from the class's registration).</summary>
+        protected internal virtual string DxfName => GetType().Name.ToUpperInvariant();
     }
 
     public abstract partial class Curve : Entity

@@ -16,7 +16,7 @@ namespace GARMERIO.Command
         /// 数据对象及其绘图方法(没有自己窗体的对象在通用窗体中用它绘图)
         /// </summary>
         internal static readonly List<BaseEntity> entities = new List<BaseEntity>();
-        internal static readonly Dictionary<BaseEntity, Action> draws = new Dictionary<BaseEntity, Action>();
+        internal static readonly Dictionary<object, Action> draws = new Dictionary<object, Action>();
 
         static BridgeBrowser()
         {
@@ -25,12 +25,22 @@ namespace GARMERIO.Command
             CrossBeamData cross = CrossBeamData.GetCrossBeam();
             cross.Name = "横梁";
             Add(cross, () => CrossBeamCommand.DrawCrossBeamMethod(cross));
+            Add(new KXBData(), null);
+            BeamBoxBlock box = new BeamBoxBlock();
+            blocks.Add("箱梁T梁布置图", box);
+            draws[box] = () => BeamBoxCommand.DrawBeamBoxBBTMethod(box);
         }
+
+        /// <summary>
+        /// 没有数据对象包装的图块, 在通用窗体中编辑和绘图
+        /// </summary>
+        internal static readonly Dictionary<string, object> blocks = new Dictionary<string, object>();
 
         private static void Add(BaseEntity entity, Action draw)
         {
             entities.Add(entity);
-            draws[entity] = draw;
+            if (draw != null)
+                draws[entity] = draw;
         }
 
         [CommandMethod("BridgeBrowser")]
@@ -48,9 +58,10 @@ namespace GARMERIO.Command
             TreeNode root = node;
             while (root.Parent != null)
                 root = root.Parent;
-            BaseEntity ent = (BaseEntity)root.Tag;
+            if (!(root.Tag is BaseEntity ent))
+                return new EntityForm(root.Tag, draws[root.Tag]);
             Form form = node.Level == 2 ? ent.GetSubEntityForm(node.Parent.Text, node.Text) : ent.GetEntityForm(node.Text);
-            if (form == null && node.Level == 0)
+            if (form == null && node.Level == 0 && draws.ContainsKey(ent))
                 form = new EntityForm(ent, draws[ent]);
             return form;
         }
@@ -74,6 +85,8 @@ namespace GARMERIO.Command
                     foreach (string name in ent.GetEntitySubEntName())
                         root.Nodes.Add(name);
                 }
+                foreach (var block in blocks)
+                    tree.Nodes.Add(block.Key).Tag = block.Value;
                 tree.NodeMouseDoubleClick += (s, e) => Open(e.Node);
                 FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 64 };
                 panel.Controls.Add(nameBox);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Xunit;
@@ -15,6 +16,25 @@ namespace Tests
         {
             Console.SetIn(new StringReader(string.Join("\n", answers) + "\n"));
             return Application.DocumentManager.Add("acad.dwt");
+        }
+
+        /// <summary>Runs the action; a MessageBox it shows is closed and its text returned (null when none).</summary>
+        public static string CatchMessageBox(Action action)
+        {
+            string message = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var f = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(x => x.GetType().Name == "MessageBoxForm");
+                if (f == null) return;
+                timer.Stop();
+                message = (string)f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f);
+                f.Close();
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Stop(); }
+            return message;
         }
 
         /// <summary>Types the answers of the next prompts.</summary>

@@ -45,19 +45,9 @@ namespace Tests
         public void AMissingFrameFileShowsTheMessageAndDrawsTheFallbackFrame()
         {
             var doc = Host.NewDrawing();
-            string file = CommonSimbel.FrameFile, message = null;
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                Form f = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Name == "MessageBoxForm");
-                if (f == null) return;
-                timer.Stop();
-                message = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
-                f.Close();
-            };
-            timer.Start();
+            string file = CommonSimbel.FrameFile, message;
             CommonSimbel.FrameFile = "missing.dxf";
-            try { InsertDocAsBlock.InsertBlock(CommonSimbel.FrameFile, CommonSimbel.FrameBlock, 100, new Point3d(1000, 2000, 0)); }
+            try { message = Host.CatchMessageBox(() => InsertDocAsBlock.InsertBlock(CommonSimbel.FrameFile, CommonSimbel.FrameBlock, 100, new Point3d(1000, 2000, 0))); }
             finally { CommonSimbel.FrameFile = file; }
 
             Assert.StartsWith("文件不存在。", message);

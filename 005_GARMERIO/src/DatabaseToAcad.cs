@@ -26,7 +26,7 @@ namespace GARMERIO
     /// <summary>
     /// 图元的集合: 各Draw方法把图形加入result, AddToAutoCAD时才写入图中
     /// </summary>
-    public class DatabaseToAcad
+    public partial class DatabaseToAcad
     {
         public DrawStyle style;
         public List<Entity> result = new List<Entity>();

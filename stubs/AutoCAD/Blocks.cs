@@ -27,7 +27,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     /// <summary>A placed block; TransformBy moves its position only.</summary>
-    public class BlockReference : Entity
+    public partial class BlockReference : Entity
     {
         public BlockReference(Point3d position, ObjectId blockTableRecord) { Position = position; BlockTableRecord = blockTableRecord; }
         public Point3d Position { get; set; }

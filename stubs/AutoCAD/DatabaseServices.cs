@@ -53,7 +53,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public void Dispose() { }
     }
 
-    public abstract class Entity : DBObject
+    public abstract partial class Entity : DBObject
     {
         public int ColorIndex { get; set; } = 256;
         public string Layer { get; set; } = "0";

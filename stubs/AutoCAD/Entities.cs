@@ -87,7 +87,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override void ReverseCurve() { }
     }
 
-    public class DBText : Entity
+    public partial class DBText : Entity
     {
         public Point3d Position { get; set; }
         public Point3d AlignmentPoint { get; set; }
@@ -106,7 +106,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public abstract class Dimension : Entity
+    public abstract partial class Dimension : Entity
     {
         /// <summary>"" shows the measurement; "<>" inside the text stands for it.</summary>
         public string DimensionText { get; set; } = "";
@@ -118,7 +118,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     /// <summary>A linear dimension measured along Rotation between the two extension-line points.</summary>
-    public class RotatedDimension : Dimension
+    public partial class RotatedDimension : Dimension
     {
         public RotatedDimension() { }
         public RotatedDimension(double rotation, Point3d xLine1Point, Point3d xLine2Point, Point3d dimLinePoint, string dimensionText, ObjectId dimensionStyle)
@@ -141,7 +141,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     /// <summary>The angle at CenterPoint between the lines to XLine1Point and XLine2Point.</summary>
-    public class Point3AngularDimension : Dimension
+    public partial class Point3AngularDimension : Dimension
     {
         public Point3AngularDimension(Point3d centerPoint, Point3d xLine1Point, Point3d xLine2Point, Point3d arcPoint, string dimensionText, ObjectId dimensionStyle)
         {
@@ -182,7 +182,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     /// <summary>A hatch: its pattern and its boundary loops.</summary>
-    public class Hatch : Entity
+    public partial class Hatch : Entity
     {
         public List<HatchLoop> Loops { get; } = new List<HatchLoop>();
         public string PatternName { get; private set; }

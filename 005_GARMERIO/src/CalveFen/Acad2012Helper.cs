@@ -10,7 +10,7 @@ namespace CalveFen
     /// <summary>
     /// AutoCAD图形的几何辅助方法, 程序中也称AcadAssist
     /// </summary>
-    public static class Acad2012Helper
+    public static partial class Acad2012Helper
     {
         /// <summary>
         /// 两点的中点

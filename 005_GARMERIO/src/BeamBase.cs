@@ -25,7 +25,7 @@ namespace GARMERIO
         internal static string[] BeamString = new string[] { "上海空心板", "交通空心板", "T梁", "小箱梁", "连续梁", "变高连续梁" };
         internal enum BeamType
         {
-            SHKXB,
+            ShangHaiKXB,
             JTKXB,
             TBeam,
             BoxBeam,
@@ -38,7 +38,7 @@ namespace GARMERIO
             return BeamString[(int)StructType];
         }
         /// <summary>
-        /// Looks up a name by exact match. Unknown text and null both fall back to SHKXB.
+        /// Looks up a name by exact match. Unknown text and null both fall back to ShangHaiKXB.
         /// </summary>
         internal static BeamType GetStruct(string strType)
         {
@@ -47,7 +47,7 @@ namespace GARMERIO
                 if (strType == BeamString[i])
                     return (BeamType)i;
             }
-            return BeamType.SHKXB;
+            return BeamType.ShangHaiKXB;
         }
 
         internal virtual double TopWidth { get { return 0; } }
@@ -99,6 +99,14 @@ namespace GARMERIO
         /// </summary>
         internal virtual void DrawDM(DatabaseToAcad block)
         {
+        }
+
+        /// <summary>
+        /// 混凝土数量(立方米), 由各梁型实现
+        /// </summary>
+        internal virtual double GetConcreteAmout()
+        {
+            return 0;
         }
         public BeamBase()
         { }

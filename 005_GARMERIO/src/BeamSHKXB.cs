@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using CalveFen;
-using TX_Common;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
-using GARMERIO.DataExchange;
 namespace GARMERIO
 {
     class BeamSHKXB:BeamBase

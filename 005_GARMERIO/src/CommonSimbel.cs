@@ -19,6 +19,11 @@ namespace GARMERIO
         /// </summary>
         public static double kxbWidth = 0.99;
 
+        public static double tableRowHeight = 8;//表格行高(图纸毫米)
+        public static double initPillarDist = 5000;//初始的柱距、桩距
+        public static double initTBeamW2 = 750;//T梁边梁的外翼宽
+        public static double initBBeamW2 = 1650;//箱梁边梁的外翼宽
+
         /// <summary>
         /// 图框文件(插件目录下FrameFile文件夹中的DXF)和图框块名, 两者必须不同
         /// </summary>

@@ -50,6 +50,16 @@ namespace GARMERIO
             }
         }
 
+        /// <summary>
+        /// 已加入图中的DotNetEntity分解为普通图形
+        /// </summary>
+        public void ExplodeEntity(Transaction trans, BlockTableRecord btr)
+        {
+            foreach (Entity ent in result)
+                if (ent is Jalrimex.DotNetEntity dnet && !dnet.IsErased)
+                    Command.BlockOperator.Explode(dnet, trans, btr);
+        }
+
         public void Append(DatabaseToAcad other)
         {
             result.AddRange(other.result);
@@ -224,6 +234,109 @@ namespace GARMERIO
             AddPolyline(new List<Point3d> { p1, mid - v * scale, mid - v * (0.5 * scale) + n * (1.5 * scale),
                 mid + v * (0.5 * scale) - n * (1.5 * scale), mid + v * scale, p2 }, CommonLayer.dimlayer);
         }
+
+        /// <summary>
+        /// 以basePt为一边中点、沿p1→p2方向宽w、向左侧高h的矩形
+        /// </summary>
+        public void AddRectangleWithDirect(Point3d p1, Point3d p2, Point3d basePt, double w, double h, string layer)
+        {
+            Vector3d u = p1.GetVectorTo(p2).GetNormal();
+            Vector3d n = u.RotateBy(Math.PI * 0.5, Vector3d.ZAxis);
+            AddPolyline(new List<Point3d> { basePt - u * (w * 0.5), basePt + u * (w * 0.5), basePt + u * (w * 0.5) + n * h, basePt - u * (w * 0.5) + n * h }, layer);
+            ((Polyline)GetLastEntity()).Closed = true;
+        }
+
+        /// <summary>
+        /// 圆角矩形, 角部半径r
+        /// </summary>
+        public void AddCenterSquareFilter(Point3d center, double width, double height, double r, string layer)
+        {
+            double x = width * 0.5, y = height * 0.5, b = Math.Tan(Math.PI / 8);
+            Polyline pl = new Polyline();
+            Point2d[] pts = { new Point2d(-x + r, -y), new Point2d(x - r, -y), new Point2d(x, -y + r), new Point2d(x, y - r),
+                new Point2d(x - r, y), new Point2d(-x + r, y), new Point2d(-x, y - r), new Point2d(-x, -y + r) };
+            for (int i = 0; i < pts.Length; i++)
+                pl.AddVertexAt(i, new Point2d(center.X + pts[i].X, center.Y + pts[i].Y), i % 2 == 1 ? b : 0, 0, 0);
+            pl.Closed = true;
+            Add(pl, layer);
+        }
+
+        /// <summary>
+        /// 平面上的桩: 直径D的圆(或边长D的方桩, 转角angle)及中心线
+        /// </summary>
+        public void AddPilePlane(Point3d center, double D, double angle, string layer, bool isCircle)
+        {
+            if (isCircle)
+                AddCircle(center, D * 0.5, layer);
+            else
+            {
+                AddCenterSquare(center, D, D, layer);
+                GetLastEntity().TransformBy(Matrix3d.Rotation(angle, Vector3d.ZAxis, center));
+            }
+            AddCrossLine(center, D + 2 * style.DimOffset, D + 2 * style.DimOffset, angle, CommonLayer.cenlayer);
+        }
+
+        /// <summary>
+        /// 十字线: 长lx、ly, 转角angle
+        /// </summary>
+        public void AddCrossLine(Point3d center, double lx, double ly, double angle, string layer)
+        {
+            Vector3d u = Vector3d.XAxis.RotateBy(angle, Vector3d.ZAxis);
+            Vector3d v = u.RotateBy(Math.PI * 0.5, Vector3d.ZAxis);
+            AddLine(center - u * (lx * 0.5), center + u * (lx * 0.5), layer);
+            AddLine(center - v * (ly * 0.5), center + v * (ly * 0.5), layer);
+        }
+
+        public void AddCircleWithCL(Point3d center, double d, double angle, string layer)
+        {
+            AddCircleWithCL(center, d, angle, layer, true);
+        }
+
+        /// <summary>
+        /// 立柱: 轴线从top到bottom, 宽width, 轴线画中心线
+        /// </summary>
+        public void AddColumn(Point3d top, Point3d bottom, double width, string layer)
+        {
+            Vector3d u = top.GetVectorTo(bottom).GetNormal();
+            Vector3d n = u.RotateBy(Math.PI * 0.5, Vector3d.ZAxis) * (width * 0.5);
+            AddLine(top + n, bottom + n, layer);
+            AddLine(top - n, bottom - n, layer);
+            AddLine(top - u * style.DimOffset, bottom + u * style.DimOffset, CommonLayer.cenlayer);
+        }
+
+        public void AddEllipse(Point3d center, Vector3d majorAxis, double radiusRatio, string layer)
+        {
+            Ellipse e = new Ellipse();
+            e.Set(center, Vector3d.ZAxis, majorAxis, radiusRatio, 0, Math.PI * 2);
+            Add(e, layer);
+        }
+
+        /// <summary>
+        /// 地面线符号: 短横线下方三条斜短线
+        /// </summary>
+        public void AddGroundGraph(Point3d pt)
+        {
+            double s = style.BlockScale;
+            AddLine(pt - Vector3d.XAxis * (3 * s), pt + Vector3d.XAxis * (3 * s), CommonLayer.dimlayer);
+            for (int i = -1; i <= 1; i++)
+                AddLine(pt + Vector3d.XAxis * (i * 2 * s), pt + new Vector3d(i * 2 * s - s, -s, 0), CommonLayer.dimlayer);
+        }
+
+        /// <summary>
+        /// 竖曲线: 桩号mile1到mile2之间的设计高程线, p1、p2为两端在图上的点, 高程与桩号同一比例
+        /// </summary>
+        public void AddSQXCurve(CalveFen.GeoObject.CircleCurveF curve, double mile1, double mile2, Point3d p1, Point3d p2)
+        {
+            double k = (p2.X - p1.X) / (mile2 - mile1);
+            double level1 = curve.GetCoordY(mile1);
+            List<Point3d> pts = new List<Point3d>();
+            for (int i = 0; i <= 50; i++)
+            {
+                double m = mile1 + (mile2 - mile1) * i / 50;
+                pts.Add(new Point3d(p1.X + (m - mile1) * k, p1.Y + (curve.GetCoordY(m) - level1) * k, 0));
+            }
+            AddPolyline(pts, CommonLayer.gz1layer);
+        }
         #endregion
 
         #region 文字
@@ -325,6 +438,105 @@ namespace GARMERIO
             AddMileStonePlan(pt, Vector3d.XAxis);
         }
 
+
+        public void AddText(Point3d pt, string text, bool center)
+        {
+            AddText(pt, text, style.RealTextHeigth, 0, CommonLayer.dimlayer, center);
+        }
+
+        public void AddText(Point3d pt, string text, string layer, bool center)
+        {
+            AddText(pt, text, style.RealTextHeigth, 0, layer, center);
+        }
+
+        public void AddText(Point3d pt, string text, double height, string layer, bool center)
+        {
+            AddText(pt, text, height, 0, layer, center);
+        }
+
+        public void AddTextDim(Point3d pt, string text)
+        {
+            AddTextDim(pt, text, 1);
+        }
+
+        /// <summary>
+        /// 标高符号: 尖端在pt的倒三角, 上方横线上写文字; toLeft为真时横线向左
+        /// </summary>
+        public void AddLevel(Point3d pt, string text, bool toLeft)
+        {
+            double s = style.RealTextHeigth;
+            int dir = toLeft ? -1 : 1;
+            Point3d top = pt + Vector3d.YAxis * s;
+            AddPolyline(new List<Point3d> { pt, top - Vector3d.XAxis * s, top + Vector3d.XAxis * s }, CommonLayer.dimlayer);
+            ((Polyline)GetLastEntity()).Closed = true;
+            double len = s * 0.7 * text.Length + s;
+            AddLine(top, top + Vector3d.XAxis * (dir * len), CommonLayer.dimlayer);
+            Add(NewText(top + Vector3d.XAxis * (dir * len * 0.5) + Vector3d.YAxis * (0.5 * style.DimOffset), text, s, 0,
+                TextHorizontalMode.TextCenter, TextVerticalMode.TextBottom), CommonLayer.dimlayer);
+        }
+
+        public void AddLevel(Point3d pt, string text)
+        {
+            AddLevel(pt, text, false);
+        }
+
+        public void AddLevel(Point3d pt, double level)
+        {
+            AddLevel(pt, level.ToString("0.000"), false);
+        }
+
+        /// <summary>
+        /// 桩号线: p1到p2的线, 文字沿线写在p2端
+        /// </summary>
+        public void AddMileStone(Point3d p1, Point3d p2, string text)
+        {
+            AddLine(p1, p2, CommonLayer.dimlayer);
+            Vector3d u = p1.GetVectorTo(p2).GetNormal();
+            Add(NewText(p2 + u * style.DimOffset, text, style.RealTextHeigth, Math.Atan2(u.Y, u.X), TextHorizontalMode.TextLeft, TextVerticalMode.TextVerticalMid), CommonLayer.dimlayer);
+        }
+
+        /// <summary>
+        /// 坡度: 向左的箭头, 上方写坡度文字
+        /// </summary>
+        public void AddSlopToLeft(Point3d pt, string text, int dir)
+        {
+            double len = style.RealTextHeigth * 0.7 * text.Length + 2 * style.DimOffset;
+            AddLine(pt, pt - Vector3d.XAxis * len, CommonLayer.dimlayer);
+            AddArrow(pt - Vector3d.XAxis * len, -Vector3d.XAxis);
+            Add(NewText(pt - Vector3d.XAxis * (len * 0.5) + Vector3d.YAxis * (0.5 * style.DimOffset), text, style.RealTextHeigth, 0,
+                TextHorizontalMode.TextCenter, TextVerticalMode.TextBottom), CommonLayer.dimlayer);
+        }
+
+        /// <summary>
+        /// 桩的说明: 根数、直径和名称, 写在桩底下方
+        /// </summary>
+        public void AddDimPileText(double D, string name, Point3d start, List<double> dists, double drawL)
+        {
+            Point3d pt = start - Vector3d.YAxis * (drawL + style.DimFirstLayer);
+            Add(NewText(pt, string.Format("{0}-%%c{1}{2}", dists.Count + 1, D, name), style.RealTextHeigth, 0,
+                TextHorizontalMode.TextLeft, TextVerticalMode.TextTop), CommonLayer.dimlayer);
+        }
+
+        /// <summary>
+        /// 分层说明: 从pt向上的引线, 按heights逐层在横线上写文字
+        /// </summary>
+        public void AddFlagText(Point3d pt, double[] heights, string[] texts)
+        {
+            double y = 0;
+            for (int i = 0; i < texts.Length; i++)
+                y += heights[i];
+            Point3d top = pt + Vector3d.YAxis * y;
+            AddLine(pt - Vector3d.YAxis * style.DimFirstLayer, top, CommonLayer.dimlayer);
+            y = 0;
+            for (int i = 0; i < texts.Length; i++)
+            {
+                Point3d p = pt - Vector3d.YAxis * (style.DimFirstLayer + i * style.RealTextHeigth * 1.5);
+                double len = style.RealTextHeigth * 0.7 * texts[i].Length;
+                AddLine(p, p + Vector3d.XAxis * len, CommonLayer.dimlayer);
+                Add(NewText(p + Vector3d.YAxis * (0.3 * style.DimOffset), texts[i], style.RealTextHeigth, 0, TextHorizontalMode.TextLeft, TextVerticalMode.TextBottom), CommonLayer.dimlayer);
+            }
+        }
+
         public void AddTextDim(Point3d pt, string text, int dir)
         {
             AddTextDim(pt, text, dir, style.DimFirstLayer);
@@ -403,6 +615,100 @@ namespace GARMERIO
             double s0 = start.GetAsVector().DotProduct(dir);
             for (int i = 1; i < positions.Count; i++)
                 AddDim(start + dir * (positions[i - 1] - s0), start + dir * (positions[i] - s0), start + n * offset, Math.Atan2(dir.Y, dir.X), "");
+        }
+
+
+        public void AddDimAligned(Point3d p1, Point3d p2, double offset, double oblique)
+        {
+            AddDimRotated(p1, p2, offset, oblique);
+        }
+
+        public void AddDimAligned(Point3d p1, Point3d p2, double offset, double oblique, string text)
+        {
+            AddDimRotated(p1, p2, offset, oblique, text);
+        }
+
+        public void AddDimRotated(Point3d p1, Point3d p2, double offset, double oblique, string text)
+        {
+            AddDimRotated(p1, p2, offset, oblique);
+            ((Dimension)GetLastEntity()).DimensionText = text ?? "";
+        }
+
+        /// <summary>
+        /// 水平尺寸, 尺寸线在p1上方offset处
+        /// </summary>
+        public void AddDimRotatedHori(Point3d p1, Point3d p2, double offset, double oblique, string text)
+        {
+            AddDim(p1, p2, p1 + Vector3d.YAxis * offset, 0, text ?? "");
+            ((RotatedDimension)GetLastEntity()).Oblique = oblique;
+        }
+
+        /// <summary>
+        /// 竖向尺寸, 尺寸线在p1右侧offset处
+        /// </summary>
+        public void AddDimRotatedVerti(Point3d p1, Point3d p2, double offset, double oblique, string text)
+        {
+            AddDim(p1, p2, p1 + Vector3d.XAxis * offset, Math.PI * 0.5, text ?? "");
+            ((RotatedDimension)GetLastEntity()).Oblique = oblique;
+        }
+
+        public void AddDimRotatedVerti(Point3d p1, Point3d p2, double offset, double oblique)
+        {
+            AddDimRotatedVerti(p1, p2, offset, oblique, "");
+        }
+
+        /// <summary>
+        /// p1到p2的尺寸, 尺寸线过p3, 尺寸界线倾斜oblique, 文字为空时显示测量值; p4为文字处的引线点
+        /// </summary>
+        public void AddDimension(Point3d p1, Point3d p2, Point3d p3, Point3d p4, string text, double oblique, string layer)
+        {
+            Vector3d v = p1.GetVectorTo(p2);
+            AddDim(p1, p2, p3, Math.Atan2(v.Y, v.X), text);
+            ((RotatedDimension)GetLastEntity()).Oblique = oblique;
+            GetLastEntity().Layer = layer;
+            AddLine(p3, p4, layer);
+        }
+
+        /// <summary>
+        /// 直径标注: 沿angle方向过圆心
+        /// </summary>
+        public void AddDimCircle(Point3d center, double D, double angle)
+        {
+            Vector3d u = Vector3d.XAxis.RotateBy(angle, Vector3d.ZAxis) * (D * 0.5);
+            AddDim(center - u, center + u, center, angle, "%%c<>");
+        }
+
+        public void AddDimContinueHori(Point3d start, double offset, List<double> dists)
+        {
+            AddDimContinueHori(start, offset, dists.ToArray());
+        }
+
+        /// <summary>
+        /// 同AddDimContinueHori, 尺寸界线倾斜oblique
+        /// </summary>
+        public void AddDimContinueHori(Point3d start, double offset, List<double> dists, double oblique)
+        {
+            int first = result.Count;
+            AddDimContinueHori(start, offset, dists.ToArray());
+            SetOblique(first, oblique);
+        }
+
+        public void AddDimContinueVertiDU(Point3d start, double offset, List<double> dists, double oblique)
+        {
+            int first = result.Count;
+            AddDimContinueVertiDU(start, offset, dists.ToArray());
+            SetOblique(first, oblique);
+        }
+
+        private void SetOblique(int first, double oblique)
+        {
+            for (int i = first; i < result.Count; i++)
+                ((RotatedDimension)result[i]).Oblique = oblique;
+        }
+
+        public void AddDimToPointsVerti(Point3d pos, double offset, params Point3d[] points)
+        {
+            AddDimToPointsVerti(pos, offset, new List<Point3d>(points));
         }
 
         /// <summary>

@@ -50,6 +50,19 @@ namespace TX_IllustratorNet
             return db;
         }
 
+        /// <summary>
+        /// 绘出全部图形后求其范围
+        /// </summary>
+        public Rectangle GetBoundingBoxSlow()
+        {
+            DatabaseToAcad db = new DatabaseToAcad(DimScale);
+            Draw(db);
+            Extents3d ext = new Extents3d();
+            foreach (Entity ent in db.result)
+                ext.AddExtents(ent.GeometricExtents);
+            return new Rectangle { LeftDown = ext.MinPoint, RightTop = ext.MaxPoint };
+        }
+
         public object Clone()
         {
             return this.MemberwiseClone();

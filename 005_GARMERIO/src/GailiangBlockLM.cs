@@ -3,7 +3,6 @@ using Autodesk.AutoCAD.Geometry;
 using System;
 using System.Collections.Generic;
 using CalveFen;
-using MTCommand;
 //盖梁绘图块类
 //用BaseBlock,因为绘立面图和平面图方法一样
 namespace GARMERIO

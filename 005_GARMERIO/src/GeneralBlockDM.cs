@@ -147,7 +147,7 @@ namespace GARMERIO
                 }
                 // The pier title position is worked out from the abutment's cap, column and pile
                 // sizes, not from any pier, so it only lines up when those sizes agree.
-                double yDistAdd = this.curAbutment.QtType == PillarPierQTtype.圆柱 ? 0 : curAbutment.tsH + curAbutment.ctH;
+                double yDistAdd = this.curAbutment.QtType == AbutmentData.QTType.ZhuangZhu ? 0 : curAbutment.tsH + curAbutment.ctH;
                 block.AddTitle(new Point3d(0, -beamH - curAbutment.tmH - yDistAdd - curAbutment.pile.PileDrawL - block.style.DimSecondLayer, 0), "桥墩断面(" + PillarName+")");
             }
             else
@@ -172,7 +172,7 @@ namespace GARMERIO
                 dne.SetManagedObject(ablm);
                 dne.Position = new Point3d(0, -deck.PaveHsum - beamH - 42, 0);
                 block.AddEntity(dne);                              
-                double yDistAdd = this.curAbutment.QtType == PillarPierQTtype.圆柱 ? 0 : curAbutment.tsH + curAbutment.ctH;
+                double yDistAdd = this.curAbutment.QtType == AbutmentData.QTType.ZhuangZhu ? 0 : curAbutment.tsH + curAbutment.ctH;
                 block.AddTitle(new Point3d(0, -beamH - curAbutment.tmH - yDistAdd - curAbutment.pile.PileDrawL - block.style.DimSecondLayer, 0), "桥台断面");                      
             }
         }

@@ -4,7 +4,6 @@ using System.Linq;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.DatabaseServices;
 using GARMERIO;
-using TX_Core;
 using Jalrimex;
 namespace GARMERIO
 {

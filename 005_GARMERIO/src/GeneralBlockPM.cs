@@ -363,7 +363,7 @@ bt[blockName], OpenMode.ForWrite);
                             left.OffsetToRoad = offset;
                             left.SetGaiLinagRoateAngle(drawPillar.dataPillars[i].pillarRotate);
                             //台身前的盖梁选择,如果允许采用定义的模块，走定义模块
-                            PillarBlocks leftPillar = left.pillarUpSidetype == PillarUpSidetype.gailiangUp && this.IsDrawPMGL ? left.GetBlockPillarUp() : left.GetBlockBaseUp();
+                            PillarBlocks leftPillar = left.pillarUpSidetype == PillarData.PillarUpType.GaiLiang && this.IsDrawPMGL ? left.GetBlockPillarUp() : left.GetBlockBaseUp();
                             leftPillar.DrawScale = 1;
                             leftPillar.DimScale = this.DimScale;
                             leftPillar.IsDrawScaleWithDim = true;
@@ -371,7 +371,7 @@ bt[blockName], OpenMode.ForWrite);
                             DatabaseToAcad leftEtPM = leftPillar.GetTransformDatabase();
                             //中间桥墩移动
                             Point3d leftLocation = new Point3d();
-                            if (left.pillarUpSidetype == PillarUpSidetype.gailiangUp && drawPillar.IsDrawPMGL)
+                            if (left.pillarUpSidetype == PillarData.PillarUpType.GaiLiang && drawPillar.IsDrawPMGL)
                             {
                                 // The offset is in metres: it is scaled by dScale and stretched by
                                 // 1/cos of the skew, as for the block placement.

@@ -527,7 +527,7 @@ namespace GARMERIO
             {
                 throw new Exception("未找到上部结构类型：" + dataPillars[index].beamArrangName);
             }
-            if (lmB.beamType == BeamBase.BeamType.KXB || lmB.beamType == BeamBase.BeamType.JTKXB)
+            if (lmB.beamType == BeamBase.BeamType.ShangHaiKXB || lmB.beamType == BeamBase.BeamType.JTKXB)
             {
                 return "空心板";
             }
@@ -726,7 +726,7 @@ namespace GARMERIO
                 }
             }
             List<string> st = new List<string>();
-            Array2.Resize<string>(ref st, 13);
+            Array2.Resize(ref st, 13);
 
             st[0] = "墩(台)号";
             st[1] = "里程桩号(m)";

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 using System.Windows.Forms;
 
-using GARMERIO.BaseEntitys;
-using GARMERIO.BaseEntitys.PaintSys;
-using GARMERIO.BaseEntitys.CAD;
 
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;

@@ -780,7 +780,7 @@ namespace GARMERIO
             layout.AutoLayoutBlock_TwoRow();
             layout.MovePaperToPoint(framePoint);
         }
-        internal void DrawTable(DatabaseToAcad block, Curve roadPCurve, CalveFen.GeoObject.CircleCurve roadVCurve, GeneralData general)
+        internal void DrawTable(DatabaseToAcad block, Curve roadPCurve, CalveFen.GeoObject.CircleCurveF roadVCurve, GeneralData general)
         {
             if (pillarUpSidetype == PillarUpType.GaiLiang)
             {

@@ -12,7 +12,7 @@ namespace GARMERIO
 		public double startMile;
 		public double endMile;
 		public Point3d dimY = new Point3d();
-		internal CircleCurve curve=new CircleCurve();
+		internal CircleCurveF curve=new CircleCurveF();
 		public RouteSQX()
 			: base()
 		{

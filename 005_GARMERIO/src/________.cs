@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using RALREVAN_Plugin;
 using CalveFen;
-using RALREVAN_Option;
-using RALREVAN_WPF;
 using System.Windows;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.ApplicationServices;

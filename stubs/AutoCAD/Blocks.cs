@@ -33,6 +33,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Point3d Position { get; set; }
         public ObjectId BlockTableRecord { get; }
         public Scale3d ScaleFactors { get; set; } = new Scale3d(1);
+        public double Rotation { get; set; }
         public override void TransformBy(Matrix3d transform) { Position = Position.TransformBy(transform); }
         protected internal override string DxfName => "INSERT";
     }

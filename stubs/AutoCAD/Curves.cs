@@ -127,6 +127,33 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override void ReverseCurve() { UnitDir = -UnitDir; }
     }
 
+    /// <summary>A counterclockwise arc from StartAngle to EndAngle (radians) about Center.</summary>
+    public class Arc : Curve
+    {
+        public Arc() { }
+        public Arc(Point3d center, double radius, double startAngle, double endAngle) { Center = center; Radius = radius; StartAngle = startAngle; EndAngle = endAngle; }
+        public Point3d Center { get; set; }
+        public double Radius { get; set; }
+        public double StartAngle { get; set; }
+        public double EndAngle { get; set; }
+        private double Sweep { get { double s = EndAngle - StartAngle; while (s <= 0) s += 2 * Math.PI; while (s > 2 * Math.PI) s -= 2 * Math.PI; return s; } }
+        public double Length => Radius * Sweep;
+        public override Point3d StartPoint { get => Center + new Vector3d(Math.Cos(StartAngle), Math.Sin(StartAngle), 0) * Radius; set { } }
+        public override Point3d EndPoint { get => Center + new Vector3d(Math.Cos(EndAngle), Math.Sin(EndAngle), 0) * Radius; set { } }
+        internal override List<Seg> Segs() => new List<Seg> { new Seg(StartPoint, EndPoint, Math.Tan(Sweep / 4)) };
+        public override void TransformBy(Matrix3d transform)
+        {
+            Point3d s = StartPoint.TransformBy(transform), e = EndPoint.TransformBy(transform);
+            bool mirror = transform.PlaneScale < 0;
+            Center = Center.TransformBy(transform);
+            Radius *= Math.Abs(transform.PlaneScale);
+            if (mirror) { Point3d t = s; s = e; e = t; }
+            StartAngle = Math.Atan2(s.Y - Center.Y, s.X - Center.X);
+            EndAngle = Math.Atan2(e.Y - Center.Y, e.X - Center.X);
+        }
+        public override void ReverseCurve() => throw new NotSupportedException("an arc always runs counterclockwise");
+    }
+
     public abstract partial class Curve
     {
         internal abstract List<Seg> Segs();

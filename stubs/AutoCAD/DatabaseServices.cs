@@ -59,6 +59,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public string Layer { get; set; } = "0";
         public Colors.Color Color { get; set; } = new Colors.Color();
         public ObjectId LinetypeId { get; set; }
+        public LineWeight LineWeight { get; set; } = LineWeight.ByLayer;
         public Plane GetPlane() => new Plane();
         public void SetDatabaseDefaults() { }
         public abstract void TransformBy(Matrix3d transform);

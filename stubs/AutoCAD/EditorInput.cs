@@ -26,6 +26,12 @@ namespace Autodesk.AutoCAD.EditorInput
         public Point3d Value { get; }
     }
 
+    public sealed class PromptPointOptions
+    {
+        public PromptPointOptions(string message) { Message = message; }
+        public string Message { get; }
+    }
+
     public sealed class PromptSelectionOptions
     {
         public string MessageForAdding { get; set; } = "Select objects";
@@ -109,6 +115,8 @@ namespace Autodesk.AutoCAD.EditorInput
             }
             return new PromptSelectionResult(ids.Count == 0 ? PromptStatus.Error : PromptStatus.OK, new IdSelectionSet(ids.ToArray()));
         }
+
+        public PromptPointResult GetPoint(PromptPointOptions options) => GetPoint(options.Message);
 
         /// <summary>A point typed as x,y[,z].</summary>
         public PromptPointResult GetPoint(string message)

@@ -9,9 +9,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public enum TextHorizontalMode { TextLeft = 0, TextCenter = 1, TextRight = 2, TextAlign = 3, TextMid = 4, TextFit = 5 }
     public enum TextVerticalMode { TextBase = 0, TextBottom = 1, TextVerticalMid = 2, TextTop = 3 }
 
+    public enum LineWeight { ByLayer = -1, LineWeight030 = 30 }
+
     /// <summary>A lightweight polyline in the XY plane; a vertex's bulge shapes the segment after it.</summary>
     public class Polyline : Curve
     {
+        public Polyline() { }
+        public Polyline(int vertices) { }
         private readonly List<Point2d> points = new List<Point2d>();
         private readonly List<double> bulges = new List<double>();
         private readonly List<double[]> widths = new List<double[]>();

@@ -88,6 +88,13 @@ namespace Autodesk.AutoCAD.Geometry
             var r = new Matrix3d(new double[] { x.X, y.X, z.X, 0, x.Y, y.Y, z.Y, 0, x.Z, y.Z, z.Z, 0, 0, 0, 0, 1 });
             return Displacement(center.GetAsVector()) * r * Displacement(-center.GetAsVector());
         }
+        /// <summary>Reflects about the line.</summary>
+        public static Matrix3d Mirroring(Line3d line)
+        {
+            Vector3d d = line.Direction.GetNormal();
+            var r = new Matrix3d(new double[] { 2 * d.X * d.X - 1, 2 * d.X * d.Y, 0, 0, 2 * d.X * d.Y, 2 * d.Y * d.Y - 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 });
+            return Displacement(line.PointOnLine.GetAsVector()) * r * Displacement(-line.PointOnLine.GetAsVector());
+        }
         public static Matrix3d Scaling(double scaleAll, Point3d center)
         {
             var r = new Matrix3d(new double[] { scaleAll, 0, 0, 0, 0, scaleAll, 0, 0, 0, 0, scaleAll, 0, 0, 0, 0, 1 });
@@ -118,6 +125,13 @@ namespace Autodesk.AutoCAD.Geometry
         }
     }
 
+    public class Line3d
+    {
+        public Line3d(Point3d point1, Point3d point2) { PointOnLine = point1; Direction = point1.GetVectorTo(point2); }
+        public Point3d PointOnLine { get; }
+        public Vector3d Direction { get; }
+    }
+
     /// <summary>The XY plane, the only one the drawings use.</summary>
     public class Plane
     {
@@ -131,6 +145,19 @@ namespace Autodesk.AutoCAD.Geometry
         public double Y { get; }
         public double GetDistanceTo(Point2d p) => Math.Sqrt((p.X - X) * (p.X - X) + (p.Y - Y) * (p.Y - Y));
         public override string ToString() => $"({X},{Y})";
+    }
+
+    public struct Vector2d
+    {
+        public Vector2d(double x, double y) { X = x; Y = y; }
+        public double X { get; }
+        public double Y { get; }
+        public static Vector2d YAxis => new Vector2d(0, 1);
+        public double GetAngleTo(Vector2d vector)
+        {
+            double d = Math.Sqrt((X * X + Y * Y) * (vector.X * vector.X + vector.Y * vector.Y));
+            return d == 0 ? 0 : Math.Acos(Math.Max(-1, Math.Min(1, (X * vector.X + Y * vector.Y) / d)));
+        }
     }
 
     public class Point3dCollection : IEnumerable

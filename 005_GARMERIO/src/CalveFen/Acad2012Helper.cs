@@ -335,5 +335,112 @@ namespace CalveFen
             return d1 <= d2 ? mid : ReverseCurve(mid);
         }
         #endregion
+
+        /// <summary>
+        /// 桥面横坡上距中线x处的点: 左侧按itl, 右侧按itr下降
+        /// </summary>
+        public static Point3d GetSlopPoint(double x, double itl, double itr)
+        {
+            return new Point3d(x, x > 0 ? -x * itr : -Math.Abs(x) * itl, 0);
+        }
+
+        public static List<double> DoubleListMutilBy(List<double> list, double factor)
+        {
+            return list.Select(v => v * factor).ToList();
+        }
+
+        public static Curve CloneCurve(Curve curve)
+        {
+            return (Curve)curve.Clone();
+        }
+
+        /// <summary>
+        /// 曲线从起点到pt的部分
+        /// </summary>
+        public static Curve TrimCurveGetFront(Curve curve, Point3d pt)
+        {
+            return TrimCurveGetMid(curve, curve.StartPoint, pt);
+        }
+
+        /// <summary>
+        /// p1到p2、半径R的圆弧; left为真时逆时针, 否则顺时针
+        /// </summary>
+        public static Polyline GetArc2PR(Point3d p1, Point3d p2, double R, bool left)
+        {
+            double sweep = 2 * Math.Asin(Math.Min(1, p1.DistanceTo(p2) / (2 * R)));
+            return GetArc2PBudge(p1, p2, Math.Tan(sweep / 4), left);
+        }
+
+        /// <summary>
+        /// p1到p2、凸度bulge的圆弧; left为假时反向
+        /// </summary>
+        public static Polyline GetArc2PBudge(Point3d p1, Point3d p2, double bulge, bool left)
+        {
+            Polyline pl = new Polyline();
+            pl.AddVertexAt(0, new Point2d(p1.X, p1.Y), left ? bulge : -bulge, 0, 0);
+            pl.AddVertexAt(1, new Point2d(p2.X, p2.Y), 0, 0, 0);
+            return pl;
+        }
+
+        public static Polyline ExtendCurve(Polyline pl, double len)
+        {
+            return (Polyline)ExtendCurve((Curve)pl, len);
+        }
+
+        #region 表格
+        public static Table CreateTable(int rows, int cols)
+        {
+            Table tb = new Table();
+            tb.SetSize(rows, cols);
+            return tb;
+        }
+
+        /// <summary>
+        /// 首行为表头的表格
+        /// </summary>
+        public static Table CreateTable(int rows, string[] headers)
+        {
+            Table tb = CreateTable(rows, headers.Length);
+            SetTableRows(tb, 0, headers);
+            return tb;
+        }
+
+        public static void SetTableRows(Table tb, int row, string[] values)
+        {
+            for (int i = 0; i < values.Length; i++)
+                tb.Cells[row, i].TextString = values[i];
+        }
+
+        /// <summary>
+        /// 行高rowH、列宽colW(图纸毫米)乘以比例, 字高取行高的0.4
+        /// </summary>
+        public static void FormatTable(Table tb, double rowH, double colW, double scale)
+        {
+            for (int i = 0; i < tb.NumRows; i++)
+            {
+                tb.SetRowHeight(i, rowH * scale);
+                for (int j = 0; j < tb.NumColumns; j++)
+                    FormatTableCell(tb, i, j, scale);
+            }
+            for (int j = 0; j < tb.NumColumns; j++)
+                tb.SetColumnWidth(j, colW * scale);
+        }
+
+        public static void FormatTableCell(Table tb, int row, int col, double scale)
+        {
+            tb.Cells[row, col].TextHeight = GARMERIO.CommonSimbel.tableRowHeight * 0.4 * scale;
+        }
+
+        /// <summary>
+        /// 表名写在表格上方居中
+        /// </summary>
+        public static void AddTableTitle(GARMERIO.DatabaseToAcad block, Table tb, string title)
+        {
+            double w = 0;
+            for (int j = 0; j < tb.NumColumns; j++)
+                w += tb.Columns[j].Width;
+            block.AddTitle(tb.Position + new Vector3d(w * 0.5, block.style.DimFirstLayer, 0), title);
+        }
+        #endregion
     }
 }

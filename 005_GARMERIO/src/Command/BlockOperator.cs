@@ -23,15 +23,23 @@ namespace GARMERIO.Command
                 {
                     DotNetEntity dnet = trans.GetObject(id, OpenMode.ForWrite) as DotNetEntity;
                     if (dnet == null) continue;
-                    BaseBlock block = (BaseBlock)dnet.ManagedObject;
-                    DatabaseToAcad block2 = new DatabaseToAcad(block.DimScale);
-                    block.Draw(block2);
-                    block2.MoveBlock(dnet.Position.GetAsVector());
-                    block2.AddToAutoCAD(trans, btr);
-                    dnet.Erase();
+                    Explode(dnet, trans, btr);
                 }
                 trans.Commit();
             }
+        }
+
+        /// <summary>
+        /// 把DotNetEntity的块在其Position处绘入btr, 并删除DotNetEntity
+        /// </summary>
+        internal static void Explode(DotNetEntity dnet, Transaction trans, BlockTableRecord btr)
+        {
+            BaseBlock block = (BaseBlock)dnet.ManagedObject;
+            DatabaseToAcad block2 = new DatabaseToAcad(block.DimScale);
+            block.Draw(block2);
+            block2.MoveBlock(dnet.Position.GetAsVector());
+            block2.AddToAutoCAD(trans, btr);
+            dnet.Erase();
         }
     }
 }

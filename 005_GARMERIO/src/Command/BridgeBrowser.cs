@@ -26,6 +26,7 @@ namespace GARMERIO.Command
             cross.Name = "横梁";
             Add(cross, () => CrossBeamCommand.DrawCrossBeamMethod(cross));
             Add(new KXBData(), null);
+            Add(new PillarData(), null);
             BeamBoxBlock box = new BeamBoxBlock();
             blocks.Add("箱梁T梁布置图", box);
             draws[box] = () => BeamBoxCommand.DrawBeamBoxBBTMethod(box);

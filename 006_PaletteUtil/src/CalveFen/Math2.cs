@@ -101,6 +101,20 @@ namespace CalveFen
         /// 求较小值
         /// </summary>
         /// <returns></returns>
+        public static double min(List<double> arr)
+        {
+            if (arr.Count == 0)
+            {
+                throw new Exception("个数必须大于0");
+            }
+            double rtn = arr[0];
+            foreach (double v in arr)
+            {
+                rtn = Math.Min(rtn, v);
+            }
+            return rtn;
+        }
+
         public static float min(List<float> arr)
         {
             // An empty list throws a plain Exception, not an ArgumentException, so callers must

@@ -24,5 +24,10 @@ namespace GARMERIO
         /// </summary>
         public static string FrameFile = "A3Frame.dxf";
         public static string FrameBlock = "A3Frame";
+
+        /// <summary>
+        /// 表格行高(图纸毫米)
+        /// </summary>
+        public static double tableRowHeight = 8;
     }
 }

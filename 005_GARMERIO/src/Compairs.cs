@@ -61,4 +61,13 @@ namespace GARMERIO
             return new CompairPoint3dY().Compare(c1.StartPoint, c2.StartPoint);
         }
     }
+
+    // 直线按起点X从小到大排序
+    internal class CompairLineStartX : Comparer<Line>
+    {
+        public override int Compare(Line l1, Line l2)
+        {
+            return new CompairPoint3dX().Compare(l1.StartPoint, l2.StartPoint);
+        }
+    }
 }

@@ -6,19 +6,18 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.EditorInput;
-using Autodesk.AutoCAD.Windows;
 using Autodesk.AutoCAD.Runtime;
 
 using System.Windows.Forms;
 using Jalrimex;
 using CalveFen;
 using GARMERIO.Command;
-using TX_Option;
 using Application = Autodesk.AutoCAD.ApplicationServices.Application;
 namespace GARMERIO
 {
   class ContinueBeamCommand
     {
+#if TENDON
         /// <summary>
         /// The command takes a parameter, so AutoCAD's command line cannot supply it; the method is
         /// reached by direct calls that pass the tendon data.
@@ -32,6 +31,7 @@ namespace GARMERIO
             cbTendonInitFrom tdTest = new cbTendonInitFrom();
             Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(tdTest);
         }
+#endif
         /// <summary>
         /// Draws the general layout, the plans and the sections of the beam structure into model
         /// space at a picked point.
@@ -133,6 +133,7 @@ namespace GARMERIO
 
            
         }
+#if TENDON
         /// <summary>
         /// Draws the tendon layout. When isBreviate is true, only the plan and frame sheet is
         /// drawn; the detail sheet and the tendon sections are skipped.
@@ -217,6 +218,7 @@ namespace GARMERIO
             irldoclockk.Dispose();
 
         }
+#endif
         
         /// <summary>
         /// Draws beam sections at the given stations, stacked downward from the picked point.
@@ -277,6 +279,7 @@ namespace GARMERIO
             irldoclockk.Dispose();
 
         }
+#if TENDON
         /// <summary>
         /// Draws tendon sections at the given stations; same stacking and naming as the structure
         /// sections.
@@ -462,5 +465,6 @@ namespace GARMERIO
             }
             irldoclockk.Dispose();
         }
+#endif
     }
 }

@@ -1,4 +1,3 @@
-using AcadAssist = CalveFen.Acad2012Helper;
     namespace GARMERIO
     {
         /// <summary>

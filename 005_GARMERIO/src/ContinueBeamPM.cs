@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
-using System.Windows;
-using System.Windows.Controls;
-using AcadTest.Util;
-using AcadTest.Math;
 using Autodesk.AutoCAD.Runtime;
 
 namespace GARMERIO

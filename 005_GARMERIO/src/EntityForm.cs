@@ -59,8 +59,8 @@ namespace GARMERIO
                 return new CheckBox { Checked = (bool)value };
             if (f.FieldType == typeof(double) || f.FieldType == typeof(float) || f.FieldType == typeof(int) || f.FieldType == typeof(string))
                 return new TextBox { Text = Convert.ToString(value), Width = 200 };
-            if (f.FieldType == typeof(List<double>))
-                return new TextBox { Text = ParseString.CombineToString((List<double>)value), Width = 200 };
+            if (f.FieldType == typeof(List<double>) || f.FieldType == typeof(double[]))
+                return new TextBox { Text = ParseString.CombineToString((System.Collections.IEnumerable)value), Width = 200 };
             return null;
         }
 
@@ -141,6 +141,8 @@ namespace GARMERIO
                     f.SetValue(target, cb.Checked);
                 else if (f.FieldType == typeof(List<double>))
                     f.SetValue(target, ParseString.ParaseToDouble(pair.Value.Text));
+                else if (f.FieldType == typeof(double[]))
+                    f.SetValue(target, ParseString.ParaseToDouble(pair.Value.Text).ToArray());
                 else
                     f.SetValue(target, Convert.ChangeType(pair.Value.Text, f.FieldType));
             }

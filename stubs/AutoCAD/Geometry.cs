@@ -74,7 +74,7 @@ namespace Autodesk.AutoCAD.Geometry
     }
 
     /// <summary>A 4 x 4 affine transform, row-major, applied to column vectors.</summary>
-    public struct Matrix3d
+    public partial struct Matrix3d
     {
         private readonly double[] m;
         private Matrix3d(double[] m) { this.m = m; }

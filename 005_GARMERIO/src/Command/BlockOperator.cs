@@ -33,5 +33,13 @@ namespace GARMERIO.Command
                 trans.Commit();
             }
         }
+
+        /// <summary>
+        /// 同AutoExplodeNetEntities: 分解模型空间中所有的DotNetEntity
+        /// </summary>
+        public static void AutoExplodeNetEntitiesWhatEver()
+        {
+            AutoExplodeNetEntities();
+        }
     }
 }

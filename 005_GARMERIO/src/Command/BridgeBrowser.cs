@@ -29,6 +29,7 @@ namespace GARMERIO.Command
             BeamBoxBlock box = new BeamBoxBlock();
             blocks.Add("箱梁T梁布置图", box);
             draws[box] = () => BeamBoxCommand.DrawBeamBoxBBTMethod(box);
+            Add(new ContinueBeamDataWrap(), null);
         }
 
         /// <summary>

@@ -41,5 +41,13 @@ namespace GARMERIO.Command
             block2.AddToAutoCAD(trans, btr);
             dnet.Erase();
         }
+
+        /// <summary>
+        /// 同AutoExplodeNetEntities: 分解模型空间中所有的DotNetEntity
+        /// </summary>
+        public static void AutoExplodeNetEntitiesWhatEver()
+        {
+            AutoExplodeNetEntities();
+        }
     }
 }

@@ -57,6 +57,13 @@ namespace GARMERIO
         {
             if (f.FieldType == typeof(bool))
                 return new CheckBox { Checked = (bool)value };
+            if (f.FieldType.IsEnum)
+            {
+                ComboBox combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
+                combo.Items.AddRange(Enum.GetNames(f.FieldType));
+                combo.SelectedItem = value.ToString();
+                return combo;
+            }
             if (f.FieldType == typeof(double) || f.FieldType == typeof(float) || f.FieldType == typeof(int) || f.FieldType == typeof(string))
                 return new TextBox { Text = Convert.ToString(value), Width = 200 };
             if (f.FieldType == typeof(List<double>) || f.FieldType == typeof(double[]))
@@ -139,6 +146,8 @@ namespace GARMERIO
                     continue;
                 if (pair.Value is CheckBox cb)
                     f.SetValue(target, cb.Checked);
+                else if (f.FieldType.IsEnum)
+                    f.SetValue(target, Enum.Parse(f.FieldType, pair.Value.Text));
                 else if (f.FieldType == typeof(List<double>))
                     f.SetValue(target, ParseString.ParaseToDouble(pair.Value.Text));
                 else if (f.FieldType == typeof(double[]))

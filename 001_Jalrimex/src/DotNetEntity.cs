@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
+using Autodesk.AutoCAD.GraphicsInterface;
 
 namespace Jalrimex
 {
@@ -26,5 +28,21 @@ namespace Jalrimex
         }
 
         protected override string DxfName => "TXDOTNETENTITYPROXY";
+
+        /// <summary>
+        /// 范围取管理对象所绘图形的范围
+        /// </summary>
+        protected override IEnumerable<Point3d> ExtentPoints()
+        {
+            WorldDraw wd = new WorldDraw();
+            ManagedObject.WorldDraw(wd);
+            if (wd.Geometry.Drawables.Count == 0)
+                yield break;
+            Extents3d ext = new Extents3d();
+            foreach (Entity e in wd.Geometry.Drawables)
+                ext.AddExtents(e.GeometricExtents);
+            yield return ext.MinPoint;
+            yield return ext.MaxPoint;
+        }
     }
 }

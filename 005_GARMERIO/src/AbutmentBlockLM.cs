@@ -124,80 +124,80 @@ namespace GARMERIO
             var drawPoints = new List<Point3d>();
             // The list must hold 18 points because indices 0 to 17 are assigned below.
             CalveFen.Array2.SetArray(drawPoints, 18);
-            drawPoints[0_0] = new Point3d(0, 0, 0);//坐标原始点
-            drawPoints[1_0] = new Point3d(0, -tmH, 0);
+            drawPoints[0] = new Point3d(0, 0, 0);//坐标原始点
+            drawPoints[1] = new Point3d(0, -tmH, 0);
             // Left pile cap corner, measured blockL1 in from the left end and following the drawn
             // slope itlx.
-            drawPoints[2_0] = new Point3d(drawPoints[0_0].X - (DL - blockL1), drawPoints[0_0].Y - (DL - blockL1) * itlx, 0);//1#桩帽左角
-            drawPoints[3_0] = new Point3d(drawPoints[0_0].X - DL, drawPoints[0_0].Y - DL * itlx, 0);//1#地梁左角
-            drawPoints[4_0] = new Point3d(drawPoints[2_0].X, drawPoints[2_0].Y + blockH, 0);//1#地梁右角
-            drawPoints[5_0] = new Point3d(drawPoints[4_0].X - blockL1, drawPoints[4_0].Y, 0);//1#地梁轮廓线最右角
+            drawPoints[2] = new Point3d(drawPoints[0].X - (DL - blockL1), drawPoints[0].Y - (DL - blockL1) * itlx, 0);//1#桩帽左角
+            drawPoints[3] = new Point3d(drawPoints[0].X - DL, drawPoints[0].Y - DL * itlx, 0);//1#地梁左角
+            drawPoints[4] = new Point3d(drawPoints[2].X, drawPoints[2].Y + blockH, 0);//1#地梁右角
+            drawPoints[5] = new Point3d(drawPoints[4].X - blockL1, drawPoints[4].Y, 0);//1#地梁轮廓线最右角
             // Right cap corner, measured blockL2 in from the right end. The two sides take
             // different block lengths.
-            drawPoints[6_0] = new Point3d(drawPoints[0_0].X + (DR - blockL2), drawPoints[0_0].Y - (DR - blockL2) * itrx, 0);//2#桩帽左角
-            drawPoints[7_0] = new Point3d(drawPoints[0_0].X + DR, drawPoints[0_0].Y - DR * itr, 0);//2#地梁左角
-            drawPoints[8_0] = new Point3d(drawPoints[6_0].X, drawPoints[6_0].Y + blockH, 0);//2#地梁右角
-            drawPoints[9_0] = new Point3d(drawPoints[8_0].X + blockL2, drawPoints[8_0].Y, 0);//2#地梁轮廓线最右角
-            drawPoints[10] = new Point3d(drawPoints[0_0].X - DL, drawPoints[0_0].Y - DL * itlx, 0);//桩帽支座左轮廓线
-            drawPoints[11] = new Point3d(drawPoints[0_0].X + DR, drawPoints[0_0].Y - DR * itrx, 0);//桩帽支座右轮廓线
-            drawPoints[12] = new Point3d(drawPoints[1_0].X - DL, drawPoints[1_0].Y - DL * itl2x, 0);//台背左边轮廓线
-            drawPoints[13] = new Point3d(drawPoints[1_0].X + DR, drawPoints[1_0].Y - DR * itr2x, 0);//台背右边轮廓线
+            drawPoints[6] = new Point3d(drawPoints[0].X + (DR - blockL2), drawPoints[0].Y - (DR - blockL2) * itrx, 0);//2#桩帽左角
+            drawPoints[7] = new Point3d(drawPoints[0].X + DR, drawPoints[0].Y - DR * itr, 0);//2#地梁左角
+            drawPoints[8] = new Point3d(drawPoints[6].X, drawPoints[6].Y + blockH, 0);//2#地梁右角
+            drawPoints[9] = new Point3d(drawPoints[8].X + blockL2, drawPoints[8].Y, 0);//2#地梁轮廓线最右角
+            drawPoints[10] = new Point3d(drawPoints[0].X - DL, drawPoints[0].Y - DL * itlx, 0);//桩帽支座左轮廓线
+            drawPoints[11] = new Point3d(drawPoints[0].X + DR, drawPoints[0].Y - DR * itrx, 0);//桩帽支座右轮廓线
+            drawPoints[12] = new Point3d(drawPoints[1].X - DL, drawPoints[1].Y - DL * itl2x, 0);//台背左边轮廓线
+            drawPoints[13] = new Point3d(drawPoints[1].X + DR, drawPoints[1].Y - DR * itr2x, 0);//台背右边轮廓线
             // The cushion sticks out cursionW beyond each lower end and sits at the level of the
             // origin lower line.
-            drawPoints[14] = new Point3d(drawPoints[12].X - cursionW, drawPoints[1_0].Y, 0);//桩帽左边顶面线
-            drawPoints[15] = new Point3d(drawPoints[13].X + cursionW, drawPoints[1_0].Y, 0);//桩帽右边顶面线
+            drawPoints[14] = new Point3d(drawPoints[12].X - cursionW, drawPoints[1].Y, 0);//桩帽左边顶面线
+            drawPoints[15] = new Point3d(drawPoints[13].X + cursionW, drawPoints[1].Y, 0);//桩帽右边顶面线
             drawPoints[16] = new Point3d(drawPoints[14].X, drawPoints[14].Y - cursionH, 0);//垫层左上角
             drawPoints[17] = new Point3d(drawPoints[15].X, drawPoints[15].Y - cursionH, 0);//垫层右上角
 
             //桩帽轮廓线
-            block.AddLine(drawPoints[0_0], drawPoints[2_0], CommonLayer.gz1layer);
-            block.AddLine(drawPoints[2_0], drawPoints[4_0], CommonLayer.gz1layer);
-            block.AddLine(drawPoints[4_0], drawPoints[5_0], CommonLayer.gz1layer);
-            block.AddLine(drawPoints[5_0], drawPoints[3_0], CommonLayer.gz1layer);
-            block.AddLine(drawPoints[3_0], drawPoints[10], CommonLayer.gz1layer);
-            block.AddLine(drawPoints[0_0], drawPoints[6_0], CommonLayer.gz1layer);
-            block.AddLine(drawPoints[6_0], drawPoints[8_0], CommonLayer.gz1layer);
-            block.AddLine(drawPoints[8_0], drawPoints[9_0], CommonLayer.gz1layer);
-            block.AddLine(drawPoints[9_0], drawPoints[7_0], CommonLayer.gz1layer);
-            block.AddLine(drawPoints[7_0], drawPoints[11], CommonLayer.gz1layer);
+            block.AddLine(drawPoints[0], drawPoints[2], CommonLayer.gz1layer);
+            block.AddLine(drawPoints[2], drawPoints[4], CommonLayer.gz1layer);
+            block.AddLine(drawPoints[4], drawPoints[5], CommonLayer.gz1layer);
+            block.AddLine(drawPoints[5], drawPoints[3], CommonLayer.gz1layer);
+            block.AddLine(drawPoints[3], drawPoints[10], CommonLayer.gz1layer);
+            block.AddLine(drawPoints[0], drawPoints[6], CommonLayer.gz1layer);
+            block.AddLine(drawPoints[6], drawPoints[8], CommonLayer.gz1layer);
+            block.AddLine(drawPoints[8], drawPoints[9], CommonLayer.gz1layer);
+            block.AddLine(drawPoints[9], drawPoints[7], CommonLayer.gz1layer);
+            block.AddLine(drawPoints[7], drawPoints[11], CommonLayer.gz1layer);
             block.AddLine(drawPoints[10], drawPoints[12], CommonLayer.gz1layer);
             block.AddLine(drawPoints[11], drawPoints[13], CommonLayer.gz1layer);
-            block.AddLine(drawPoints[1_0], drawPoints[12], CommonLayer.gz1layer);
-            block.AddLine(drawPoints[1_0], drawPoints[13], CommonLayer.gz1layer);
+            block.AddLine(drawPoints[1], drawPoints[12], CommonLayer.gz1layer);
+            block.AddLine(drawPoints[1], drawPoints[13], CommonLayer.gz1layer);
             var textHightPoints = new List<Point3d>();
             // Size 10 matches the indices 0 to 9 assigned below.
             CalveFen.Array2.SetArray(textHightPoints, 10);
-            textHightPoints[0_0] = new Point3d(drawPoints[0_0].X, textHightPoints[0_0].Y + HmZL, 0);//桩帽左角对应一号蓝色点
-            textHightPoints[1_0] = new Point3d(textHightPoints[0_0].X - DL, textHightPoints[0_0].Y - DL * itl, 0);//桩帽左角对应二号蓝色点
-            textHightPoints[2_0] = new Point3d(textHightPoints[0_0].X + DR, textHightPoints[0_0].Y - DR * itr, 0);//桩帽左角对应3号蓝色点
+            textHightPoints[0] = new Point3d(drawPoints[0].X, textHightPoints[0].Y + HmZL, 0);//桩帽左角对应一号蓝色点
+            textHightPoints[1] = new Point3d(textHightPoints[0].X - DL, textHightPoints[0].Y - DL * itl, 0);//桩帽左角对应二号蓝色点
+            textHightPoints[2] = new Point3d(textHightPoints[0].X + DR, textHightPoints[0].Y - DR * itr, 0);//桩帽左角对应3号蓝色点
             // Seat corner ecqB in from the left end, following the real slope itl so that it lies
             // on the level line.
-            textHightPoints[3_0] = new Point3d(textHightPoints[0_0].X - (DL - ecqB), textHightPoints[0_0].Y -
+            textHightPoints[3] = new Point3d(textHightPoints[0].X - (DL - ecqB), textHightPoints[0].Y -
                                 (DL - ecqB) * itl, 0);//桩帽左角支撑垫石左角1点（4）//支撑线和底边的交战点
-            textHightPoints[4_0] = new Point3d(textHightPoints[0_0].X + (DR - ecqB), textHightPoints[0_0].Y -
+            textHightPoints[4] = new Point3d(textHightPoints[0].X + (DR - ecqB), textHightPoints[0].Y -
                                 (DR - ecqB) * itr, 0);//桩帽左角支撑垫石右角2点（5）
-            textHightPoints[5_0] = new Point3d(textHightPoints[3_0].X, drawPoints[1_0].Y, 0);//桩帽左角支撑垫石下部左角3点（6）
-            textHightPoints[6_0] = new Point3d(textHightPoints[4_0].X, drawPoints[1_0].Y, 0);//桩帽左角支撑垫石下部右角4点（7）
-            textHightPoints[7_0] = new Point3d(textHightPoints[0_0].X, textHightPoints[0_0].Y - dbH, 0);//地梁桩帽对应蓝点
-            textHightPoints[8_0] = new Point3d(textHightPoints[3_0].X, textHightPoints[3_0].Y - dbH, 0);//地梁左标注对应点
-            textHightPoints[9_0] = new Point3d(textHightPoints[4_0].X, textHightPoints[4_0].Y - dbH, 0);//地梁右标注对应点
+            textHightPoints[5] = new Point3d(textHightPoints[3].X, drawPoints[1].Y, 0);//桩帽左角支撑垫石下部左角3点（6）
+            textHightPoints[6] = new Point3d(textHightPoints[4].X, drawPoints[1].Y, 0);//桩帽左角支撑垫石下部右角4点（7）
+            textHightPoints[7] = new Point3d(textHightPoints[0].X, textHightPoints[0].Y - dbH, 0);//地梁桩帽对应蓝点
+            textHightPoints[8] = new Point3d(textHightPoints[3].X, textHightPoints[3].Y - dbH, 0);//地梁左标注对应点
+            textHightPoints[9] = new Point3d(textHightPoints[4].X, textHightPoints[4].Y - dbH, 0);//地梁右标注对应点
             // The detailed view (IsDrawGeneral false) adds level outlines, stoppers, seat lines,
             // dimensions and level marks. The general view leaves them out.
             if (IsDrawGeneral == false)
             {
                 ////地梁和桩帽标高轮廓线
-                block.AddLine(textHightPoints[1_0], drawPoints[10], CommonLayer.gz1layer);
-                block.AddLine(textHightPoints[2_0], drawPoints[11], CommonLayer.gz1layer);
-                block.AddLine(textHightPoints[0_0], textHightPoints[1_0], CommonLayer.gz1layer);
-                block.AddLine(textHightPoints[0_0], textHightPoints[2_0], CommonLayer.gz1layer);
+                block.AddLine(textHightPoints[1], drawPoints[10], CommonLayer.gz1layer);
+                block.AddLine(textHightPoints[2], drawPoints[11], CommonLayer.gz1layer);
+                block.AddLine(textHightPoints[0], textHightPoints[1], CommonLayer.gz1layer);
+                block.AddLine(textHightPoints[0], textHightPoints[2], CommonLayer.gz1layer);
                 ////标高标注的轮廓线
-                block.AddLine(textHightPoints[7_0], textHightPoints[8_0], CommonLayer.gz2layer);
-                block.AddLine(textHightPoints[7_0], textHightPoints[9_0], CommonLayer.gz2layer);
+                block.AddLine(textHightPoints[7], textHightPoints[8], CommonLayer.gz2layer);
+                block.AddLine(textHightPoints[7], textHightPoints[9], CommonLayer.gz2layer);
                 switch (QtType)
                 {
                     case AbutmentData.QTType.TongLi:
-                        block.AddLine(textHightPoints[3_0], textHightPoints[5_0], CommonLayer.gz2layer);
-                        block.AddLine(textHightPoints[4_0], textHightPoints[6_0], CommonLayer.gz2layer);
+                        block.AddLine(textHightPoints[3], textHightPoints[5], CommonLayer.gz2layer);
+                        block.AddLine(textHightPoints[4], textHightPoints[6], CommonLayer.gz2layer);
                         break;
                     default:
                         break;
@@ -206,12 +206,12 @@ namespace GARMERIO
                 CalveFen.Array2.SetArray(xjdkPoints, 8);
                 // Each stopper is centred on the side block height, blockH * 0.5, with half of
                 // xjdkH above that centre and half below.
-                xjdkPoints[0] = new Point3d(drawPoints[2_0].X, drawPoints[2_0].Y + blockH * 0.5 - xjdkH * 0.5, 0);//纵向挡块左上角
-                xjdkPoints[1] = new Point3d(drawPoints[2_0].X, drawPoints[2_0].Y + blockH * 0.5 + xjdkH * 0.5, 0);//纵向挡块左下角
+                xjdkPoints[0] = new Point3d(drawPoints[2].X, drawPoints[2].Y + blockH * 0.5 - xjdkH * 0.5, 0);//纵向挡块左上角
+                xjdkPoints[1] = new Point3d(drawPoints[2].X, drawPoints[2].Y + blockH * 0.5 + xjdkH * 0.5, 0);//纵向挡块左下角
                 xjdkPoints[2] = new Point3d(xjdkPoints[0].X + xjdkW, xjdkPoints[0].Y, 0);//纵向挡块右上角
                 xjdkPoints[3] = new Point3d(xjdkPoints[1].X + xjdkW, xjdkPoints[1].Y, 0);//纵向挡块右下角
-                xjdkPoints[4] = new Point3d(drawPoints[6_0].X, drawPoints[6_0].Y + blockH * 0.5 - xjdkH * 0.5, 0);//纵向挡块左上角
-                xjdkPoints[5] = new Point3d(drawPoints[6_0].X, drawPoints[6_0].Y + blockH * 0.5 + xjdkH * 0.5, 0);//纵向挡块左下角
+                xjdkPoints[4] = new Point3d(drawPoints[6].X, drawPoints[6].Y + blockH * 0.5 - xjdkH * 0.5, 0);//纵向挡块左上角
+                xjdkPoints[5] = new Point3d(drawPoints[6].X, drawPoints[6].Y + blockH * 0.5 + xjdkH * 0.5, 0);//纵向挡块左下角
                 // On the right side the stopper width is taken leftward so that both stoppers
                 // stand inside the gap between the blocks.
                 xjdkPoints[6] = new Point3d(xjdkPoints[4].X - xjdkW, xjdkPoints[4].Y, 0);//纵向挡块右上角
@@ -224,16 +224,16 @@ namespace GARMERIO
                 block.AddLine(xjdkPoints[6], xjdkPoints[7], CommonLayer.gz1layer);//右边
                 block.AddTextDim(AcadAssist.Mid(xjdkPoints[2], xjdkPoints[3]), $"{xjdkH}x{xjdkL}x{xjdkW}橡胶挡块", 4, 8 * block.style.BlockScale);
                 //立面图尺寸标注
-                var dimBasePoint = new Point3d(textHightPoints[1_0].X, Math.Max(
-                    Math.Max(textHightPoints[1_0].Y, textHightPoints[2].Y), textHightPoints[0].Y), 0);//标高基点
+                var dimBasePoint = new Point3d(textHightPoints[1].X, Math.Max(
+                    Math.Max(textHightPoints[1].Y, textHightPoints[2].Y), textHightPoints[0].Y), 0);//标高基点
                 // The chain ecqB, DL - ecqB, DR - ecqB, ecqB adds up to LL, so it lines up with
                 // the total dimension one layer further out.
                 block.AddDimContinueHori(dimBasePoint, 8 * block.style.BlockScale, ecqB, DL - ecqB, DR - ecqB, ecqB);//轴线标注
                 block.AddDimContinueHori(dimBasePoint, 12 * block.style.BlockScale, LL);//总长标注
-                block.AddLevel(textHightPoints[0_0], "标高A1");
-                block.AddLevel(textHightPoints[1_0], "标高A2");
+                block.AddLevel(textHightPoints[0], "标高A1");
+                block.AddLevel(textHightPoints[1], "标高A2");
                 block.AddLevel(textHightPoints[2], "标高A3");
-                block.AddLevel(drawPoints[1_0], "标高B");
+                block.AddLevel(drawPoints[1], "标高B");
             }
             switch (QtType)
             {
@@ -258,9 +258,9 @@ namespace GARMERIO
                     var dimBasePoints = new List<double>();
                     dimBasePoints.Add(HmTM);
                     dimBasePoints.Add(HmZL);
-                    block.AddDimContinueVertiDU(drawPoints[1_0], block.style.DimFirstLayer, dimBasePoints, 45);
-                    var p4 = new Point3d(textHightPoints[0_0].X, textHightPoints[0_0].Y + 20 * block.style.BlockScale, 0);//轴线绘制顶部点
-                    var p5 = new Point3d(drawPoints[0_0].X, drawPoints[1_0].Y - 10 * block.style.BlockScale, 0);//轴线绘制底部点
+                    block.AddDimContinueVertiDU(drawPoints[1], block.style.DimFirstLayer, dimBasePoints, 45);
+                    var p4 = new Point3d(textHightPoints[0].X, textHightPoints[0].Y + 20 * block.style.BlockScale, 0);//轴线绘制顶部点
+                    var p5 = new Point3d(drawPoints[0].X, drawPoints[1].Y - 10 * block.style.BlockScale, 0);//轴线绘制底部点
                     block.AddLine(p4, p5, CommonLayer.cenlayer);
                     block.AddTextDim(new Point3d(p4.X, p4.Y - 3 * block.style.BlockScale, 0), "结构中心线", 1);
 
@@ -286,7 +286,7 @@ namespace GARMERIO
                         var baseDimPoint = new Point3d(currPoint.X, currPoint.Y - cursionH - block.style.DimOffset, 0);
                         block.AddDimContinueHori(baseDimPoint, -block.style.DimFirstLayer, allLength.ToArray());
                         block.AddDimContinueHori(baseDimPoint, -block.style.DimSecondLayer, LL);
-                        block.AddDimRotated(drawPoints[1_0], drawPoints[0_0], block.style.DimFirstLayer, -30);
+                        block.AddDimRotated(drawPoints[1], drawPoints[0], block.style.DimFirstLayer, -30);
                         // The pile-tip mark sits right of the pile at the sum of wDist, offset by
                         // half a pile diameter plus one dimension layer.
                         var pilePoint = new Point3d(currPoint.X + CalveFen.Math2.sum(wDist) + pile.D * 0.5 + block.style.DimFirstLayer,
@@ -300,7 +300,7 @@ namespace GARMERIO
                     // only runs for the other type.
                     double leftWallH = tsH - (DL - tsB1) * itl2x;//左侧台身高
                     double rightWallH = tsH - (DR - tsB1) * itr2x;//右侧台身高
-                    var wallBottomCenter = new Point3d(drawPoints[1_0].X, drawPoints[1_0].Y - tsH, 0);//台身底面中心点
+                    var wallBottomCenter = new Point3d(drawPoints[1].X, drawPoints[1].Y - tsH, 0);//台身底面中心点
                     // The wall faces are tsB1 inside the lower ends and are raised by the drawn
                     // slope over that width.
                     var wallLeftTop = new Point3d(drawPoints[12].X + tsB1, drawPoints[12].Y + tsB1 * itlx, 0);//台身左上角
@@ -317,7 +317,7 @@ namespace GARMERIO
                     var cushionRightTop = new Point3d(footRightBottom.X + cursionW, footRightBottom.Y, 0);//垫层右上角
                     var cushionLeftBottom = new Point3d(cushionLeftTop.X, cushionLeftTop.Y - cursionH, 0);//垫层左下角
                     var cushionRightBottom = new Point3d(cushionRightTop.X, cushionRightTop.Y - cursionH, 0);//垫层右下角
-                    block.AddLine(drawPoints[1_0], wallBottomCenter, CommonLayer.gz1layer);
+                    block.AddLine(drawPoints[1], wallBottomCenter, CommonLayer.gz1layer);
                     block.AddLine(wallLeftTop, wallLeftBottom, CommonLayer.gz1layer);//台身左边
                     block.AddLine(wallRightTop, wallRightBottom, CommonLayer.gz1layer);//台身右边
                     block.AddLine(footLeftTop, footRightTop, CommonLayer.gz1layer);//承台顶面
@@ -329,14 +329,14 @@ namespace GARMERIO
                     block.AddLine(cushionRightTop, cushionRightBottom, CommonLayer.gz1layer);//垫层右边
                     // Seat outline: it drops cqH from the seat corner, then runs to cqB2 inside
                     // the wall face at the wall bottom level.
-                    var seatLeftBottom = new Point3d(textHightPoints[3_0].X, textHightPoints[3_0].Y - cqH, 0);
-                    var seatRightBottom = new Point3d(textHightPoints[4_0].X, textHightPoints[4_0].Y - cqH, 0);
+                    var seatLeftBottom = new Point3d(textHightPoints[3].X, textHightPoints[3].Y - cqH, 0);
+                    var seatRightBottom = new Point3d(textHightPoints[4].X, textHightPoints[4].Y - cqH, 0);
                     var seatLeftEnd = new Point3d(wallLeftBottom.X + cqB2, wallLeftBottom.Y, 0);
                     var seatRightEnd = new Point3d(wallRightBottom.X - cqB2, wallRightBottom.Y, 0);
                     var footLeftMark = new Point3d(wallLeftBottom.X - ctB1 + ctBcqx, wallLeftBottom.Y, 0);
                     var footRightMark = new Point3d(wallRightBottom.X + ctB1 - ctBcqx, wallRightBottom.Y, 0);
-                    block.AddLine(textHightPoints[3_0], seatLeftBottom, CommonLayer.gz2layer);
-                    block.AddLine(textHightPoints[4_0], seatRightBottom, CommonLayer.gz2layer);
+                    block.AddLine(textHightPoints[3], seatLeftBottom, CommonLayer.gz2layer);
+                    block.AddLine(textHightPoints[4], seatRightBottom, CommonLayer.gz2layer);
                     block.AddLine(seatLeftBottom, seatLeftEnd, CommonLayer.gz2layer);
                     block.AddLine(seatRightBottom, seatRightEnd, CommonLayer.gz2layer);
                     block.AddLine(footLeftMark, new Point3d(footLeftMark.X, footLeftMark.Y - ctH, 0), CommonLayer.gz2layer);
@@ -363,7 +363,7 @@ namespace GARMERIO
                     // A negative offset and a negative length measure the right projection
                     // leftward from the right footing corner.
                     block.AddDimContinueHori(footRightTop, -block.style.DimFirstLayer, -ctB1);
-                    var axisTop = new Point3d(textHightPoints[0_0].X, textHightPoints[0_0].Y + 20 * block.style.BlockScale, 0);//轴线绘制顶部点
+                    var axisTop = new Point3d(textHightPoints[0].X, textHightPoints[0].Y + 20 * block.style.BlockScale, 0);//轴线绘制顶部点
                     var axisBottom = new Point3d(wallBottomCenter.X, wallBottomCenter.Y - ctH - block.style.DimSecondLayer, 0);//轴线绘制底部点
                     block.AddLine(axisTop, axisBottom, CommonLayer.cenlayer);
                     block.AddTextDim(new Point3d(axisTop.X, axisTop.Y - 3 * block.style.BlockScale, 0), "结构中心线", 1);

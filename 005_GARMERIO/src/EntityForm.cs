@@ -98,6 +98,12 @@ namespace GARMERIO
                 };
                 return pick;
             }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && t.GetGenericArguments()[0].Namespace == typeof(EntityForm).Namespace)
+            {
+                Button grid = new Button { Text = "表格...", AutoSize = true };
+                grid.Click += (s, e) => AcadApp.ShowModalDialog(new ListForm((System.Collections.IList)f.GetValue(target), t.GetGenericArguments()[0]));
+                return grid;
+            }
             if (t.Namespace == typeof(EntityForm).Namespace && t.IsClass && f.GetValue(target) != null)
             {
                 Button edit = new Button { Text = "编辑...", AutoSize = true };
@@ -155,6 +161,76 @@ namespace GARMERIO
                 else
                     f.SetValue(target, Convert.ChangeType(pair.Value.Text, f.FieldType));
             }
+        }
+    }
+
+    /// <summary>
+    /// 表格窗体: 列表的每项一行, 每个可编辑字段一列; 列表用空格分隔, 点和向量写作x,y
+    /// </summary>
+    internal class ListForm : Form
+    {
+        internal readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill };
+        private readonly List<FieldInfo> fields = new List<FieldInfo>();
+
+        public ListForm(System.Collections.IList list, Type itemType)
+        {
+            Text = itemType.Name;
+            Width = 800;
+            Height = 400;
+            foreach (FieldInfo f in itemType.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+            {
+                if (ToText(f.FieldType, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null) == null && f.FieldType != typeof(string))
+                    continue;
+                fields.Add(f);
+                grid.Columns.Add(f.Name, f.Name);
+            }
+            foreach (object item in list)
+                grid.Rows.Add(fields.ConvertAll(f => (object)ToText(f.FieldType, f.GetValue(item))).ToArray());
+            Button ok = new Button { Text = "确定", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+            ok.Click += (s, e) =>
+            {
+                List<object> items = new List<object>();
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    if (row.IsNewRow)
+                        continue;
+                    object item = row.Index < list.Count ? list[row.Index] : Activator.CreateInstance(itemType, true);
+                    for (int i = 0; i < fields.Count; i++)
+                        fields[i].SetValue(item, FromText(fields[i].FieldType, Convert.ToString(row.Cells[i].Value)));
+                    items.Add(item);
+                }
+                list.Clear();
+                items.ForEach(item => list.Add(item));
+            };
+            Controls.Add(grid);
+            Controls.Add(ok);
+        }
+
+        private static string ToText(Type t, object value)
+        {
+            if (t == typeof(double) || t == typeof(int) || t == typeof(bool) || t == typeof(string))
+                return Convert.ToString(value);
+            if (t == typeof(List<string>) || t == typeof(List<double>))
+                return value == null ? "" : ParseString.CombineToString((System.Collections.IEnumerable)value);
+            if (value is Autodesk.AutoCAD.Geometry.Point2d p)
+                return p.X + "," + p.Y;
+            if (value is Autodesk.AutoCAD.Geometry.Vector2d v)
+                return v.X + "," + v.Y;
+            return null;
+        }
+
+        private static object FromText(Type t, string text)
+        {
+            if (t == typeof(List<string>))
+                return ParseString.ParaseToString(text);
+            if (t == typeof(List<double>))
+                return ParseString.ParaseToDouble(text);
+            if (t == typeof(Autodesk.AutoCAD.Geometry.Point2d) || t == typeof(Autodesk.AutoCAD.Geometry.Vector2d))
+            {
+                string[] xy = text.Split(',');
+                return Activator.CreateInstance(t, Convert.ToDouble(xy[0]), Convert.ToDouble(xy[1]));
+            }
+            return Convert.ChangeType(text, t);
         }
     }
 }

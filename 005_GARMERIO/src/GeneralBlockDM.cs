@@ -113,11 +113,6 @@ namespace GARMERIO
                 int tmpcount = this.pillarEntities.Count;
                 for (int i = 0; i < tmpcount; ++i)
                 {
-                    bb = GetBoundingBoxSlow();
-                    block.AddLine(bb.LeftDown, bb.RightTop, CommonLayer.gz1layer);
-                }
-                for (int i = 0; i < tmpcount; ++i)
-                {
                     // A clone is drawn so the general-view heights set below never change the
                     // stored pier data.
                     PillarData pd2 = (PillarData)this.pillarEntities[i].Clone();

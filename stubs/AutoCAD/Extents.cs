@@ -29,7 +29,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public abstract partial class Entity
     {
         /// <summary>The points that bound the entity.</summary>
-        internal virtual IEnumerable<Point3d> ExtentPoints() { yield break; }
+        protected internal virtual IEnumerable<Point3d> ExtentPoints() { yield break; }
         public Extents3d GeometricExtents
         {
             get
@@ -43,7 +43,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public abstract partial class Curve
     {
-        internal override IEnumerable<Point3d> ExtentPoints()
+        protected internal override IEnumerable<Point3d> ExtentPoints()
         {
             foreach (var s in Segs())
             {
@@ -53,16 +53,16 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
     }
 
-    public partial class DBText { internal override IEnumerable<Point3d> ExtentPoints() { yield return Position; yield return AlignmentPoint; } }
+    public partial class DBText { protected internal override IEnumerable<Point3d> ExtentPoints() { yield return Position; yield return AlignmentPoint; } }
     public abstract partial class Dimension { }
-    public partial class RotatedDimension { internal override IEnumerable<Point3d> ExtentPoints() { yield return XLine1Point; yield return XLine2Point; yield return DimLinePoint; } }
-    public partial class Point3AngularDimension { internal override IEnumerable<Point3d> ExtentPoints() { yield return CenterPoint; yield return XLine1Point; yield return XLine2Point; yield return ArcPoint; } }
+    public partial class RotatedDimension { protected internal override IEnumerable<Point3d> ExtentPoints() { yield return XLine1Point; yield return XLine2Point; yield return DimLinePoint; } }
+    public partial class Point3AngularDimension { protected internal override IEnumerable<Point3d> ExtentPoints() { yield return CenterPoint; yield return XLine1Point; yield return XLine2Point; yield return ArcPoint; } }
     public partial class Hatch
     {
-        internal override IEnumerable<Point3d> ExtentPoints()
+        protected internal override IEnumerable<Point3d> ExtentPoints()
         {
             foreach (var loop in Loops) foreach (var v in loop.Polyline) yield return new Point3d(v.Vertex.X, v.Vertex.Y, 0);
         }
     }
-    public partial class BlockReference { internal override IEnumerable<Point3d> ExtentPoints() { yield return Position; } }
+    public partial class BlockReference { protected internal override IEnumerable<Point3d> ExtentPoints() { yield return Position; } }
 }

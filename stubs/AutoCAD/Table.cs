@@ -78,7 +78,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             foreach (var r in Rows) r.Height *= s;
             foreach (var r in cells) foreach (var c in r) c.TextHeight *= s;
         }
-        internal override IEnumerable<Point3d> ExtentPoints()
+        protected internal override IEnumerable<Point3d> ExtentPoints()
         {
             double w = 0, h = 0;
             foreach (var c in Columns) w += c.Width;

@@ -30,7 +30,7 @@ namespace GARMERIO.Command
         }
 
         /// <summary>
-        /// 把DotNetEntity的块在其Position处绘入btr, 并删除DotNetEntity
+        /// 把DotNetEntity的块在其Position处绘入btr(块中的DotNetEntity也分解), 并删除DotNetEntity
         /// </summary>
         internal static void Explode(DotNetEntity dnet, Transaction trans, BlockTableRecord btr)
         {
@@ -39,6 +39,7 @@ namespace GARMERIO.Command
             block.Draw(block2);
             block2.MoveBlock(dnet.Position.GetAsVector());
             block2.AddToAutoCAD(trans, btr);
+            block2.ExplodeEntity(trans, btr);
             dnet.Erase();
         }
 

@@ -27,6 +27,7 @@ namespace GARMERIO.Command
             Add(cross, () => CrossBeamCommand.DrawCrossBeamMethod(cross));
             Add(new KXBData(), null);
             Add(new PillarData(), null);
+            Add(new GeneralData(), null);
             BeamBoxBlock box = new BeamBoxBlock();
             blocks.Add("箱梁T梁布置图", box);
             draws[box] = () => BeamBoxCommand.DrawBeamBoxBBTMethod(box);

@@ -29,5 +29,6 @@ namespace GARMERIO
         /// </summary>
         public static string FrameFile = "A3Frame.dxf";
         public static string FrameBlock = "A3Frame";
+        public static double dimTextHeight = 3;//标注字高(图纸毫米)
     }
 }

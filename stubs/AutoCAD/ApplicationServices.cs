@@ -31,7 +31,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public IEnumerator GetEnumerator() => docs.GetEnumerator();
     }
 
-    public sealed class Document
+    public sealed partial class Document
     {
         internal Document(Database db) { Database = db; Editor = new Editor(this); }
         public Database Database { get; }

@@ -246,7 +246,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     /// <summary>What a custom object saves and reads; the stand-in keeps the values in order.</summary>
-    public abstract class DwgFiler
+    public abstract partial class DwgFiler
     {
     }
 }

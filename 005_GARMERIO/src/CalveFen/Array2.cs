@@ -50,7 +50,7 @@ namespace CalveFen
         /// Only pads with origin points up to n and never removes items when the list is already
         /// longer.
         /// </summary>
-        public static void SetArray(List<Point3d> array, int n)
+        public static void SetArray(this List<Point3d> array, int n)
         {
             for (int i = array.Count; i < n; i++)
             {

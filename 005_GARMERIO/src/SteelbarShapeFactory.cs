@@ -60,7 +60,7 @@ namespace GARMERIO
             if (t != null)
             {
 
-                SteelbarShapeBase rt = (SteelbarShapeBase)Activator.CreateInstance(t);
+                SteelbarShapeBase rt = (SteelbarShapeBase)Activator.CreateInstance(t, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new object[] { type }, null);
                 return rt;
             }
             return null;

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using GARMERIO;
+using GARMERIO.Command;
+using Jalrimex;
+using Xunit;
+
+namespace Tests
+{
+    public class GeneralDrawingTests
+    {
+        /// <summary>Two beam types, one pier type and four supports (abutment, two piers, abutment) on a rising road.</summary>
+        internal static GeneralData FourPierBridge(GeneralData gd)
+        {
+            gd.SetNewSubEntity(BaseEntity.SubEntityOp.Add, "B1", "上部结构");
+            gd.SetNewSubEntity(BaseEntity.SubEntityOp.Add, "B2", "上部结构");
+            gd.SetNewSubEntity(BaseEntity.SubEntityOp.Add, "P1", "桥墩结构");
+            double[] miles = { 1000, 1020, 1040, 1065 };
+            for (int i = 0; i < 4; i++)
+                gd.dataPillars.Add(new GeneralData.GenDataPillar
+                {
+                    pillarIndex = i.ToString(), pillarMile = miles[i], SpanToPre = i == 0 ? 0 : miles[i] - miles[i - 1],
+                    RoadLevel = 20 + i * 0.1, GroundLevel = 12, beamArrangName = i < 2 ? "B1" : "B2", isAbutment = i == 0 || i == 3,
+                    pillarTypes = new List<string> { "P1" }, pillarOffset = new List<double> { 0 },
+                    pillarPoint = new Point2d(500000 + miles[i], 3000000), pillarVector = new Vector2d(1, 0),
+                });
+            gd.route.roadVCurve.AddControlPoint(900, 19, 0);
+            gd.route.roadVCurve.AddControlPoint(1030, 21, 3000);
+            gd.route.roadVCurve.AddControlPoint(1200, 20, 0);
+            return gd;
+        }
+
+        static Form NodeForm(BridgeBrowser.BrowserForm browser, string text)
+        {
+            TreeNode root = browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "高架总图");
+            return BridgeBrowser.GetNodeForm(root.Nodes.Cast<TreeNode>().Single(n => n.Text == text));
+        }
+
+        [Fact]
+        public void TheGeneralDrawingOfAFourPierBridgeIsDrawnFromItsLayoutForm()
+        {
+            var doc = Host.NewDrawing("0,0");
+            var gd = (GeneralData)BridgeBrowser.entities.Single(e => e is GeneralData);
+            gd.dataPillars.Clear(); gd.dataBeams.Clear(); gd.realPillar.Clear();
+            FourPierBridge(gd);
+            using (var browser = new BridgeBrowser.BrowserForm())
+            {
+                var form = Assert.IsType<HeightWayDataForm>(NodeForm(browser, "总体布置"));
+                form.Show();
+                form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "绘图").PerformClick();
+                form.Close();
+            }
+            Assert.Equal(new[] { "B1", "B2" }, gd.realBeam.Select(b => b.BeamArrangeName));
+            Assert.Empty(Host.Entities<DotNetEntity>(doc));
+            var table = Assert.Single(Host.Entities<Table>(doc));
+            Assert.Equal(5, table.NumColumns);
+            Assert.Equal(14, table.NumRows);
+            var texts = Host.Entities<DBText>(doc).Select(t => t.TextString).ToList();
+            Assert.All(new[] { "0", "1", "2", "3" }, n => Assert.Contains(n, texts));
+            Assert.Contains("桥台断面", texts);
+            Assert.Contains(texts, t => t.StartsWith("桥墩断面"));
+            Assert.Equal(0, doc.LockCount);
+        }
+
+        [Fact]
+        public void FewerThanTwoSupportsDrawNothingAndAnUnknownPierTypeNamesIt()
+        {
+            var doc = Host.NewDrawing("0,0");
+            var gd = new GeneralData();
+            gd.dataPillars.Add(new GeneralData.GenDataPillar());
+            HeightWayDataCommand.DrawGeneralDataZongTuMethod(gd);
+            Assert.Empty(Host.Entities<Entity>(doc));
+            gd = FourPierBridge(new GeneralData());
+            gd.dataPillars[1].pillarTypes[0] = "P9";
+            gd.CreateDeckBeamArrange();
+            Assert.Contains("P9", Assert.ThrowsAny<Exception>(() => HeightWayDataCommand.DrawGeneralDataZongTuMethod(gd)).Message);
+        }
+
+        [Fact]
+        public void SubStructuresAreAddedCopiedAndDeletedFromTheBrowser()
+        {
+            using (var browser = new BridgeBrowser.BrowserForm())
+            {
+                var gd = (GeneralData)BridgeBrowser.entities.Single(e => e is GeneralData);
+                gd.dataBeams.Clear();
+                TreeNode beams = browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "高架总图").Nodes.Cast<TreeNode>().Single(n => n.Text == "上部结构");
+                browser.tree.SelectedNode = beams;
+                browser.nameBox.Text = "T20";
+                browser.SubEntity(BaseEntity.SubEntityOp.Add);
+                Assert.Equal("T20", Assert.Single(gd.dataBeams).Name);
+                browser.tree.SelectedNode = beams.Nodes[0];
+                browser.SubEntity(BaseEntity.SubEntityOp.Copy);
+                Assert.Equal(2, gd.dataBeams.Count);
+                Assert.Equal(2, beams.Nodes.Count);
+                browser.tree.SelectedNode = beams.Nodes[1];
+                browser.SubEntity(BaseEntity.SubEntityOp.Delete);
+                Assert.Single(gd.dataBeams);
+                Assert.Single(beams.Nodes.Cast<TreeNode>());
+                browser.tree.SelectedNode = beams.Nodes[0];
+                var beamForm = Assert.IsType<BeamForm1>(BridgeBrowser.GetNodeForm(beams.Nodes[0]));
+                beamForm.Dispose();
+            }
+        }
+
+        [Fact]
+        public void DrawSettingsAreWrittenBackOnOk()
+        {
+            var gd = (GeneralData)BridgeBrowser.entities.Single(e => e is GeneralData);
+            using (var browser = new BridgeBrowser.BrowserForm())
+            using (var form = Assert.IsType<DrawSetForm>(NodeForm(browser, "出图设置")))
+            {
+                form.textBoxScale.Text = "2000";
+                form.Show();
+                ((Button)typeof(DrawSetForm).GetField("buttonOK", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).PerformClick();
+            }
+            Assert.Equal(2000, gd.m_lmblockScale);
+            gd.m_lmblockScale = 1000;
+        }
+    }
+}

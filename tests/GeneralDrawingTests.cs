@@ -45,7 +45,7 @@ namespace Tests
         public void TheGeneralDrawingOfAFourPierBridgeIsDrawnFromItsLayoutForm()
         {
             var doc = Host.NewDrawing("0,0");
-            var gd = (GeneralData)BridgeBrowser.entities.Single(e => e is GeneralData);
+            var gd = (GeneralData)BridgeBrowser.entities.Single(e => e.GetType() == typeof(GeneralData));
             gd.dataPillars.Clear(); gd.dataBeams.Clear(); gd.realPillar.Clear();
             FourPierBridge(gd);
             using (var browser = new BridgeBrowser.BrowserForm())
@@ -86,7 +86,7 @@ namespace Tests
         {
             using (var browser = new BridgeBrowser.BrowserForm())
             {
-                var gd = (GeneralData)BridgeBrowser.entities.Single(e => e is GeneralData);
+                var gd = (GeneralData)BridgeBrowser.entities.Single(e => e.GetType() == typeof(GeneralData));
                 gd.dataBeams.Clear();
                 TreeNode beams = browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "高架总图").Nodes.Cast<TreeNode>().Single(n => n.Text == "上部结构");
                 browser.tree.SelectedNode = beams;
@@ -110,7 +110,7 @@ namespace Tests
         [Fact]
         public void DrawSettingsAreWrittenBackOnOk()
         {
-            var gd = (GeneralData)BridgeBrowser.entities.Single(e => e is GeneralData);
+            var gd = (GeneralData)BridgeBrowser.entities.Single(e => e.GetType() == typeof(GeneralData));
             using (var browser = new BridgeBrowser.BrowserForm())
             using (var form = Assert.IsType<DrawSetForm>(NodeForm(browser, "出图设置")))
             {

@@ -121,9 +121,9 @@ namespace GARMERIO
                     if (!iscombine)
                     {
                         MeterialItem item = new MeterialItem();
-                        // The stored item is the same object as mets[i], so the sums below are
-                        // written into the entries of mets itself.
-                        item = mets[i];
+                        // The stored item is a copy of mets[i], so the sums below leave mets
+                        // unchanged and every drawing of the table gives the same totals.
+                        item.BriPartName1 = mets[i].BriPartName1; item.BriPartName2 = mets[i].BriPartName2; item.MetrialName = mets[i].MetrialName; item.Amount = mets[i].Amount;
                         comb.Add(item);
                     }
                 }

@@ -77,6 +77,69 @@ namespace GARMERIO
         public HeightWayDataForm()
             : base(general, () => { general.CreateDeckBeamArrange(); HeightWayDataCommand.DrawGeneralDataZongTuMethod(general); })
         {
+            AddDrawButton("桥位图", () => HeightWayDataCommand.DrawGeneralDataQWTMethod(general));
+            AddDrawButton("桩位图", () => { general.CreateDeckBeamArrange(); HeightWayDataCommand.DrawGeneralDataZWTMethod(general); });
+        }
+    }
+
+    /// <summary>
+    /// 小桥总图窗体: 由跨径生成桥墩表(两端为桥台), 再绘制总图
+    /// </summary>
+    internal class SmallBridgeForm : EntityForm
+    {
+        internal static SmallBridgeData sm;
+        private readonly System.Windows.Forms.TextBox rotate = new System.Windows.Forms.TextBox { Text = sm.RotateAngle.ToString(), Width = 200 };
+
+        public SmallBridgeForm()
+            : base(sm, null)
+        {
+            table.Controls.Add(new System.Windows.Forms.Label { Text = "RotateAngle", AutoSize = true });
+            table.Controls.Add(rotate);
+            AddDrawButton("绘图", () =>
+            {
+                CreatePillars(sm);
+                sm.RotateAngle = System.Convert.ToDouble(rotate.Text);
+                sm.CreateDeckBeamArrange();
+                HeightWayDataCommand.DrawGeneralDataZongTuMethod(sm);
+            });
+        }
+
+        /// <summary>
+        /// 按跨径(毫米)生成桥墩表: 全桥中点在midMile(米), 两端为桥台, 中间各墩用同一墩型,
+        /// 路面标高取竖曲线; 墩型、桥台型式、上部结构与桩距取自窗体数据
+        /// </summary>
+        internal static void CreatePillars(SmallBridgeData sm)
+        {
+            sm.dataBeams.Clear();
+            sm.realPillar.Clear();
+            sm.dataPillars.Clear();
+            sm.SetNewSubEntity(BaseEntity.SubEntityOp.Add, "B1", "上部结构");
+            sm.dataBeams[0].beamType = sm.SubStructType;
+            sm.SetNewSubEntity(BaseEntity.SubEntityOp.Add, "P1", "桥墩结构");
+            sm.realPillar[0].pillarDownSidetype = sm.PillarDownType;
+            sm.realPillar[0].AutoDesignColumn(sm.glPileDist);
+            foreach (AbutmentData qt in new[] { sm.qt1, sm.qt4 })
+            {
+                qt.QtType = sm.AbutmentType;
+                qt.SetPileDist(sm.qtPileDist);
+            }
+            double mile = sm.midMile - CalveFen.Math2.sum(sm.Span) / 2000;
+            for (int i = 0; i <= sm.Span.Count; i++)
+            {
+                GeneralData.GenDataPillar row = new GeneralData.GenDataPillar();
+                row.pillarIndex = i.ToString();
+                row.SpanToPre = i == 0 ? 0 : sm.Span[i - 1] / 1000;
+                mile += row.SpanToPre;
+                row.pillarMile = mile;
+                row.RoadLevel = sm.route.roadVCurve.GetCoordY(mile);
+                row.isAbutment = i == 0 || i == sm.Span.Count;
+                row.beamArrangName = "B1";
+                row.pillarTypes.Add("P1");
+                row.pillarOffset.Add(0);
+                row.pillarPoint = new Autodesk.AutoCAD.Geometry.Point2d(mile, 0);
+                row.pillarVector = new Autodesk.AutoCAD.Geometry.Vector2d(1, 0);
+                sm.dataPillars.Add(row);
+            }
         }
     }
 }

@@ -44,13 +44,19 @@ namespace GARMERIO
             ok.Click += (s, e) => Apply();
             buttons.Controls.Add(ok);
             if (draw != null)
-            {
-                Button btnDraw = new Button { Text = "绘图" };
-                btnDraw.Click += (s, e) => { Apply(); DialogResult = DialogResult.OK; draw(); };
-                buttons.Controls.Add(btnDraw);
-            }
+                AddDrawButton("绘图", draw);
             Controls.Add(table);
             Controls.Add(buttons);
+        }
+
+        /// <summary>
+        /// 绘图按钮: 应用修改后调用绘图方法
+        /// </summary>
+        protected void AddDrawButton(string text, Action draw)
+        {
+            Button btnDraw = new Button { Text = text };
+            btnDraw.Click += (s, e) => { Apply(); DialogResult = DialogResult.OK; draw(); };
+            buttons.Controls.Add(btnDraw);
         }
 
         private static Control NewEditor(FieldInfo f, object value)

@@ -28,6 +28,7 @@ namespace GARMERIO.Command
             Add(new KXBData(), null);
             Add(new PillarData(), null);
             Add(new GeneralData(), null);
+            Add(new SmallBridgeData(), null);
             BeamBoxBlock box = new BeamBoxBlock();
             blocks.Add("箱梁T梁布置图", box);
             draws[box] = () => BeamBoxCommand.DrawBeamBoxBBTMethod(box);

@@ -1,0 +1,89 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using GARMERIO;
+using GARMERIO.Command;
+using Jalrimex;
+using Xunit;
+
+namespace Tests
+{
+    public class PlanTests
+    {
+        [Fact]
+        public void TheLocationPlanIsPlacedAtTheFirstPiersCoordinates()
+        {
+            var doc = Host.NewDrawing();
+            var gd = GeneralDrawingTests.FourPierBridge(new GeneralData());
+            gd.CreateDeckBeamArrange();
+            HeightWayDataCommand.DrawGeneralDataQWTMethod(gd);
+            var placed = Assert.Single(Host.Entities<DotNetEntity>(doc));
+            Assert.Equal(new Point3d(501000, 3000000, 0), placed.Position);
+            Assert.IsType<GeneralBlockPM>(placed.ManagedObject);
+        }
+
+        [Fact]
+        public void ThePilePlanTabulatesPileCoordinatesInMetres()
+        {
+            var doc = Host.NewDrawing("0,0");
+            var gd = GeneralDrawingTests.FourPierBridge(new GeneralData());
+            gd.CreateDeckBeamArrange();
+            HeightWayDataCommand.DrawGeneralDataZWTMethod(gd);
+            Assert.Empty(Host.Entities<DotNetEntity>(doc));
+            Assert.Single(Host.Entities<BlockReference>(doc));
+            var table = Assert.Single(Host.Entities<Table>(doc));
+            Assert.Equal(4 * 2 + 1, table.NumColumns);
+            Assert.Equal("X(m)", table.Cells[1, 1].TextString);
+            // each support's piles lie within a few metres of its coordinates (north under X, east under Y)
+            for (int col = 0; col < 4; col++)
+            {
+                Assert.Equal(gd.dataPillars[col].pillarIndex, table.Cells[0, col * 2 + 1].TextString);
+                double north = double.Parse(table.Cells[2, col * 2 + 1].TextString, CultureInfo.InvariantCulture);
+                double east = double.Parse(table.Cells[2, col * 2 + 2].TextString, CultureInfo.InvariantCulture);
+                Assert.InRange(north - gd.dataPillars[col].pillarPoint.Y, -20, 20);
+                Assert.InRange(east - gd.dataPillars[col].pillarPoint.X, -20, 20);
+            }
+        }
+
+        [Fact]
+        public void TheExtendedSheetsAddTheAbutmentAndPierSheetsAndTheMaterialTable()
+        {
+            var doc = Host.NewDrawing("0,0");
+            var gd = GeneralDrawingTests.FourPierBridge(new GeneralData());
+            gd.DrawControl_IsDrawZTOnly = false;
+            gd.CreateDeckBeamArrange();
+            HeightWayDataCommand.DrawGeneralDataZongTuMethod(gd);
+            Assert.Empty(Host.Entities<DotNetEntity>(doc));
+            Assert.Contains(Host.Entities<DBText>(doc), t => t.TextString == "材料数量表");
+            Assert.True(Host.Entities<BlockReference>(doc).Count >= 3);
+            // both abutments' piles (4 piles of %%c800, 30 m long each) are summed into one cell
+            var table = Host.Entities<Table>(doc).Single(t => t.Cells[0, 0].TextString == "结构");
+            int row = Enumerable.Range(1, table.NumRows - 1).Single(r => table.Cells[r, 0].TextString == "桥台" && table.Cells[r, 1].TextString == "桩基");
+            int col = Enumerable.Range(2, table.NumColumns - 2).Single(c => table.Cells[0, c].TextString == "C30");
+            Assert.Equal((2 * Math.PI * 0.8 * 0.8 / 4 * 30 * 4).ToString("F1"), table.Cells[row, col].TextString);
+        }
+
+        [Fact]
+        public void TheSmallBridgeFormPlacesPiersAtTheSpanSumsAndDraws()
+        {
+            var doc = Host.NewDrawing("0,0");
+            var sm = (SmallBridgeData)BridgeBrowser.entities.Single(e => e is SmallBridgeData);
+            using (var browser = new BridgeBrowser.BrowserForm())
+            {
+                TreeNode node = browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "小桥总图");
+                var form = Assert.IsType<SmallBridgeForm>(BridgeBrowser.GetNodeForm(node));
+                form.Show();
+                form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "绘图").PerformClick();
+                form.Close();
+            }
+            Assert.Equal(new[] { 82.0, 92, 108, 118 }, sm.dataPillars.Select(p => p.pillarMile));
+            Assert.Equal(new[] { true, false, false, true }, sm.dataPillars.Select(p => p.isAbutment));
+            Assert.Equal(sm.route.roadVCurve.GetCoordY(92), sm.dataPillars[1].RoadLevel);
+            Assert.Empty(Host.Entities<DotNetEntity>(doc));
+            Assert.Contains(Host.Entities<DBText>(doc), t => t.TextString == "桥台断面");
+        }
+    }
+}

@@ -29,5 +29,19 @@ namespace GARMERIO
         /// </summary>
         public static string FrameFile = "A3Frame.dxf";
         public static string FrameBlock = "A3Frame";
+
+        public static bool IsHaoMi = true;//图中长度以毫米计(否则厘米)
+        public static double dimTextHeight = 2.5;//标注文字高(图纸毫米)
+        public static double tendenCir = 1;//钢束控制点圆半径(图纸毫米), 0不画
+        public static double tendenExt = 700;//钢束一端的张拉工作长度(毫米)
+        public static bool isDimSumLen = true;//标注钢束总长
+
+        /// <summary>
+        /// 按钢绞线根数选波纹管内径
+        /// </summary>
+        public static string GetPipeDiameter(int count)
+        {
+            return count <= 7 ? "D55" : count <= 12 ? "D70" : count <= 19 ? "D90" : "D100";
+        }
     }
 }

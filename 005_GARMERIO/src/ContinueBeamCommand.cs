@@ -17,7 +17,6 @@ namespace GARMERIO
 {
   class ContinueBeamCommand
     {
-#if TENDON
         /// <summary>
         /// The command takes a parameter, so AutoCAD's command line cannot supply it; the method is
         /// reached by direct calls that pass the tendon data.
@@ -31,7 +30,6 @@ namespace GARMERIO
             cbTendonInitFrom tdTest = new cbTendonInitFrom();
             Autodesk.AutoCAD.ApplicationServices.Application.ShowModalDialog(tdTest);
         }
-#endif
         /// <summary>
         /// Draws the general layout, the plans and the sections of the beam structure into model
         /// space at a picked point.
@@ -133,7 +131,6 @@ namespace GARMERIO
 
            
         }
-#if TENDON
         /// <summary>
         /// Draws the tendon layout. When isBreviate is true, only the plan and frame sheet is
         /// drawn; the detail sheet and the tendon sections are skipped.
@@ -218,7 +215,6 @@ namespace GARMERIO
             irldoclockk.Dispose();
 
         }
-#endif
         
         /// <summary>
         /// Draws beam sections at the given stations, stacked downward from the picked point.
@@ -279,7 +275,6 @@ namespace GARMERIO
             irldoclockk.Dispose();
 
         }
-#if TENDON
         /// <summary>
         /// Draws tendon sections at the given stations; same stacking and naming as the structure
         /// sections.
@@ -452,9 +447,9 @@ namespace GARMERIO
                         cbBeamTendon.userTendon.Add(userTendonMutilLM);
                     }
                     else if (prTdGJ.StringResult == "T(顶板钢束)")
-                    { System.Windows.MessageBox.Show("目前不支持顶板钢束"); break; }
+                    { MessageBox.Show("目前不支持顶板钢束"); break; }
                     else if (prTdGJ.StringResult == "D(底板钢束)")
-                    { System.Windows.MessageBox.Show("目前不支持底板钢束"); break; }
+                    { MessageBox.Show("目前不支持底板钢束"); break; }
                     else throw new System.Exception("keyword error");
 
                 }
@@ -465,6 +460,5 @@ namespace GARMERIO
             }
             irldoclockk.Dispose();
         }
-#endif
     }
 }

@@ -9,18 +9,14 @@ namespace GARMERIO
     internal class ContinueBeamDataWrap : BaseEntity
     {
         internal ContinueBeamStruct cbStructData = new ContinueBeamStruct();
-#if TENDON
         internal ContinueBeamTendon cbTendonData = new ContinueBeamTendon();
-#endif
         internal List<GearBlockStruct> gearBlocks = new List<GearBlockStruct>();
 
         internal ContinueBeamDataWrap()
         {
             Name = "连续梁";
             cbStructData.cbDataWrap = this;
-#if TENDON
             cbTendonData.cbDataWrap = this;
-#endif
         }
 
         /// <summary>
@@ -33,13 +29,15 @@ namespace GARMERIO
 
         public override List<string> GetEntityListName()
         {
-            return new List<string> { "结构" };
+            return new List<string> { "结构", "钢束" };
         }
 
         public override Form GetEntityForm(string nodeText)
         {
             if (nodeText == "结构")
                 return new ContinueBeamStructForm(cbStructData);
+            if (nodeText == "钢束")
+                ContinueBeamCommand.InitTendonMethod(cbTendonData);
             return null;
         }
     }

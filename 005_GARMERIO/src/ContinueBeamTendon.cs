@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CalveFen;
-using Jalrimex.DotNetEntity;
 using Autodesk.AutoCAD.DatabaseServices;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.Geometry;

@@ -335,14 +335,14 @@ namespace GARMERIO
 
                 for (int t = 0; t < arrTD.Count; t++)
                 {
-                    double r = arrTD[t].type == TendonType.fubanTendon ?
+                    double r = arrTD[t].type == TendonType.FuBanTendon ?
                         this.tendonSectDotRadiuFb : this.tendonSectDotRadiuTD;
                     Point3d dot = arrTD[t].tendonDot;
                     block.AddCircleWithCL(dot, r, 0, CommonLayer.gslayer, this.isTendonDotHaveCL);
                     if (arrTD[t].isHaveGear && arrTD[t].GearBlock != null)
                     {
                         //个性化处理
-                        if (arrTD[t].type == TendonType.fubanTendon)
+                        if (arrTD[t].type == TendonType.FuBanTendon)
                         {
                             arrTD[t].GearBlock.isDimDMLeft = false;
                         }

@@ -8,22 +8,11 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.GraphicsInterface;
 using Autodesk.AutoCAD.EditorInput;
-using Autodesk.AutoCAD.Interop;
-using Autodesk.AutoCAD.Interop.Common;
 using Autodesk.AutoCAD.Runtime;
 
 using GARMERIO;
-using Acad=Autodesk.AutoCAD.Interop.Common;
-using Jalrimex=TX_Hdi;
 
-using Tx.Macros;
 using CalveFen;
-using CalveFen.GeoObject;
-using CalveFen.CircleMath;
-using Geometry;
-using Curve2d;
-using CalveFen.CubicSpline;
-using CalveFen.NumericMethods;
 
 
 namespace GARMERIO

@@ -5,19 +5,10 @@ using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.GraphicsInterface;
 using Autodesk.AutoCAD.EditorInput;
-using Autodesk.AutoCAD.Interop;
 using Autodesk.AutoCAD.ApplicationServices;
 
-using Tx.Macros;
-using Acad;
 using CalveFen;
-using CalveFen.GeoObject;
-using CalveFen.CircleMath;
-using Geometry;
-using Curve2d;
-using CalveFen.CubicSpline;
-using CalveFen.NumericMethods;
-using Jalrimex=TX_Hdi;
+using CircleCurve = CalveFen.GeoObject.CircleCurveF;
 using System.Xml;
 using System.Xml.XPath;
 using System.Windows;
@@ -30,7 +21,7 @@ namespace GARMERIO
     class TendonData : BaseBlock
     {
         internal string tendonName="X1";
-        internal TendonZL enZLType = TendonZL.AllZL;
+        internal TendonZL enZLType = TendonZL.BothZL;
         internal TendonType tendonType = TendonType.TopTendon;
         internal int CountGuShu = 7;
         internal string GearName1 = "CKX1";
@@ -149,8 +140,8 @@ namespace GARMERIO
         {
             get
             {
-                // Any value other than AllZL or LeftZL is reported as right-end tensioning.
-                if (enZLType == TendonZL.AllZL)
+                // Any value other than BothZL or LeftZL is reported as right-end tensioning.
+                if (enZLType == TendonZL.BothZL)
                 {
                     return "两端张拉"; ;
                 }

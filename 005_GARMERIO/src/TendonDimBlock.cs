@@ -1,7 +1,6 @@
 using System;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
-using TX_BaseEntity;
 using static GARMERIO.TendonControlDataTD;
 
 namespace GARMERIO

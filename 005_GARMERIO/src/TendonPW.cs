@@ -2,16 +2,12 @@ using System;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.EditorInput;
-using Autodesk.AutoCAD.Windows;
 
 
 using System.Windows;
 using System.Windows.Forms;
 
 using Acap = Autodesk.AutoCAD.ApplicationServices;
-using Core = Autodesk.AutoCAD.ApplicationServices.Core;
-using Autodesk.AutoCAD.PlottingServices;
-using IllustratorNet.Xml;
 
 
 namespace GARMERIO

@@ -1,5 +1,4 @@
 using System;
-using TX_BaseEntity;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;

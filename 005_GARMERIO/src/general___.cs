@@ -12,9 +12,7 @@ namespace GARMERIO
     {
         internal ContinueBeamDataWrap cbDataWrap;
         internal ContinueBeamStruct cbStruct { get { return cbDataWrap.cbStructData; } }
-#if TENDON
         internal ContinueBeamTendon cbTendon { get { return cbDataWrap.cbTendonData; } }
-#endif
         public double V = 1.04;
         public double Temp1 = 30;
         public double Temp2 = -25;

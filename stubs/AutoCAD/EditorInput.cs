@@ -66,7 +66,7 @@ namespace Autodesk.AutoCAD.EditorInput
         public SelectionSet Value { get; }
     }
 
-    public sealed class Editor
+    public sealed partial class Editor
     {
         internal Editor(Document doc) { Document = doc; }
         public Document Document { get; }

@@ -12,7 +12,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     public enum LineWeight { ByLayer = -1, LineWeight030 = 30 }
 
     /// <summary>A lightweight polyline in the XY plane; a vertex's bulge shapes the segment after it.</summary>
-    public class Polyline : Curve
+    public partial class Polyline : Curve
     {
         public Polyline() { }
         public Polyline(int vertices) { }

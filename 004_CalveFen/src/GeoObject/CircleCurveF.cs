@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace CalveFen.GeoObject
 {
-    public class CircleCurveF
+    public partial class CircleCurveF
     {
         #region API
         public List<CircleCurveItem> controlPoint = new List<CircleCurveItem>();

@@ -262,5 +262,16 @@ namespace CalveFen
             return Convert.ToSingle(Math.Sqrt(d));
         }
         #endregion
+
+        /// <summary>
+        /// Excel式的列名: 0为A, 25为Z, 26为AA
+        /// </summary>
+        public static string CalExcelColumn(int index)
+        {
+            string name = "";
+            for (index++; index > 0; index = (index - 1) / 26)
+                name = (char)('A' + (index - 1) % 26) + name;
+            return name;
+        }
     }
 }

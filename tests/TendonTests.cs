@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
+using GARMERIO;
+using GARMERIO.Command;
+using Xunit;
+
+namespace Tests
+{
+    public class TendonTests
+    {
+        static ContinueBeamTendon NewTendons(ContinueBeamDataWrap wrap)
+        {
+            var cb = wrap.cbTendonData;
+            // the browser's beam is shared by the tests
+            cb.ClearTendon();
+            cb.userTendon.Clear();
+            var fb = new TendonControlDataFb { tendonName = "F1" };
+            fb.LKx.AddRange(new double[] { 0, 30000 });
+            fb.dndist.Add(200);
+            cb.fubanTendon.Add(new TendenMutilLM { tendonData = fb });
+            var td = new TendonControlDataTD { tendonName = "D1" };
+            cb.downsideTendon.Add(new TendenMutilLM { tendonData = td });
+            return cb;
+        }
+
+        /// <summary>Opens the 连续梁 node's 钢束 form from the browser and clicks the button on it.</summary>
+        static string RunTendonForm(BridgeBrowser.BrowserForm browser, Action<cbTendonInitFrom> act)
+        {
+            TreeNode node = browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "连续梁").Nodes.Cast<TreeNode>().Single(n => n.Text == "钢束");
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var f = Application.OpenForms.OfType<cbTendonInitFrom>().FirstOrDefault();
+                if (f == null) return;
+                timer.Stop();
+                act(f);
+                f.Close();
+            };
+            timer.Start();
+            return Host.CatchMessageBox(() => Assert.Null(BridgeBrowser.GetNodeForm(node)));
+        }
+
+        static Button FormButton(Form form, string text)
+        {
+            return form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == text);
+        }
+
+        [Fact]
+        public void TheBrowsersTendonFormDrawsTheDetailSheetTheTableAndTheSections()
+        {
+            var doc = Host.NewDrawing("0,0");
+            ContinueBeamTendon cb;
+            string message;
+            using (var browser = new BridgeBrowser.BrowserForm())
+            {
+                cb = NewTendons((ContinueBeamDataWrap)browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "连续梁").Tag);
+                message = RunTendonForm(browser, f => FormButton(f, "绘图").PerformClick());
+            }
+            Assert.Null(message);
+            var texts = Host.Entities<DBText>(doc).Select(t => t.TextString).ToList();
+            Assert.Contains("顶底板钢束", texts);
+            Assert.Contains("F1钢束立面", texts);
+            Assert.Contains("D1钢束立面", texts);
+            Assert.Contains("钢束数量表", texts);
+            Assert.Contains("1-1", texts);
+            Table table = Host.Entities<Table>(doc).Single();
+            Assert.Equal(new[] { "F1", "D1", "合计" }, Enumerable.Range(2, 3).Select(r => table.Cells[r, 0].TextString));
+            Assert.Equal("两端张拉", table.Cells[3, 12].TextString);
+            Assert.Equal(0, doc.LockCount);
+        }
+
+        [Fact]
+        public void TheTendonFormDrawsTheTendonSectionAtOneStation()
+        {
+            var doc = Host.NewDrawing("0,0");
+            using (var browser = new BridgeBrowser.BrowserForm())
+            {
+                NewTendons((ContinueBeamDataWrap)browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "连续梁").Tag);
+                Assert.Null(RunTendonForm(browser, f => { f.stations.Text = "15000"; FormButton(f, "绘桩号断面").PerformClick(); }));
+            }
+            var texts = Host.Entities<DBText>(doc).Select(t => t.TextString).ToList();
+            Assert.Contains("1-1", texts);
+            Assert.DoesNotContain("2-2", texts);
+        }
+
+        [Fact]
+        public void AUserTendonComesFromAPolylineAndADuplicateNameIsRefused()
+        {
+            var doc = Host.NewDrawing();
+            var pl = new Polyline();
+            pl.AddVertexAt(0, new Point2d(1000, -200), 0, 0, 0);
+            pl.AddVertexAt(1, new Point2d(11000, -1500), 0, 0, 0);
+            pl.AddVertexAt(2, new Point2d(21000, -200), 0, 0, 0);
+            using (var t = doc.Database.TransactionManager.StartTransaction())
+            {
+                Host.ModalSpaceForWrite(t, doc).AppendEntity(pl);
+                t.AddNewlyCreatedDBObject(pl, true);
+                t.Commit();
+            }
+            string handle = pl.Handle.ToString("X");
+            using (var browser = new BridgeBrowser.BrowserForm())
+            {
+                var cb = ((ContinueBeamDataWrap)browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "连续梁").Tag).cbTendonData;
+                Host.Answer("1000,0", "U1", "F", handle);
+                Assert.Null(RunTendonForm(browser, f => FormButton(f, "增加用户钢束").PerformClick()));
+                var user = (TendonControlDataFUser)cb.userTendon.Single().tendonData;
+                Assert.Equal("U1", user.tendonName);
+                // moved to the reference point: starts at the top, 20000 long, 1500 deep at the low point
+                Assert.Equal(0, user.X1, 3);
+                Assert.Equal(20000, user.X2, 3);
+                Assert.Equal(1500, -user.UserTendon.GetPoint3dAt(1).Y, 3);
+                Host.Answer("1000,0", "U1");
+                Assert.Equal("该钢束已经存在,操作取消", RunTendonForm(browser, f => FormButton(f, "增加用户钢束").PerformClick()));
+                Assert.Single(cb.userTendon);
+                cb.userTendon.Clear();
+            }
+            Assert.Equal(0, doc.LockCount);
+        }
+    }
+}

@@ -70,6 +70,19 @@ namespace Tests
             Table table = Host.Entities<Table>(doc).Single();
             Assert.Equal(new[] { "F1", "D1", "合计" }, Enumerable.Range(2, 3).Select(r => table.Cells[r, 0].TextString));
             Assert.Equal("两端张拉", table.Cells[3, 12].TextString);
+            // two-end jacking of the symmetric D1: the elongation at each end is the friction
+            // integral over half its length, σk e^-(kx+μθ) / Ey, walked in 100 mm steps
+            Polyline d1 = cb.downsideTendon[0].tendonData.GetTendonCurve();
+            double half = d1.Length / 2, stress = 1395, elong = 0;
+            int n = (int)Math.Ceiling(half / 100);
+            Vector3d Dir(double at) => d1.GetPointAtDist(Math.Max(0, at - 1)).GetVectorTo(d1.GetPointAtDist(Math.Min(d1.Length, at + 1)));
+            for (int i = 1; i <= n; i++)
+            {
+                double step = half / n, x = 0.0015 * step / 1000 + 0.16 * Dir(step * (i - 1)).GetAngleTo(Dir(step * i));
+                elong += step * stress * (1 - Math.Exp(-x)) / (195000 * x);
+                stress *= Math.Exp(-x);
+            }
+            Assert.Equal(Math.Round(elong), double.Parse(table.Cells[3, 6].TextString), 0);
             Assert.Equal(0, doc.LockCount);
         }
 

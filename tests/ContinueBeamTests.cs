@@ -19,11 +19,6 @@ namespace Tests
             return Assert.IsType<ContinueBeamStructForm>(BridgeBrowser.GetNodeForm(node));
         }
 
-        static Button FormButton(Form form, string text)
-        {
-            return form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == text);
-        }
-
         [Fact]
         public void TheBrowserDrawsTheDefaultBeamsLayoutSheetAndItsSectionSheetToTheRight()
         {
@@ -33,7 +28,7 @@ namespace Tests
             using (var form = OpenStructForm(browser))
             {
                 form.Show();
-                message = Host.CatchMessageBox(() => FormButton(form, "绘图").PerformClick());
+                message = Host.CatchMessageBox(() => Host.FormButton(form, "绘图").PerformClick());
             }
             Assert.Null(message);
             var texts = Host.Entities<DBText>(doc);
@@ -80,7 +75,7 @@ namespace Tests
             {
                 form.Show();
                 form.stations.Text = "15000 45000";
-                Assert.Null(Host.CatchMessageBox(() => FormButton(form, "绘桩号断面").PerformClick()));
+                Assert.Null(Host.CatchMessageBox(() => Host.FormButton(form, "绘桩号断面").PerformClick()));
             }
             var texts = Host.Entities<DBText>(doc);
             DBText s1 = texts.Single(t => t.TextString == "1-1"), s2 = texts.Single(t => t.TextString == "2-2");

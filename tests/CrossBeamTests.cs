@@ -45,7 +45,7 @@ namespace Tests
                 form.Show();
                 var buttons = form.Controls.OfType<TableLayoutPanel>().Single().Controls.OfType<Button>();
                 buttons.Single(b => b.Text.StartsWith("选择曲线")).PerformClick();
-                form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "绘图").PerformClick();
+                Host.FormButton(form, "绘图").PerformClick();
                 form.Close();
             }
             var pick = new Vector3d(1000, 2000, 0);

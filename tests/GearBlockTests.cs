@@ -61,7 +61,7 @@ namespace Tests
                 form.Controls.OfType<TableLayoutPanel>().Single().Controls.OfType<TextBox>()
                     .Single(t => t.Text == "T1").Text = "T9";
                 form.Show();
-                form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "绘图").PerformClick();
+                Host.FormButton(form, "绘图").PerformClick();
                 form.Close();
             }
             Assert.Equal("T9", ((GearBlockData)BridgeBrowser.entities.Single(e => e is GearBlockData)).name);

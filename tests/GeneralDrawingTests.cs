@@ -52,7 +52,7 @@ namespace Tests
             {
                 var form = Assert.IsType<HeightWayDataForm>(NodeForm(browser, "总体布置"));
                 form.Show();
-                form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "绘图").PerformClick();
+                Host.FormButton(form, "绘图").PerformClick();
                 form.Close();
             }
             Assert.Equal(new[] { "B1", "B2" }, gd.realBeam.Select(b => b.BeamArrangeName));

@@ -14,7 +14,7 @@ namespace Tests
     {
         public static Document NewDrawing(params string[] answers)
         {
-            Console.SetIn(new StringReader(string.Join("\n", answers) + "\n"));
+            Answer(answers);
             return Application.DocumentManager.Add("acad.dwt");
         }
 
@@ -35,6 +35,12 @@ namespace Tests
             try { action(); }
             finally { timer.Stop(); }
             return message;
+        }
+
+        /// <summary>The button of that text in the form's button row.</summary>
+        public static System.Windows.Forms.Button FormButton(System.Windows.Forms.Form form, string text)
+        {
+            return form.Controls.OfType<System.Windows.Forms.FlowLayoutPanel>().Single().Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == text);
         }
 
         /// <summary>Types the answers of the next prompts.</summary>

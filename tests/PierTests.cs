@@ -45,7 +45,7 @@ namespace Tests
                 ((ComboBox)EditorOf("pillarUpSidetype")).SelectedItem = "LineColumn";
                 ((ComboBox)EditorOf("pillarDownSidetype")).SelectedItem = "ChenTai";
                 form.Show();
-                form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "绘图").PerformClick();
+                Host.FormButton(form, "绘图").PerformClick();
                 form.Close();
             }
             var pier = (PillarData)BridgeBrowser.entities.Single(e => e is PillarData);

@@ -76,7 +76,7 @@ namespace Tests
                 TreeNode node = browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "小桥总图");
                 var form = Assert.IsType<SmallBridgeForm>(BridgeBrowser.GetNodeForm(node));
                 form.Show();
-                form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "绘图").PerformClick();
+                Host.FormButton(form, "绘图").PerformClick();
                 form.Close();
             }
             Assert.Equal(new[] { 82.0, 92, 108, 118 }, sm.dataPillars.Select(p => p.pillarMile));

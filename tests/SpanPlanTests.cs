@@ -64,7 +64,7 @@ namespace Tests
                 form.Show();
                 foreach (string f in new[] { "user_curveZX", "user_cvBoardUp", "user_cvBoardDn", "user_pierline1", "user_pierline2" })
                     ((Button)EditorOf(f)).PerformClick();
-                form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "绘图").PerformClick();
+                Host.FormButton(form, "绘图").PerformClick();
                 form.Close();
             }
             Assert.Empty(Host.Entities<DotNetEntity>(doc));

@@ -44,11 +44,6 @@ namespace Tests
             return Host.CatchMessageBox(() => Assert.Null(BridgeBrowser.GetNodeForm(node)));
         }
 
-        static Button FormButton(Form form, string text)
-        {
-            return form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == text);
-        }
-
         [Fact]
         public void TheBrowsersTendonFormDrawsTheDetailSheetTheTableAndTheSections()
         {
@@ -58,7 +53,7 @@ namespace Tests
             using (var browser = new BridgeBrowser.BrowserForm())
             {
                 cb = NewTendons((ContinueBeamDataWrap)browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "连续梁").Tag);
-                message = RunTendonForm(browser, f => FormButton(f, "绘图").PerformClick());
+                message = RunTendonForm(browser, f => Host.FormButton(f, "绘图").PerformClick());
             }
             Assert.Null(message);
             var texts = Host.Entities<DBText>(doc).Select(t => t.TextString).ToList();
@@ -93,7 +88,7 @@ namespace Tests
             using (var browser = new BridgeBrowser.BrowserForm())
             {
                 NewTendons((ContinueBeamDataWrap)browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "连续梁").Tag);
-                Assert.Null(RunTendonForm(browser, f => { f.stations.Text = "15000"; FormButton(f, "绘桩号断面").PerformClick(); }));
+                Assert.Null(RunTendonForm(browser, f => { f.stations.Text = "15000"; Host.FormButton(f, "绘桩号断面").PerformClick(); }));
             }
             var texts = Host.Entities<DBText>(doc).Select(t => t.TextString).ToList();
             Assert.Contains("1-1", texts);
@@ -119,7 +114,7 @@ namespace Tests
             {
                 var cb = ((ContinueBeamDataWrap)browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "连续梁").Tag).cbTendonData;
                 Host.Answer("1000,0", "U1", "F", handle);
-                Assert.Null(RunTendonForm(browser, f => FormButton(f, "增加用户钢束").PerformClick()));
+                Assert.Null(RunTendonForm(browser, f => Host.FormButton(f, "增加用户钢束").PerformClick()));
                 var user = (TendonControlDataFUser)cb.userTendon.Single().tendonData;
                 Assert.Equal("U1", user.tendonName);
                 // moved to the reference point: starts at the top, 20000 long, 1500 deep at the low point
@@ -127,7 +122,7 @@ namespace Tests
                 Assert.Equal(20000, user.X2, 3);
                 Assert.Equal(1500, -user.UserTendon.GetPoint3dAt(1).Y, 3);
                 Host.Answer("1000,0", "U1");
-                Assert.Equal("该钢束已经存在,操作取消", RunTendonForm(browser, f => FormButton(f, "增加用户钢束").PerformClick()));
+                Assert.Equal("该钢束已经存在,操作取消", RunTendonForm(browser, f => Host.FormButton(f, "增加用户钢束").PerformClick()));
                 Assert.Single(cb.userTendon);
                 cb.userTendon.Clear();
             }

@@ -732,13 +732,7 @@ namespace GARMERIO
         /// </summary>
         public void AddDimContinueHori(Point3d start, double offset, params double[] dists)
         {
-            Point3d from = start;
-            foreach (double d in dists)
-            {
-                Point3d to = from + Vector3d.XAxis * d;
-                AddDim(from, to, start + Vector3d.YAxis * offset, 0, "");
-                from = to;
-            }
+            AddDimChain(start, Vector3d.XAxis, start + Vector3d.YAxis * offset, 0, dists);
         }
 
         /// <summary>
@@ -746,13 +740,7 @@ namespace GARMERIO
         /// </summary>
         public void AddDimContinueVertiDU(Point3d start, double offset, params double[] dists)
         {
-            Point3d from = start;
-            foreach (double d in dists)
-            {
-                Point3d to = from + Vector3d.YAxis * d;
-                AddDim(from, to, start - Vector3d.XAxis * offset, Math.PI * 0.5, "");
-                from = to;
-            }
+            AddDimChain(start, Vector3d.YAxis, start - Vector3d.XAxis * offset, Math.PI * 0.5, dists);
         }
 
         /// <summary>
@@ -760,11 +748,19 @@ namespace GARMERIO
         /// </summary>
         public void AddDimContinueVertiUD(Point3d start, double offset, params double[] dists)
         {
+            AddDimChain(start, -Vector3d.YAxis, start + Vector3d.XAxis * offset, Math.PI * 0.5, dists);
+        }
+
+        /// <summary>
+        /// 从start沿step依次量dists的连续标注, 尺寸线过dimLinePt
+        /// </summary>
+        private void AddDimChain(Point3d start, Vector3d step, Point3d dimLinePt, double angle, double[] dists)
+        {
             Point3d from = start;
             foreach (double d in dists)
             {
-                Point3d to = from - Vector3d.YAxis * d;
-                AddDim(from, to, start + Vector3d.XAxis * offset, Math.PI * 0.5, "");
+                Point3d to = from + step * d;
+                AddDim(from, to, dimLinePt, angle, "");
                 from = to;
             }
         }

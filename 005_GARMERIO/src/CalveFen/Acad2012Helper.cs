@@ -189,7 +189,7 @@ namespace CalveFen
                 else
                 {
                     // 逆时针弧的左侧为圆心一侧
-                    c[i] = ArcCenter(a, b, bulge);
+                    c[i] = GARMERIO.Arc2D.CalArcPointBulge(a, b, bulge).m_0;
                     double r = c[i].DistanceTo(a) - Math.Sign(bulge) * dist;
                     s[i] = c[i] + c[i].GetVectorTo(a).GetNormal() * r;
                     e[i] = c[i] + c[i].GetVectorTo(b).GetNormal() * r;
@@ -227,13 +227,6 @@ namespace CalveFen
                 res.AddVertexAt(i, new Point2d(vertex[i].X, vertex[i].Y), bulge, 0, 0);
             }
             return res;
-        }
-
-        private static Point3d ArcCenter(Point3d a, Point3d b, double bulge)
-        {
-            Vector3d chord = a.GetVectorTo(b);
-            double h = chord.Length / 2 / Math.Tan(2 * Math.Atan(bulge));
-            return Mid(a, b) + chord.GetNormal().RotateBy(Math.PI * 0.5, Vector3d.ZAxis) * h;
         }
 
         /// <summary>

@@ -47,9 +47,18 @@ namespace Tests
             var doc = Host.NewDrawing("0,0");
             var gd = (GeneralData)BridgeBrowser.entities.Single(e => e.GetType() == typeof(GeneralData));
             gd.dataPillars.Clear(); gd.dataBeams.Clear(); gd.realPillar.Clear();
-            FourPierBridge(gd);
+            FourPierBridge(gd).route.roadVCurve.Clear(); // entered through its form below
             using (var browser = new BridgeBrowser.BrowserForm())
             {
+                TextBox VCurve(Form f) => f.Controls.OfType<TableLayoutPanel>().Single().Controls.OfType<TextBox>().Single();
+                var route = Assert.IsType<RouteForm>(NodeForm(browser, "路线信息"));
+                VCurve(route).Text = "900,19,0 1030,21,3000 1200,20,0";
+                route.Show();
+                Host.FormButton(route, "确定").PerformClick();
+                route.Close();
+                Assert.Equal("900,19,0 1030,21,3000 1200,20,0", VCurve(NodeForm(browser, "路线信息")).Text);
+                Assert.IsType<AbutmentForm>(NodeForm(browser, "起点桥台")).Dispose();
+                Assert.IsType<AbutmentForm>(NodeForm(browser, "终点桥台")).Dispose();
                 var form = Assert.IsType<HeightWayDataForm>(NodeForm(browser, "总体布置"));
                 form.Show();
                 Host.FormButton(form, "绘图").PerformClick();
@@ -105,6 +114,38 @@ namespace Tests
                 var beamForm = Assert.IsType<BeamForm1>(BridgeBrowser.GetNodeForm(beams.Nodes[0]));
                 beamForm.Dispose();
             }
+        }
+
+        /// <summary>Runs the BridgeBrowser command; once its form is shown, the action works on the tree's 高架总图 node and the form is closed.</summary>
+        static void RunBrowser(Action<BridgeBrowser.BrowserForm, TreeNode> action)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var browser = Application.OpenForms.OfType<BridgeBrowser.BrowserForm>().FirstOrDefault(f => f.Visible);
+                if (browser == null) return;
+                timer.Stop();
+                action(browser, browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "高架总图"));
+                browser.Close();
+            };
+            timer.Start();
+            new BridgeBrowser().ShowBrowser();
+        }
+
+        [Fact]
+        public void APierTypeAddedInOneRunOfTheBrowserIsInTheTreeOfTheNext()
+        {
+            RunBrowser((browser, root) =>
+            {
+                browser.tree.SelectedNode = root.Nodes.Cast<TreeNode>().Single(n => n.Text == "桥墩结构");
+                browser.nameBox.Text = "P7";
+                browser.SubEntity(BaseEntity.SubEntityOp.Add);
+            });
+            Form opened = null;
+            RunBrowser((browser, root) => opened = BridgeBrowser.GetNodeForm(root.Nodes.Cast<TreeNode>().Single(n => n.Text == "桥墩结构").Nodes.Cast<TreeNode>().Single(n => n.Text == "P7")));
+            Assert.IsType<PillarForm>(opened).Dispose();
+            var gd = (GeneralData)BridgeBrowser.entities.Single(e => e.GetType() == typeof(GeneralData));
+            gd.realPillar.RemoveAll(p => p.Name == "P7");
         }
 
         [Fact]

@@ -75,6 +75,8 @@ namespace Tests
             {
                 TreeNode node = browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "小桥总图");
                 var form = Assert.IsType<SmallBridgeForm>(BridgeBrowser.GetNodeForm(node));
+                var table = form.Controls.OfType<TableLayoutPanel>().Single();
+                ((ComboBox)table.Controls[table.Controls.IndexOf(table.Controls.OfType<Label>().Single(l => l.Text == "SubStructType")) + 1]).SelectedItem = "TBeam";
                 form.Show();
                 Host.FormButton(form, "绘图").PerformClick();
                 form.Close();
@@ -84,6 +86,7 @@ namespace Tests
             Assert.Equal(sm.route.roadVCurve.GetCoordY(92), sm.dataPillars[1].RoadLevel);
             Assert.Empty(Host.Entities<DotNetEntity>(doc));
             Assert.Contains(Host.Entities<DBText>(doc), t => t.TextString == "桥台断面");
+            Assert.Contains(Host.Entities<DBText>(doc), t => t.TextString == "T梁");
         }
     }
 }

@@ -29,15 +29,30 @@ namespace GARMERIO
     }
 
     /// <summary>
-    /// 路线窗体
+    /// 路线窗体: 竖曲线的变坡点写作“桩号,高程,半径”(米), 各点以空格分隔
     /// </summary>
     internal class RouteForm : EntityForm
     {
         internal static Route route;
+        private readonly System.Windows.Forms.TextBox vCurve = new System.Windows.Forms.TextBox { Width = 200,
+            Text = string.Join(" ", route.roadVCurve.controlPoint.ConvertAll(p => p.m_X.X + "," + p.m_X.Y + "," + p.m_R)) };
 
         public RouteForm()
             : base(route, null)
         {
+            table.Controls.Add(new System.Windows.Forms.Label { Text = "roadVCurve", AutoSize = true });
+            table.Controls.Add(vCurve);
+        }
+
+        public override void Apply()
+        {
+            base.Apply();
+            route.roadVCurve.Clear();
+            foreach (string point in CalveFen.ParseString.ParaseToString(vCurve.Text))
+            {
+                System.Collections.Generic.List<float> xyr = CalveFen.ParseString.ParaseToSingle(point.Replace(',', ' '));
+                route.roadVCurve.AddControlPoint(xyr[0], xyr[1], xyr[2]);
+            }
         }
     }
 
@@ -83,7 +98,7 @@ namespace GARMERIO
     }
 
     /// <summary>
-    /// 小桥总图窗体: 由跨径生成桥墩表(两端为桥台), 再绘制总图
+    /// 小桥总图窗体: 由跨径生成桥墩表(两端为桥台, 即伸缩缝), 再绘制总图
     /// </summary>
     internal class SmallBridgeForm : EntityForm
     {
@@ -133,6 +148,7 @@ namespace GARMERIO
                 row.pillarMile = mile;
                 row.RoadLevel = sm.route.roadVCurve.GetCoordY(mile);
                 row.isAbutment = i == 0 || i == sm.Span.Count;
+                row.slot = row.isAbutment ? 1 : 0;
                 row.beamArrangName = "B1";
                 row.pillarTypes.Add("P1");
                 row.pillarOffset.Add(0);

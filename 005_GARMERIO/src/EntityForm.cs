@@ -149,7 +149,7 @@ namespace GARMERIO
         /// <summary>
         /// 把窗体中的值写回对象
         /// </summary>
-        public void Apply()
+        public virtual void Apply()
         {
             foreach (var pair in editors)
             {

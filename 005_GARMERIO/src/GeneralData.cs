@@ -98,6 +98,8 @@ namespace GARMERIO
             retL.Add("路线信息");
             retL.Add("桥面布置");
             retL.Add("总体布置");
+            retL.Add("起点桥台");
+            retL.Add("终点桥台");
             return retL;
         }
 

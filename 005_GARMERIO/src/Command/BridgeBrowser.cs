@@ -47,10 +47,15 @@ namespace GARMERIO.Command
                 draws[entity] = draw;
         }
 
+        /// <summary>
+        /// 本次会话的浏览器: 再次打开时仍列出此前增加的子对象
+        /// </summary>
+        private static BrowserForm browser;
+
         [CommandMethod("BridgeBrowser")]
         public void ShowBrowser()
         {
-            AcadApp.ShowModalDialog(new BrowserForm());
+            AcadApp.ShowModalDialog(browser ?? (browser = new BrowserForm()));
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Tests
 {
     public class GeneralDrawingTests
     {
-        /// <summary>Two beam types, one pier type and four supports (abutment, two piers, abutment) on a rising road.</summary>
+        /// <summary>Two beam types, one pier type and four supports (abutment, two piers, abutment) on a rising road that runs north-east.</summary>
         internal static GeneralData FourPierBridge(GeneralData gd)
         {
             gd.SetNewSubEntity(BaseEntity.SubEntityOp.Add, "B1", "上部结构");
@@ -27,7 +27,7 @@ namespace Tests
                     pillarIndex = i.ToString(), pillarMile = miles[i], SpanToPre = i == 0 ? 0 : miles[i] - miles[i - 1],
                     RoadLevel = 20 + i * 0.1, GroundLevel = 12, beamArrangName = i < 2 ? "B1" : "B2", isAbutment = i == 0 || i == 3,
                     pillarTypes = new List<string> { "P1" }, pillarOffset = new List<double> { 0 },
-                    pillarPoint = new Point2d(500000 + miles[i], 3000000), pillarVector = new Vector2d(1, 0),
+                    pillarPoint = new Point2d(500000 + 0.6 * miles[i], 3000000 + 0.8 * miles[i]), pillarVector = new Vector2d(0.6, 0.8),
                 });
             gd.route.roadVCurve.AddControlPoint(900, 19, 0);
             gd.route.roadVCurve.AddControlPoint(1030, 21, 3000);
@@ -73,6 +73,11 @@ namespace Tests
             Assert.All(new[] { "0", "1", "2", "3" }, n => Assert.Contains(n, texts));
             Assert.Contains("桥台断面", texts);
             Assert.Contains(texts, t => t.StartsWith("桥墩断面"));
+            // the elevation and the plan (turned level) at metre size, the sections to the right of both
+            var stations = Host.Entities<DBText>(doc).Where(t => t.TextString.StartsWith("K1+")).GroupBy(t => Math.Round(t.Position.Y, 6)).ToList();
+            Assert.Equal(2, stations.Count);
+            Assert.All(stations, g => Assert.Equal(65, g.Max(t => t.Position.X) - g.Min(t => t.Position.X), 6));
+            Assert.True(Host.Entities<DBText>(doc).Where(t => t.TextString.Contains("断面")).Min(t => t.Position.X) > stations.SelectMany(g => g).Max(t => t.Position.X));
             Assert.Equal(0, doc.LockCount);
         }
 

@@ -21,8 +21,11 @@ namespace Tests
             gd.CreateDeckBeamArrange();
             HeightWayDataCommand.DrawGeneralDataQWTMethod(gd);
             var placed = Assert.Single(Host.Entities<DotNetEntity>(doc));
-            Assert.Equal(new Point3d(501000, 3000000, 0), placed.Position);
+            Assert.Equal(new Point3d(500600, 3000800, 0), placed.Position);
             Assert.IsType<GeneralBlockPM>(placed.ManagedObject);
+            // drawn in metres: the plan lies within a few metres of the supports (500600…500639, 3000800…3000852)
+            Assert.InRange(placed.GeometricExtents.MinPoint.X, 500570, 500600);
+            Assert.InRange(placed.GeometricExtents.MaxPoint.Y, 3000852, 3000880);
         }
 
         [Fact]

@@ -63,6 +63,9 @@ namespace Tests
             Assert.Contains("钢束数量表", texts);
             Assert.Contains("1-1", texts);
             Table table = Host.Entities<Table>(doc).Single();
+            // the detail sheet starts below the plan sheet, whose blocks run past its frame
+            double planBottom = Host.Entities<DBText>(doc).Where(t => t.TextString == "底平面").Min(t => t.Position.Y);
+            Assert.All(Host.Entities<DBText>(doc).Where(t => t.TextString == "F1钢束立面" || t.TextString == "D1钢束立面").Select(t => t.Position.Y).Append(table.Position.Y), y => Assert.True(y < planBottom));
             Assert.Equal(new[] { "F1", "D1", "合计" }, Enumerable.Range(2, 3).Select(r => table.Cells[r, 0].TextString));
             Assert.Equal("两端张拉", table.Cells[3, 12].TextString);
             // two-end jacking of the symmetric D1: the elongation at each end is the friction

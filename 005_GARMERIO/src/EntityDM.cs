@@ -31,7 +31,8 @@ namespace TX_IllustratorNet
         }
 
         /// <summary>
-        /// 绘制后按DrawScale缩放、按Rotate旋转, 并设置标注的比例因子和小数位数
+        /// 绘制后按DrawScale缩放、按Rotate旋转, 并设置标注的比例因子(乘在Draw所设的因子上)和小数位数;
+        /// 块中的DotNetEntity只移动其Position, 分解或显示时按其自身的比例和转角绘出
         /// </summary>
         public DatabaseToAcad GetTransformDatabase()
         {
@@ -43,7 +44,7 @@ namespace TX_IllustratorNet
             {
                 if (ent is Autodesk.AutoCAD.DatabaseServices.Dimension dim)
                 {
-                    dim.Dimlfac = IsDrawScaleWithDim ? DimLfac / DrawScale : DimLfac;
+                    dim.Dimlfac *= IsDrawScaleWithDim ? DimLfac / DrawScale : DimLfac;
                     dim.Dimdec = DimDec;
                 }
             }
@@ -74,12 +75,11 @@ namespace TX_IllustratorNet
         public Entity Proxy { get; set; }
 
         /// <summary>
-        /// 在Proxy的Position处显示块的图形
+        /// 在Proxy的Position处显示块按比例和转角绘出的图形
         /// </summary>
         public bool WorldDraw(WorldDraw wd)
         {
-            DatabaseToAcad db = new DatabaseToAcad(DimScale);
-            Draw(db);
+            DatabaseToAcad db = GetTransformDatabase();
             db.MoveBlock(((DotNetEntity)Proxy).Position.GetAsVector());
             foreach (Entity ent in db.result)
                 wd.Geometry.Draw(ent);

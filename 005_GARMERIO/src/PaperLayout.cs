@@ -39,13 +39,11 @@ namespace GARMERIO
         }
 
         /// <summary>
-        /// 图块在原点绘制时的范围
+        /// 图块按其比例和转角在原点绘制时的范围
         /// </summary>
         private static Extents3d GetExtents(DotNetEntity ent)
         {
-            BaseBlock block = (BaseBlock)ent.ManagedObject;
-            DatabaseToAcad db = new DatabaseToAcad(block.DimScale);
-            block.Draw(db);
+            DatabaseToAcad db = ((BaseBlock)ent.ManagedObject).GetTransformDatabase();
             Extents3d ext = new Extents3d();
             foreach (Entity e in db.result)
                 ext.AddExtents(e.GeometricExtents);
@@ -123,11 +121,14 @@ namespace GARMERIO
         }
 
         /// <summary>
-        /// 下一张图纸的左上角: 本图纸正下方
+        /// 下一张图纸的左上角: 本图纸正下方, 排不下而伸出图纸的图块之下
         /// </summary>
         internal Point3d GetNextFramePointDown()
         {
-            return paperPoint - Vector3d.YAxis * (297 + 20) * dimScale;
+            double bottom = paperPoint.Y - 297 * dimScale;
+            foreach (DotNetEntity ent in blocks)
+                bottom = Math.Min(bottom, ent.GeometricExtents.MinPoint.Y);
+            return new Point3d(paperPoint.X, bottom - 20 * dimScale, paperPoint.Z);
         }
     }
 }

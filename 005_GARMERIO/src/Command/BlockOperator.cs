@@ -30,13 +30,11 @@ namespace GARMERIO.Command
         }
 
         /// <summary>
-        /// 把DotNetEntity的块在其Position处绘入btr(块中的DotNetEntity也分解), 并删除DotNetEntity
+        /// 把DotNetEntity的块按其比例和转角在其Position处绘入btr(块中的DotNetEntity也分解), 并删除DotNetEntity
         /// </summary>
         internal static void Explode(DotNetEntity dnet, Transaction trans, BlockTableRecord btr)
         {
-            BaseBlock block = (BaseBlock)dnet.ManagedObject;
-            DatabaseToAcad block2 = new DatabaseToAcad(block.DimScale);
-            block.Draw(block2);
+            DatabaseToAcad block2 = ((BaseBlock)dnet.ManagedObject).GetTransformDatabase();
             block2.MoveBlock(dnet.Position.GetAsVector());
             block2.AddToAutoCAD(trans, btr);
             block2.ExplodeEntity(trans, btr);

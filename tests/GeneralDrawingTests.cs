@@ -60,6 +60,7 @@ namespace Tests
             var table = Assert.Single(Host.Entities<Table>(doc));
             Assert.Equal(5, table.NumColumns);
             Assert.Equal(14, table.NumRows);
+            Assert.Equal("13.190", table.Cells[11, 1].TextString);   // abutment pile top in m: 20 - 6.96 + 0.15
             var texts = Host.Entities<DBText>(doc).Select(t => t.TextString).ToList();
             Assert.All(new[] { "0", "1", "2", "3" }, n => Assert.Contains(n, texts));
             Assert.Contains("桥台断面", texts);

@@ -771,7 +771,7 @@ namespace GARMERIO
                     AbutmentData cur = (i == 0) ? gd.qt1 : gd.qt4;
                     // Pile top for an abutment is the road level less the abutment total height
                     // plus the pile length embedded in it.
-                    double ptL = gd.dataPillars[i].RoadLevel - cur.Hsum + cur.pile.InSideL;
+                    double ptL = gd.dataPillars[i].RoadLevel - cur.Hsum * 0.001 + cur.pile.InSideL * 0.001;
                     ls[9] = string.Format("%%c{0}{1}", cur.pile.D, "灌注桩");
                     ls[10] = string.Format("{0:0.000}", ptL);
                     ls[11] = string.Format("{0:0.000}", gd.dataPillars[i].pileL);

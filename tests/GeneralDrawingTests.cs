@@ -63,8 +63,8 @@ namespace Tests
             Assert.Equal("13.190", table.Cells[11, 1].TextString);   // abutment pile top in m: 20 - 6.96 + 0.15
             var texts = Host.Entities<DBText>(doc).Select(t => t.TextString).ToList();
             Assert.All(new[] { "0", "1", "2", "3" }, n => Assert.Contains(n, texts));
-            Assert.Contains("桥台断面", texts);
-            Assert.Contains(texts, t => t.StartsWith("桥墩断面"));
+            // one section per beam arrangement, each at its first support from index 1: piers 1 (B1) and 2 (B2)
+            Assert.Equal(new[] { "桥墩断面(1)", "桥墩断面(2)" }, texts.Where(t => t.Contains("断面")).OrderBy(t => t));
             Assert.Equal(0, doc.LockCount);
         }
 

@@ -83,7 +83,8 @@ namespace Tests
             Assert.Equal(new[] { true, false, false, true }, sm.dataPillars.Select(p => p.isAbutment));
             Assert.Equal(sm.route.roadVCurve.GetCoordY(92), sm.dataPillars[1].RoadLevel);
             Assert.Empty(Host.Entities<DotNetEntity>(doc));
-            Assert.Contains(Host.Entities<DBText>(doc), t => t.TextString == "桥台断面");
+            // one beam arrangement (B1): one section, at its first support from index 1, pier 1
+            Assert.Equal("桥墩断面(1)", Assert.Single(Host.Entities<DBText>(doc), t => t.TextString.Contains("断面")).TextString);
         }
     }
 }

@@ -943,6 +943,7 @@ namespace GARMERIO
             {
                 if (usedBeamSection.Contains(dataPillars[pmInex].beamArrangName))
                     continue;
+                usedBeamSection.Add(dataPillars[pmInex].beamArrangName);
                 GeneralBlockDM blockDM = new GeneralBlockDM();
                 blockDM.DrawScale = LMDMDrawScale;
                 blockDM.DimScale = DMDimScale_MM;

@@ -62,6 +62,9 @@ namespace Tests
             Point3d third = sag.GetPointAtDist(sag.Length / 3) + pick;
             Assert.Contains(texts, t => t.TextString == "N1");
             Assert.Contains(Host.Entities<Line>(doc), l => l.Layer == CommonLayer.dimlayer && l.StartPoint.DistanceTo(third) < 1e-6);
+            // the top row of 1 - 2 is the straight tendon's: its anchor plate lines are CKH = 300 off it
+            double top = Host.Entities<Circle>(doc).Max(c => c.Center.Y);
+            Assert.Contains(Host.Entities<Line>(doc), l => l.Layer == CommonLayer.gz3layer && Math.Abs(l.StartPoint.Y - top - 300) < 1e-6);
             Assert.Equal(0, doc.LockCount);
         }
 

@@ -355,6 +355,8 @@ namespace GARMERIO
 
             // An ascending sort puts the rows in order from the top down, so the vertical
             // dimension chain stays ordered. This sorts the caller's list in place.
+            Curve[] rowTendons = tendons.ToArray();
+            Array.Sort(Ydist.ToArray(), rowTendons);
             Ydist.Sort();
             // Centres the column group in the width. For example, with L=1200, 3 columns and a
             // spacing of 300: (1200-900)/2 = 150. Because the loop runs k ≤ tdColumnCount, ducts
@@ -403,10 +405,9 @@ namespace GARMERIO
 
                 for (int i = 0; i < MaoGuPoints.Count; i++)
                 {
-                    // Row i is paired with tendons[i]. This needs at least as many tendons as
-                    // rows. CKH·cos of the start angle gives the offset of the plate lines above
-                    // and below the row.
-                    double angleXD = tendons[i].GetFirstDerivative(tendons[i].StartPoint).GetAngleTo(Vector3d.XAxis);
+                    // Row i is paired with rowTendons[i], the tendon its depth came from. CKH·cos
+                    // of the start angle gives the offset of the plate lines above and below the row.
+                    double angleXD = rowTendons[i].GetFirstDerivative(rowTendons[i].StartPoint).GetAngleTo(Vector3d.XAxis);
                     Point3d maogupt1 = new Point3d(lefttop.X, MaoGuPoints[i].Y + CKH * Math.Cos(angleXD), 0);
                     Point3d maogupt2 = new Point3d(lefttop.X, MaoGuPoints[i].Y - CKH * Math.Cos(angleXD), 0);
                     Point3d maogupt3 = new Point3d(maogupt1.X + L, maogupt1.Y, 0);

@@ -18,6 +18,7 @@ namespace Tests
             // the browser's beam is shared by the tests
             cb.ClearTendon();
             cb.userTendon.Clear();
+            cb.tendonPW.Clear();
             var fb = new TendonControlDataFb { tendonName = "F1" };
             fb.LKx.AddRange(new double[] { 0, 30000 });
             fb.dndist.Add(200);
@@ -85,14 +86,20 @@ namespace Tests
         public void TheTendonFormDrawsTheTendonSectionAtOneStation()
         {
             var doc = Host.NewDrawing("0,0");
+            ContinueBeamTendon cb;
             using (var browser = new BridgeBrowser.BrowserForm())
             {
-                NewTendons((ContinueBeamDataWrap)browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "连续梁").Tag);
+                cb = NewTendons((ContinueBeamDataWrap)browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "连续梁").Tag);
+                cb.downsideTendon[0].bfOffsets.Add(500);
+                cb.tendonPW.Add(new TendonPW { tendonName = "D1", PWStartToX1 = 1000, PWStartOffset = 100, PWEndToX2 = 1000, PWEndOffset = 100 });
                 Assert.Null(RunTendonForm(browser, f => { f.stations.Text = "15000"; Host.FormButton(f, "绘桩号断面").PerformClick(); }));
             }
             var texts = Host.Entities<DBText>(doc).Select(t => t.TextString).ToList();
             Assert.Contains("1-1", texts);
             Assert.DoesNotContain("2-2", texts);
+            // a plan bend at its default 3° angles keeps D1's plan lines between its anchors at 1000 and 8000
+            var plan = cb.tendonPmArray.SelectMany(p => p.GetAllTendonCurvePM()).Where(t => t.tendonName == "D1").Select(t => t.GetTendonCurve().GeometricExtents).ToList();
+            Assert.All(plan, e => Assert.True(e.MinPoint.X > 999 && e.MaxPoint.X < 8001, e.MinPoint.X + ".." + e.MaxPoint.X));
         }
 
         [Fact]

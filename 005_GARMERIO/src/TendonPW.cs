@@ -22,12 +22,11 @@ namespace GARMERIO
         internal double PWEndOffset = 0.0;      //平弯线 终点控制点的偏移量
 
         internal double PWRadiu = 6000;         //平弯线  转弯半径
-        internal double PWAngle1 = 3;     //平弯线起点切线和路线法线夹角
-        internal double PWAngle2 = 3;     //平弯线终点切线和路线法线夹角
+        internal double PWAngle1 = 3 * Math.PI / 180;     //平弯线起点切线和路线法线夹角
+        internal double PWAngle2 = 3 * Math.PI / 180;     //平弯线终点切线和路线法线夹角
 
         /// <summary>
-        /// PWAngle1 holds radians. This property converts to and from degrees, which makes the
-        /// field's default of 3 a radian value.
+        /// PWAngle1 holds radians. This property converts to and from degrees.
         /// </summary>
         internal double PWAngle1_360
         {

@@ -64,6 +64,7 @@ namespace Tests
             Assert.Equal("节段编号", table.Cells[0, 0].TextString);
             Assert.Equal("边跨现浇段", table.Cells[0, 2].TextString);
             Assert.Equal("边跨合拢段", table.Cells[0, 4].TextString);
+            Assert.Equal("位置不在梁长范围内", Assert.ThrowsAny<Exception>(() => cb.GetSectionOnL(1000000)).Message);
         }
 
         [Fact]

@@ -257,8 +257,8 @@
             }
             /// <summary>
             /// Both span ends are inclusive and later spans overwrite earlier ones. A point exactly
-            /// on an interior support therefore belongs to the span on its right. The result stays
-            /// -1 when x lies outside 0..sum(m_LK).
+            /// on an interior support therefore belongs to the span on its right. An x outside
+            /// 0..sum(m_LK) throws.
             /// </summary>
             internal int GetSpan(double x)
             {
@@ -275,9 +275,7 @@
                 }
                 if (inNSpan == -1)
                 {
-                    // The exception object is only created, never thrown, so an out-of-range x
-                    // still returns -1.
-                    new System.Exception("位置不在梁长范围内");
+                    throw new System.Exception("位置不在梁长范围内");
                 }
                 return inNSpan;
             }
@@ -385,8 +383,7 @@
                 }
             }
             /// <summary>
-            /// These four lookups return -1-indexed garbage or throw when GetSpan finds no span, so
-            /// x must lie on the beam.
+            /// These four lookups throw through GetSpan when x does not lie on the beam.
             /// </summary>
             internal double GetBf(double x)
             {

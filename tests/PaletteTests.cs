@@ -98,6 +98,12 @@ namespace Tests
             p.Press(0, 0, MouseButtons.Right); p.Press(0, 0); p.Press(10, 0);
             Assert.Equal(new PointF(10, 0), line.Point1);
             Assert.Equal(3, p.Database.Objects.Count);
+
+            var pline = new Polyline2D(new[] { new PointF(300, 0), new PointF(310, 0) });
+            p.Database.AddDrawObject(pline);
+            p.Operation = new CopyOperate(p);
+            p.Press(295, -5); p.Press(315, 5); p.Press(0, 0, MouseButtons.Right); p.Press(0, 0); p.Press(0, 50);
+            Assert.Equal(new PointF(300, 0), pline.StartPoint);   // the copy has its own vertices
         }
 
         [Fact]

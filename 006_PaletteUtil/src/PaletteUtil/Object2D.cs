@@ -62,7 +62,7 @@ namespace PaletteUtil
 			set{visible=value;}
 		}
 
-		public Object2D Clone()
+		public virtual Object2D Clone()
 		{
 			// Shallow copy: Tag and other references are shared with the original.
 			return (Object2D)MemberwiseClone();

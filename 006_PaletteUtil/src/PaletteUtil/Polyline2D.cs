@@ -54,6 +54,15 @@ namespace PaletteUtil
           m_polyline.m_vertexes[index].m_bulge = bulge;
       }
 
+       public override Object2D Clone()
+       {
+           Polyline2D copy = (Polyline2D)base.Clone();
+           copy.m_polyline = new CalveFen.GeoObject.Polyline { m_IsClosed = IsClosed };
+           for (int i = 0; i < m_polyline.m_vertexes.Count; i++)
+               copy.m_polyline.AddVertex(m_polyline.m_vertexes[i].m_vertex, m_polyline.m_vertexes[i].m_bulge);
+           return copy;
+       }
+
        public Polyline2D Reverse()
        {
            Polyline2D polyline = (Polyline2D)this.Clone();

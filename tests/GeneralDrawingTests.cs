@@ -69,10 +69,11 @@ namespace Tests
             var table = Assert.Single(Host.Entities<Table>(doc));
             Assert.Equal(5, table.NumColumns);
             Assert.Equal(14, table.NumRows);
+            Assert.Equal("13.190", table.Cells[11, 1].TextString);   // abutment pile top in m: 20 - 6.96 + 0.15
             var texts = Host.Entities<DBText>(doc).Select(t => t.TextString).ToList();
             Assert.All(new[] { "0", "1", "2", "3" }, n => Assert.Contains(n, texts));
-            Assert.Contains("桥台断面", texts);
-            Assert.Contains(texts, t => t.StartsWith("桥墩断面"));
+            // one section per beam arrangement, each at its first support from index 1: piers 1 (B1) and 2 (B2)
+            Assert.Equal(new[] { "桥墩断面(1)", "桥墩断面(2)" }, texts.Where(t => t.Contains("断面")).OrderBy(t => t));
             // the elevation and the plan (turned level) at metre size, the sections to the right of both
             var stations = Host.Entities<DBText>(doc).Where(t => t.TextString.StartsWith("K1+")).GroupBy(t => Math.Round(t.Position.Y, 6)).ToList();
             Assert.Equal(2, stations.Count);

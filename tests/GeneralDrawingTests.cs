@@ -125,16 +125,7 @@ namespace Tests
         /// <summary>Runs the BridgeBrowser command; once its form is shown, the action works on the tree's 高架总图 node and the form is closed.</summary>
         static void RunBrowser(Action<BridgeBrowser.BrowserForm, TreeNode> action)
         {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                var browser = Application.OpenForms.OfType<BridgeBrowser.BrowserForm>().FirstOrDefault(f => f.Visible);
-                if (browser == null) return;
-                timer.Stop();
-                action(browser, browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "高架总图"));
-                browser.Close();
-            };
-            timer.Start();
+            Host.WhenShown<BridgeBrowser.BrowserForm>(browser => action(browser, browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "高架总图")));
             new BridgeBrowser().ShowBrowser();
         }
 

@@ -37,6 +37,21 @@ namespace Tests
             return message;
         }
 
+        /// <summary>Once a form of type T is shown, runs the action on it and closes it.</summary>
+        public static void WhenShown<T>(Action<T> action) where T : System.Windows.Forms.Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var f = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+                if (f == null) return;
+                timer.Stop();
+                action(f);
+                f.Close();
+            };
+            timer.Start();
+        }
+
         /// <summary>The button of that text in the form's button row.</summary>
         public static System.Windows.Forms.Button FormButton(System.Windows.Forms.Form form, string text)
         {

@@ -32,16 +32,7 @@ namespace Tests
         static string RunTendonForm(BridgeBrowser.BrowserForm browser, Action<cbTendonInitFrom> act)
         {
             TreeNode node = browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "连续梁").Nodes.Cast<TreeNode>().Single(n => n.Text == "钢束");
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                var f = Application.OpenForms.OfType<cbTendonInitFrom>().FirstOrDefault();
-                if (f == null) return;
-                timer.Stop();
-                act(f);
-                f.Close();
-            };
-            timer.Start();
+            Host.WhenShown(act);
             return Host.CatchMessageBox(() => Assert.Null(BridgeBrowser.GetNodeForm(node)));
         }
 

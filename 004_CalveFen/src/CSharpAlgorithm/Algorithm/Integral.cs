@@ -333,7 +333,8 @@ namespace CSharpAlgorithm.Algorithm
         {
             // fa and fb need at least n entries and s at least two. Both sums are returned through
             // s; s[0] is also the return value.
-            int r, k, b1;
+            int k, b1;
+            double r;
             double sa, sb, ca, cb;
             double[] t1 = new double[4];
             double[] t2 = new double[4];

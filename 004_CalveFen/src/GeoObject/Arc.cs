@@ -139,7 +139,7 @@ namespace CalveFen.GeoObject
             PointD MiddlePoint = new PointD((StartPoint.X + EndPoint.X) * 0.5, (StartPoint.Y + EndPoint.Y) * 0.5);
             // h is the sagitta and zh is half the chord. Example: a semicircle has its centre on
             // the chord midpoint, so h = zh = R and the result is ±1.
-            double h = this.Radius - Math2.distance(MiddlePoint, this.Center);
+            double h = Math2.distance(MiddlePoint, this.GetArcMidPoint());
             double zh = Math2.distance(this.StartPoint, this.EndPoint) * 0.5;
             PointD arcMiddlePoint = this.GetArcMidPoint();
             PointD zhVector = Geometry.GetVector(StartPoint, EndPoint);

@@ -108,9 +108,9 @@ namespace CalveFen.GeoObject
         {
             double[] len = Projections;
             double totalLen = Math2.sum(len);
-            // Samples start at x = 0, not at the first vertex X. Example: totalLen 10, space 3
-            // gives x = 0, 3, 6, 9, 10; totalLen 9 gives 0, 3, 6, 9. space must be positive; 0
-            // makes Convert.ToInt32 throw on infinity.
+            // Samples start at the first vertex X. Example: from X 0, totalLen 10, space 3 gives
+            // x = 0, 3, 6, 9, 10; totalLen 9 gives 0, 3, 6, 9. space must be positive; 0 makes
+            // Convert.ToInt32 throw on infinity.
             int intnum = Convert.ToInt32(Math.Floor(totalLen / space));
             int num;
             if (totalLen - intnum * space == 0)
@@ -119,12 +119,12 @@ namespace CalveFen.GeoObject
             num = (num != 0) ? (intnum + 1) : intnum;
             x = new double[num + 1];
             y = new double[num + 1];
-            // The total is written first. When totalLen is an exact multiple of space, the loop
-            // below overwrites this slot with the same value.
-            x[x.Length - 1] = totalLen;
+            // The last vertex X is written first. When totalLen is an exact multiple of space, the
+            // loop below overwrites this slot with the same value.
+            x[x.Length - 1] = controlPoint[controlPoint.Count - 1].Vertex.X;
             for (int i = 0; i <= intnum; i++)
             {
-                x[i] = i * space;
+                x[i] = controlPoint[0].Vertex.X + i * space;
             }
             for (int i = 0; i < x.Length; i++)
                 GetCoordY(x[i], out y[i]);
@@ -247,7 +247,9 @@ namespace CalveFen.GeoObject
             {
                 // Fills the tangent points and fillet centre from the two neighbouring vertices.
                 Geometry.CalFillet(pt1, Vertex, pt2, Radius, out TangentStart, out TangentEnd, out FilletCenter);
-                m_alfa = 0;
+                double d1x = Vertex.X - pt1.X, d1y = Vertex.Y - pt1.Y;
+                double d2x = pt2.X - Vertex.X, d2y = pt2.Y - Vertex.Y;
+                m_alfa = Math.Atan2(d1x * d2y - d1y * d2x, d1x * d2x + d1y * d2y);
                 m_dir = 0;
                 #region 旋转方向表示
                 if (m_alfa > 0)

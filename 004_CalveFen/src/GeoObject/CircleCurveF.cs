@@ -90,19 +90,20 @@ namespace CalveFen.GeoObject
         {
             float[] X = Projections;
             float leng = Math2.sum(X);
-            int count = Convert.ToInt32(leng / space);
-            // When the total is not a whole multiple of space, one extra station is added at the
-            // end. For example, leng 10 and space 3 give stations 0, 3, 6, 9 and 10.
+            int count = Convert.ToInt32(Math.Floor(leng / space));
+            // Stations run from the first point's X. When the total is not a whole multiple of
+            // space, the last point's X is added at the end. For example, a curve from X 0 with
+            // leng 10 and space 3 gives stations 0, 3, 6, 9 and 10.
             int c = (leng - count * space == 0) ? 0 : 1;
             int total = (c == 0) ? count : count + 1;
 
             x = new float[total + 1];
             y = new float[total + 1];
 
-            x[x.Length - 1] = leng;
+            x[x.Length - 1] = controlPoint[controlPoint.Count - 1].m_X.X;
             for (int i = 0; i <= count; i++)
             {
-                x[i] = i * space;
+                x[i] = controlPoint[0].m_X.X + i * space;
             }
             for (int i = 0; i < x.Length; i++)
                 GetCoordY(x[i], out y[i]);
@@ -210,7 +211,10 @@ namespace CalveFen.GeoObject
             public void Initialize(PointF pt1, PointF pt2)
             {
                 Geometry.CalFillet(pt1, m_X, pt2, m_R, out m_P1, out m_P2, out m_0);
-                m_alfa = 0;
+                double d = Math.Atan2(pt2.Y - m_X.Y, pt2.X - m_X.X) - Math.Atan2(m_X.Y - pt1.Y, m_X.X - pt1.X);
+                if (d > Math.PI) d -= 2 * Math.PI;
+                if (d < -Math.PI) d += 2 * Math.PI;
+                m_alfa = Convert.ToSingle(d);
                 m_dir = 0;
                 if (m_alfa > 0) m_dir = 1;
                 if (m_alfa < 0) m_dir = -1;

@@ -90,14 +90,14 @@ namespace CalveFen.GeoObject
             double[] lengths = new double[m_vertexes.Count - 1];
             for (int i = 1; i < m_vertexes.Count; i++)
             {
-                // Here the bulge stored on a segment's end vertex shapes that segment.
-                if (m_vertexes[i].IsLine())
+                // Here the bulge stored on a segment's start vertex shapes that segment.
+                if (m_vertexes[i - 1].IsLine())
                     lengths[i - 1] = Math2.distance(m_vertexes[i - 1].m_vertex, m_vertexes[i].m_vertex);
                 else
                 {
                     Arc arc = Arc.CalArcPointBulge(m_vertexes[i - 1].m_vertex, m_vertexes[i].m_vertex,
-                                                   m_vertexes[i].m_bulge);
-                    lengths[i - 1] = arc.Radius * arc.SweepAngle2PI;
+                                                   m_vertexes[i - 1].m_bulge);
+                    lengths[i - 1] = arc.Radius * 4 * Math.Atan(Math.Abs(m_vertexes[i - 1].m_bulge));
                 }
 
             }
@@ -111,12 +111,12 @@ namespace CalveFen.GeoObject
             {
                 // Straight segments store their full length, arcs only the X distance between
                 // their end points.
-                if (m_vertexes[i].IsLine())
+                if (m_vertexes[i - 1].IsLine())
                     projections[i - 1] = Math.Abs(Math2.distance(m_vertexes[i - 1].m_vertex, m_vertexes[i].m_vertex));
                 else
                 {
                     Arc arc = Arc.CalArcPointBulge(m_vertexes[i - 1].m_vertex, m_vertexes[i].m_vertex,
-                                                   m_vertexes[i].m_bulge);
+                                                   m_vertexes[i - 1].m_bulge);
                     projections[i - 1] = Math.Abs(arc.StartPoint.X-arc.EndPoint.X);
                 }
 
@@ -181,8 +181,8 @@ namespace CalveFen.GeoObject
                         // A vertical line at X meets the circle above and below the center; the
                         // candidate whose angle lies within the arc's sweep, with a 0.1 tolerance,
                         // is returned.
-                        double yy1 = arc.Center.Y + Convert.ToSingle(Math.Sqrt(arc.Radius * arc.Radius - (X - arc.Center.X) * (X - arc.Center.X)));
-                        double yy2 = arc.Center.Y - Convert.ToSingle(Math.Sqrt(arc.Radius * arc.Radius - (X - arc.Center.X) * (X - arc.Center.X)));
+                        double yy1 = arc.Center.Y + Convert.ToSingle(Math.Sqrt(Math.Max(0, arc.Radius * arc.Radius - (X - arc.Center.X) * (X - arc.Center.X))));
+                        double yy2 = arc.Center.Y - Convert.ToSingle(Math.Sqrt(Math.Max(0, arc.Radius * arc.Radius - (X - arc.Center.X) * (X - arc.Center.X))));
                         double angle1 = Arc.Angle360(new PointD(X- arc.Center.X, yy1 - arc.Center.Y));
                         double angle2 = Arc.Angle360(new PointD(X - arc.Center.X, yy2- arc.Center.Y));
                         if (Arc.InsideSweepAngle360(arc.StartAngle360,arc.EndAngle360,angle1, 0.1f))

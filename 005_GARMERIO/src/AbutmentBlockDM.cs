@@ -548,8 +548,8 @@ namespace GARMERIO
                 block.AddDimContinueHori(pe2, -block.style.DimFirstLayer, vs5.X - vs2.X);
 
                 // This is the height from the underside of the slab down to the foundation line.
-                // The bearing pad zzH is left out because the slab starts at the top of the cap.
-                double HeiRemain = tmH + zlH - ecqH;
+                // The bearing pad zzH is included, as the slab top at pt1 stands zzH + zlH + tmH high.
+                double HeiRemain = tmH + zlH + zzH - ecqH;
                 block.AddDimContinueVertiDU(new Point3d(vs3.X + block.style.DimOffset, vs3.Y, 0), block.style.DimFirstLayer, -ecqH, -HeiRemain);
                 #endregion
             }

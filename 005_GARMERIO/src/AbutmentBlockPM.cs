@@ -378,9 +378,9 @@ internal class AbutmentBlockPM : BaseBlock
 		bottomDists.Add(blockL2 / Math.Cos(rotateAngle));
 		block.AddDimContinueHori(bottomDimPt, 0.0 - block.style.DimFirstLayer, bottomDists, Math.PI / 2.0 - rotateAngle);
 		Point3d sideDimPt = new Point3d(Math.Min(baseLeft.X, wallEndLeft.X) - block.style.DimOffset, baseLeft.Y, 0.0);
-		// The side chain uses tmW - zlW - dbW whatever the value of IsChaoKou, so with IsChaoKou
+		// The side chain uses the same middle band as the drawn geometry, so with IsChaoKou
 		// false the three bands add up to more than tmW.
-		block.AddDimContinueVertiDU(sideDimPt, block.style.DimFirstLayer, zlW, tmW - zlW - dbW, dbW, ecqL1);
+		block.AddDimContinueVertiDU(sideDimPt, block.style.DimFirstLayer, zlW, middleWidth, dbW, ecqL1);
 		if (ecqXX > 0.0)
 		{
 			block.AddTextDim(AcadAssist.Mid(topInnerLeft, chamferLeft), $"{ecqXX}x{ecqXX}", 1);

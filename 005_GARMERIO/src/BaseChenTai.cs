@@ -105,9 +105,8 @@ namespace GARMERIO
             d.BriPartName1 = BridgePartName.fnPillar;
             d.BriPartName2 = BridgePartName.Pile;
             d.MetrialName = MetrialName.PilePipe;
-            // Length in metres, counted as three per pile over one less than the number of piles;
-            // a single pile gives zero and no piles gives a negative value.
-            d.Amount = this.PileL *(this.blockPM.pile.Count-1)*3;
+            // Length in metres, counted as three per pile over the number of piles.
+            d.Amount = this.PileL *this.blockPM.pile.Count*3;
             d.Amount = d.Amount / 1000;
 
             List<MeterialItem> meterials = new List<MeterialItem>();

@@ -77,22 +77,22 @@ namespace GARMERIO
         internal List<MeterialItem> GetMeterial()
         {
             // Index 0 of DX2/DY2 is the top layer's width and length; each later entry widens the
-            // next layer down by that amount on each side. DX2 and DY2 must each hold at least
-            // DH2.Count + 1 entries, or the loop will index past their ends.
+            // next layer down by that amount on each side, with the height of the DH2 entry of the
+            // same index, as in the plan and elevation blocks. DX2 and DY2 must each hold at least
+            // DH2.Count entries, or the loop will index past their ends.
             double width = blockPM.DX2[0];
             double length = blockPM.DY2[0];
             double height = H;
-            // Each layer is counted as a full prism from its own plan size down through the
-            // accumulated height, so the total is a sum of nested boxes.
+            // Each layer is counted as a prism of its own plan size and its own thickness, so the
+            // total is a sum of stacked boxes.
             double volume = width * length * height;
-            for (int i = 0; i < DH2.Count; i++)
+            for (int i = 1; i < DH2.Count; i++)
             {
-                width += blockPM.DX2[i + 1] * 2;
-                length += blockPM.DY2[i + 1] * 2;
-                height += DH2[i];
-                // Example with the defaults: 200×200×200 = 8e6, then 600×600×400 = 1.44e8, then
-                // 1000×1000×600 = 6e8, for a total of 7.52e8 mm³, or 0.752 m³.
-                volume += width * length * height;
+                width += blockPM.DX2[i] * 2;
+                length += blockPM.DY2[i] * 2;
+                // Example with the defaults: 200×200×200 = 8e6, then 600×600×200 = 7.2e7, for a
+                // total of 8e7 mm³, or 0.08 m³.
+                volume += width * length * DH2[i];
             }
 
             MeterialItem concrete = new MeterialItem();
@@ -107,7 +107,7 @@ namespace GARMERIO
             cushion.BriPartName2 = BridgePartName.DianChen;
             cushion.MetrialName = MetrialName.C15;
             // The cushion lies under the final, widest layer and extends 100 mm past it on each
-            // side, with a thickness of 100 mm. With the defaults: 1200×1200×100 / 1e9 = 0.144 m³.
+            // side, with a thickness of 100 mm. With the defaults: 800×800×100 / 1e9 = 0.064 m³.
             cushion.Amount = (width + 200) * (length + 200) * 100 / 1e9;
 
             List<MeterialItem> items = new List<MeterialItem>();

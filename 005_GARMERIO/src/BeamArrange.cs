@@ -114,8 +114,9 @@ namespace GARMERIO
             //整理梁线
             for (int i = 0; i < beams.Count; i++)
             {
-                // Only the outermost beams get a cantilever overhang; inner beams keep whatever
-                // overhang values they already carry.
+                // Only the outermost beams get a cantilever overhang. Each beam takes the type of
+                // its new place, so an old edge beam or a clone of one becomes a middle beam.
+                beams[i].type = i == 0 ? BeamBase.BeamLocate.Left : i == beams.Count - 1 ? BeamBase.BeamLocate.Right : BeamBase.BeamLocate.Mid;
                 if (i == 0)
                     beams[i].XuanBiLeft = xuanbiL;
                 if (i == beams.Count - 1)
@@ -301,7 +302,9 @@ namespace GARMERIO
             for (int j = 0; j < boxCount-1; j++)
                 widths.Add(boxWidth / boxCount);
             newBeam.SetBoxWidthToXuanBi(widths.ToArray());
-            // Appends without clearing, so earlier beams stay in the list.
+            // Clears earlier beams so only this section stays in the list.
+            beams.Clear();
+            beamSjf.Clear();
             beams.Add(newBeam);
         }
         /// <summary>

@@ -3,6 +3,7 @@ using Autodesk.AutoCAD.Geometry;
 using CalveFen;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace GARMERIO
 {
@@ -427,7 +428,7 @@ namespace GARMERIO
                 }
                 else
                 {
-                    HLx.Add(dist - HLx[i - 1]);
+                    HLx.Add(dist - center.GetDistAtPoint(AcadAssist.GetIntersectionPoint(center, _midHLLines[i - 1])));
                 }
                 HLa.Add(alf);
             }
@@ -834,11 +835,12 @@ namespace GARMERIO
                 disthl.Add(hll);
             }
             disthl.Add(L - this.LxDHL);
-            // Sorting keeps the stations in order along the centre line. The angle list below has
-            // alf1 first and alf2 last, matched to them by index.
+            // Sorting keeps the stations in order along the centre line. order keeps for each
+            // sorted station its index in the angle list below, which has alf1 first and alf2 last.
+            int[] order = Enumerable.Range(0, disthl.Count).OrderBy(k => disthl[k]).ToArray();
             disthl.Sort();
 
-            double len = center.GetDistAtPoint(center.EndPoint);
+            double len = _center.GetDistAtPoint(_center.EndPoint);
             List<Point3d> pList = new List<Point3d>();
             for (int i = 0; i < disthl.Count; i++)
             {
@@ -856,7 +858,7 @@ namespace GARMERIO
             {
                 // Width of the first and last rib, versus the inner ribs.
                 double lenhl = (i == 0 || i == pList.Count - 1) ? this.DHLK : this.ZHLK;
-                double alf0 = alf[i];
+                double alf0 = alf[order[i]];
                 Point3d pc = _center.GetPointAtDist(disthl[i]);
                 Vector3d cDir = _center.GetFirstDerivative(pc).GetNormal();
                 // Seed line reaches WT2 / 2 and WT1 / 2 on the two sides, skew-corrected. It is

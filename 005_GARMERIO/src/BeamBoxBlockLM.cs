@@ -198,6 +198,7 @@ namespace GARMERIO
             alf2 = AcadAssist.GetRotateAngle(vec1, vec3);
             HLx.Clear();
             HLa.Clear();
+            double prevL1 = 0;
             for (int i = 0; i < ys_midHLLines.Count; i++)
             {
                 // Each crossing line must meet the centre line. Its distance along the centre line
@@ -215,9 +216,10 @@ namespace GARMERIO
                     // HLx holds each crossing distance relative to the entry before it, and
                     // GetHLLine sums the entries back into positions. For example, crossings at
                     // 3000 and 7000 along the centre line store 3000 and 4000.
-                    HLx.Add(L1 - HLx[i - 1]);
+                    HLx.Add(L1 - prevL1);
                 }
                 HLa.Add(a1);
+                prevL1 = L1;
             }
 
         }
@@ -425,7 +427,14 @@ namespace GARMERIO
             HLL.Add(L - LxDHL);
 
             //排序
-            HLL.Sort();
+            double[] keysHLL = HLL.ToArray();
+            int[] orderHLL = new int[keysHLL.Length];
+            for (int k = 0; k < orderHLL.Length; k++)
+            {
+                orderHLL[k] = k;
+            }
+            Array.Sort(keysHLL, orderHLL);
+            HLL = new List<double>(keysHLL);
 
             double L0 = centerX.GetDistAtPoint(centerX.EndPoint);
             //筛选小于跨度的标号
@@ -450,7 +459,7 @@ namespace GARMERIO
             {
                 //获取箍筋间距
                 double HLK = (i == 0 || i == pts1.Count - 1) ? DHLK : ZHLK;
-                double alf = HLa_[i];
+                double alf = HLa_[orderHLL[i]];
 
                 // This reads HLL[i] rather than pts1, so index i must refer to the same position
                 // in both lists.

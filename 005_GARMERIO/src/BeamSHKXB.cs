@@ -43,6 +43,8 @@ namespace GARMERIO
             isRect = false;
             W = 1000;
             ZZW = 750;
+            W1 = 100;
+            W2 = 70;
             L = LL;
             if (L <= 10000)
             {
@@ -102,6 +104,8 @@ namespace GARMERIO
             isRect = false;
             W = 1000;
             ZZW = 750;
+            W1 = 100;
+            W2 = 70;
             H = HH;
             if (H <= 520)
             {
@@ -308,8 +312,8 @@ namespace GARMERIO
                     double dkbj = (dkjl) * 0.5;
                     //下部距离
                     double dh = H - H1 - H2 - dkbj;
-                    //半圆面积减去矩形洞口面积 等于缺的面积
-                    double qde = Math.PI * dkbj * dkbj * 0.5 - dh * dkbj * 2;
+                    //半圆面积加上矩形洞口面积 等于缺的面积
+                    double qde = Math.PI * dkbj * dkbj * 0.5 + dh * dkbj * 2;
                     return (rectArea - qde) * L / 1000000000;
                 }
             }
@@ -525,8 +529,8 @@ namespace GARMERIO
                 if (W2 == 0)
                 {
                     archW = dw - W1 * 2;
-                    topArcY = H - H1 - archW;
-                    bottomArcY = H2 + archW;
+                    topArcY = H - H1 - archW * 0.5;
+                    bottomArcY = H2 + archW * 0.5;
                     topBase = dmPoints[0];
                     // The arc from 0 to PI is the upper half. StartPoint is the right end and
                     // EndPoint the left end, which the joining lines below depend on.

@@ -55,6 +55,8 @@ namespace GARMERIO
 
             W = 1000;
             ZZW = 750;
+            W1 = 100;
+            W2 = 70;
 
             L = LL;
             if (L <= 10000)
@@ -371,11 +373,11 @@ namespace GARMERIO
                 if (this.W2 == 0)
                 {
                     // This is a single circular core of diameter midW. The upper half-circle is
-                    // centred H1 + midW below the top, the lower one H2 + midW above the base, and
-                    // straight sides join them.
+                    // centred H1 + midW/2 below the top, the lower one H2 + midW/2 above the base,
+                    // and straight sides join them.
                     double midW = w - W1 * 2;
-                    var midH = H - H1 - midW;
-                    var midY = H2 + midW;
+                    var midH = H - H1 - midW * 0.5;
+                    var midY = H2 + midW * 0.5;
                     Point3d pt0 = new Point3d(dmPoints[0].X + w * 0.5, DeckPoint.Y + midH, 0);
                     Arc arc0 = new Arc(pt0, midW * 0.5, 0, Math.PI);
                     Point3d pt1 = new Point3d(dmPoints[0].X + w * 0.5, DeckPoint.Y + midY, 0);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.DatabaseServices;
 using CalveFen;
@@ -363,7 +364,7 @@ namespace GARMERIO
                     // station. The first entry is measured from the start of the centre line. For
                     // example, stations 5000 and 12000 are stored as 5000 and 7000. GetHLLine sums
                     // them back into stations.
-                    HLx.Add(ptlen - HLx[i - 1]);
+                    HLx.Add(ptlen - center.GetDistAtPoint(AcadAssist.GetIntersectionPoint(center, midHL[i - 1])));
                 }
                 HLa.Add(anlge);
             }
@@ -471,8 +472,8 @@ namespace GARMERIO
             Point3d pt3 = new Point3d(pt1.X - Math.Tan(alf1) * WD * 0.5, pt1.Y - WD * 0.5, 0);
 
             Point3d pt4 = center.GetPointAtDist(Ld + Ldx);
-            Point3d pt5 = new Point3d(pt4.X + Math.Tan(alf1) * WFb * 0.5, pt1.Y + WFb * 0.5, 0);
-            Point3d pt6 = new Point3d(pt4.X - Math.Tan(alf1) * WFb * 0.5, pt1.Y - WFb * 0.5, 0);
+            Point3d pt5 = new Point3d(pt4.X + Math.Tan(alf1) * WFb * 0.5, pt4.Y + WFb * 0.5, 0);
+            Point3d pt6 = new Point3d(pt4.X - Math.Tan(alf1) * WFb * 0.5, pt4.Y - WFb * 0.5, 0);
 
             Point3d pt11 = center.GetPointAtDist(L - Ld);
             Point3d pt12 = new Point3d(pt11.X + Math.Tan(alf2) * WD * 0.5, pt11.Y + WD * 0.5, 0);
@@ -653,20 +654,22 @@ namespace GARMERIO
             }
             dsX.Add(L - LxDHL);
             // Sorting lets a middle diaphragm that lies inside LxDHL still take its place by
-            // distance. AngleZF is not re-sorted, so angles stay paired by index as built, not by
-            // station.
+            // distance. order keeps for each sorted station its index in AngleZF, so each
+            // diaphragm keeps its own angle.
+            int[] order = Enumerable.Range(0, dsX.Count).OrderBy(k => dsX[k]).ToArray();
             dsX.Sort();
 
-            // This reads the stored centre line directly. Unlike the local copy above, it has no
-            // fallback when no centre line has been set.
-            double disCenterLength = this.center.GetDistAtPoint(this.center.EndPoint);
+            // This reads the local centre line, which falls back to a straight line when no centre
+            // line has been set.
+            double disCenterLength = center.GetDistAtPoint(center.EndPoint);
 
             List<Point3d> Pts = new List<Point3d>();
             for (int i = 0; i < dsX.Count; i++)
             {
                 // Stations at or past the end of the centre line are dropped, so Pts can be
-                // shorter than dsX and AngleZF. The loop below still indexes dsX[i] and AngleZF[i]
-                // by position, which assumes nothing was dropped before the last kept station.
+                // shorter than dsX and AngleZF. The loop below still indexes dsX[i] and
+                // AngleZF[order[i]] by position, which assumes nothing was dropped before the last
+                // kept station.
                 if (dsX[i] < disCenterLength)
                 {
                     Pts.Add(center.GetPointAtDist(dsX[i]));
@@ -683,7 +686,7 @@ namespace GARMERIO
                 // The two end diaphragms use DHLK as their thickness and the middle ones use ZHLK.
                 // Each diaphragm is offset by half its thickness to either side of its mid line.
                 double len = (i == 0 || i == Pts.Count - 1) ? DHLK : ZHLK;
-                double anlge = AngleZF[i];
+                double anlge = AngleZF[order[i]];
                 Point3d pt = center.GetPointAtDist(dsX[i]);
                 Vector3d cline = center.GetFirstDerivative(pt).GetNormal();
                 // Dividing by cos(angle) lengthens the line so that its component square to the

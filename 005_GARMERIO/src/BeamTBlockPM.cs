@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.DatabaseServices;
 using GARMERIO;
@@ -205,7 +206,7 @@ namespace GARMERIO
             HLx.Clear();
             HLa.Clear();
             // The first entry is the distance along the centre line to the first cross line. Each
-            // later entry subtracts the previously stored entry. GetHLLine adds the entries up
+            // later entry subtracts the previous cross line's distance. GetHLLine adds the entries up
             // again to get positions.
             for (int i = 0; i < x_midHLLines.Count; i++)
             {
@@ -221,7 +222,7 @@ namespace GARMERIO
                 }
                 else
                 {
-                    HLx.Add(iLength - HLx[i - 1]);
+                    HLx.Add(iLength - HLx.Sum());
                 }
                 HLa.Add(iAlf);
             }
@@ -562,6 +563,7 @@ namespace GARMERIO
                 midPositionLength.Add(sumHLx);
             }
             midPositionLength.Add(L - LxDHL);
+            int[] order = Enumerable.Range(0, midPositionLength.Count).OrderBy(k => midPositionLength[k]).ToArray();
             midPositionLength.Sort();
 
             double baseLength = baseLine.GetDistAtPoint(baseLine.EndPoint);
@@ -575,8 +577,8 @@ namespace GARMERIO
                     midPoints.Add(baseLine.GetPointAtDist(midPositionLength[i]));
                 }
             }
-            // midAlf pairs with midPoints by index: alf1 for the first end beam, HLa for the inner
-            // beams, and alf2 for the last.
+            // midAlf is built in the unsorted order: alf1 for the first end beam, HLa for the
+            // inner beams, and alf2 for the last; order finds each sorted position's angle.
             List<double> midAlf = new List<double>(HLa);
             midAlf.Insert(0, alf1);
             midAlf.Add(alf2);
@@ -586,7 +588,7 @@ namespace GARMERIO
             {
                 // The end cross beams use width DHLK and the inner ones use ZHLK.
                 double d = (i == 0 || i == midPoints.Count - 1) ? DHLK : ZHLK;
-                double ia = midAlf[i];
+                double ia = midAlf[order[i]];
                 
                 Point3d pm = midPoints[i];
                 Vector3d pmv = baseLine.GetFirstDerivative(pm).GetNormal();

@@ -292,7 +292,7 @@ namespace BridgeCal
         #region 相对界限受压区高度
         /// <summary>
         /// The limit depends on the concrete grade number and on the bar name found by Contains.
-        /// Because of Contains, "HRB335标准" matches HRB335, and KL400 matches none of the cases.
+        /// Because of Contains, "HRB335标准" matches HRB335, and KL400 shares the HRB400 limits.
         /// </summary>
         public static double hnt_JiXian(Concreate c, SteelBar s)
         {
@@ -309,7 +309,7 @@ namespace BridgeCal
                 K = 0.56;
                 return K;
             }
-            else if (c.BiaoHao() <= 50 && s.Name.Contains("HRB400"))
+            else if (c.BiaoHao() <= 50 && (s.Name.Contains("HRB400") || s.Name.Contains("KL400")))
             {
                 K = 0.53;
                 return K;
@@ -334,7 +334,7 @@ namespace BridgeCal
             }
             if (c.BiaoHao() == 55 || c.BiaoHao() == 60)
             {
-                if (s.Name.Contains("HRB400"))
+                if (s.Name.Contains("HRB400") || s.Name.Contains("KL400"))
                 {
                     K = 0.51;
                     return K;
@@ -359,7 +359,7 @@ namespace BridgeCal
             }
             if (c.BiaoHao() == 65 || c.BiaoHao() == 70)
             {
-                if (s.Name.Contains("HRB400"))
+                if (s.Name.Contains("HRB400") || s.Name.Contains("KL400"))
                 {
                     K = 0.49;
                     return K;

@@ -38,6 +38,7 @@ namespace GARMERIO
             {
                 result.Add(d1);
                 result.Add(d1);
+                return result.ToArray();
             }
             else
             {

@@ -147,7 +147,7 @@ namespace CalveFen.DesignTool
                     returnValue = 3.551f;
                     break;
                 case 26:
-                    returnValue = 3.85f;
+                    returnValue = 4.17f;
                     break;
                 case 28:
                     returnValue = 4.833f;
@@ -267,7 +267,7 @@ namespace CalveFen.DesignTool
 
             int count = Convert.ToInt32(length / s); //个数取整数
             List<double> returnValue = new List<double>();
-            // Because count is rounded, last may be negative, and then s + last shortens the
+            // Because count is rounded, last may be negative, and then the remainder shortens the
             // closing spacings.
             double last = length - count * s;
             if (last == 0) //整除
@@ -287,10 +287,10 @@ namespace CalveFen.DesignTool
                     returnValue.Add(s + last);
                 return returnValue.ToArray();
             }
-            // flag is how many closing spacings get s + last. For example, length 1030, s 100 and
+            // flag is how many closing spacings share the remainder. For example, length 1030, s 100 and
             // min 80 give a remainder of 30 and flag round(30 / 20) = 2, so the result is eight
-            // 100s then two 130s.
-            int flag = Convert.ToInt32(last / (s - min));
+            // 100s then two 115s.
+            int flag = Math.Max(1, Convert.ToInt32(Math.Abs(last) / (s - min)));
             // When flag reaches the count, this falls back to BJ1 with equal spacings of length /
             // round(length / s), using at least one division.
             if (count > flag)
@@ -298,7 +298,7 @@ namespace CalveFen.DesignTool
                 for (int i = 0; i < count - flag; i++)
                     returnValue.Add(s);
                 for (int i = count - flag; i < count; i++)
-                    returnValue.Add(s + last);
+                    returnValue.Add(s + last / flag);
             }
             else
                 return BJ1(length, length / (Convert.ToInt32(length / s) == 0 ? Convert.ToInt32(length / s) + 1 : Convert.ToInt32(length / s)));
@@ -344,6 +344,7 @@ namespace CalveFen.DesignTool
             {
                 returnValue.Add(boundary);
                 returnValue.Add(boundary);
+                return returnValue.ToArray();
             }
             // Dropping one spacing widens each end by s / 2, which keeps the total equal to
             // length. For example, length 1050, s 100 and min 40 give count 10 and ends of 25.
@@ -596,8 +597,8 @@ namespace CalveFen.DesignTool
                     temp.Add(k);
                 return temp.ToArray();
             }
-            // An even middle above 2k + 3k/4 is cut in four. Each part is the ceiling of a
-            // quarter, computed as the ceiling of half of last / 2.
+            // An even middle above 2k + 3k/4 is cut in four. The outer parts are the ceiling and
+            // the inner parts the floor of half of last / 2.
             if (last % 2 == 0 && last > 2 * k + k * 3 / 4)
             {
                 List<int> temp = new List<int>();
@@ -605,8 +606,8 @@ namespace CalveFen.DesignTool
                 for (int i = 0; i < front; i++)
                     temp.Add(k);
                 temp.Add(sum / 2 + sum % 2);
-                temp.Add(sum / 2 + sum % 2);
-                temp.Add(sum / 2 + sum % 2);
+                temp.Add(sum / 2);
+                temp.Add(sum / 2);
                 temp.Add(sum / 2 + sum % 2);
                 for (int i = 0; i < front; i++)
                     temp.Add(k);

@@ -94,9 +94,9 @@ namespace CalveFen
             {
                 if (nodeList[i].Name == Name)
                 {
-                    // InnerXml is returned as stored, so any markup or entity inside the element
-                    // reaches the caller unparsed.
-                    value = nodeList[i].InnerXml;
+                    // InnerText returns the unescaped text, so entities written by WriteString
+                    // reach the caller as the original characters.
+                    value = nodeList[i].InnerText;
                     return;
                 }
             }

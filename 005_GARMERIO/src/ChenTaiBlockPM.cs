@@ -110,13 +110,14 @@ namespace GARMERIO
             // unchanged.
             List<Point3d> array = GetPointsArray();
             array.Sort(new CompairPoint3dX());
-			// The second sort overrides the first unless List.Sort keeps ties, and it does not
-			// keep them; the checks below then throw if the order does not fit.
-			array.Sort(new CompairPoint3dY());
+			// The second sort orders by X and then by Y, so each column is contiguous and
+			// ascending; the checks below throw if the order does not fit.
+			array.Sort((a, b) => a.X != b.X ? a.X.CompareTo(b.X) : a.Y.CompareTo(b.Y));
             
-            // The first entry is the raw X of the first point, an absolute value, not a gap.
-            listDistx.Add(array[0].X);//第一个X平移为 0
-            tempArray.Add(array[0].Y);
+            // The first values are measured from the cap's left and bottom edges, as the column
+            // table builder expects.
+            listDistx.Add(array[0].X + ctX * 0.5);//第一个X平移为 0
+            tempArray.Add(array[0].Y + ctY * 0.5);
             for (int i = 1; i < array.Count; i++)
             {
                 if (array[i].X > array[i - 1].X)
@@ -127,6 +128,7 @@ namespace GARMERIO
                     string s = ParseString.CombineToString(tempArray);
                     listPilex.Add(s);
                     tempArray.Clear();
+                    tempArray.Add(array[i].Y + ctY * 0.5);
                 }
                 else if (array[i].X == array[i - 1].X)
                 {
@@ -139,8 +141,9 @@ namespace GARMERIO
                 }
             }
             List<string> listStr = new List<string>();
-            // The last group collected is never added after the loop, so the final column or row
-            // is missing from the output.
+            // The last group collected is added after the loop, so the final column is in the
+            // output.
+            listPilex.Add(ParseString.CombineToString(tempArray));
             for (int i = 0; i < listPilex.Count; i++)
             {
                 // Pairs match the table layout read by the table builders: offset, then the joined
@@ -161,11 +164,13 @@ namespace GARMERIO
             List<double> tempArray = new List<double>();
             List<Point3d> array = GetPointsArray();
             array.Sort(new CompairPoint3dX());
-			array.Sort(new CompairPoint3dY());
+			// Orders by Y and then by X, as List.Sort does not keep the ties of the first sort.
+			array.Sort((a, b) => a.Y != b.Y ? a.Y.CompareTo(b.Y) : a.X.CompareTo(b.X));
             
-            // As in the column version, the first value is the raw coordinate, not a spacing.
-            listDisty.Add(array[0].Y);//第一个X平移为 0
-            tempArray.Add(array[0].X);
+            // The first values are measured from the cap's bottom and left edges, as the row table
+            // builder expects.
+            listDisty.Add(array[0].Y + ctY * 0.5);//第一个X平移为 0
+            tempArray.Add(array[0].X + ctX * 0.5);
             for (int i = 1; i < array.Count; i++)
             {
                 if (array[i].Y > array[i - 1].Y)
@@ -174,6 +179,7 @@ namespace GARMERIO
                     string s = ParseString.CombineToString(tempArray);
                     listPilex.Add(s);
                     tempArray.Clear();
+                    tempArray.Add(array[i].X + ctX * 0.5);
                 }
                 else if (array[i].Y == array[i - 1].Y)
                 {
@@ -185,6 +191,7 @@ namespace GARMERIO
                     throw new Exception("排序没有达到效果");
                 }
             }
+            listPilex.Add(ParseString.CombineToString(tempArray));
             List<string> listStr = new List<string>();
             for (int i = 0; i < listPilex.Count; i++)
             {

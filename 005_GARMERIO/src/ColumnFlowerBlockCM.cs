@@ -84,8 +84,8 @@ namespace GARMERIO
             double deltaH2 = Hsub2 > Hsub1 ? 0 : Hsub1 - Hsub2;
 
             Point3d[] list = new Point3d[10];
-            list[0] = new Point3d(p1.X, p1.Y + deltaH1, 0);
-            list[1] = new Point3d(p1.X, p1.Y + deltaH2, 0);
+            list[0] = new Point3d(p1.X, p1.Y + deltaH1 * drawScale, 0);
+            list[1] = new Point3d(p1.X, p1.Y + deltaH2 * drawScale, 0);
             list[2] = new Point3d(p1.X - dzY1 * drawScale * 0.5, list[0].Y, 0);
             list[3] = new Point3d(p1.X + dzY1 * drawScale * 0.5, list[1].Y, 0);
             // The side walls of the top block are lengthened by the same difference, so both sides

@@ -8,7 +8,7 @@ namespace GARMERIO
 {
     /// <summary>
     /// Elevation of a pier column with a flared cap. Draw mutates dzX1 and dzRW when the arc radius
-    /// or widths are degenerate, so a second Draw on the same object can give a different shape.
+    /// or widths are degenerate, before it computes any point.
     /// </summary>
     class ColumnFlowerBlockLM1:BaseBlock
     {
@@ -76,6 +76,16 @@ namespace GARMERIO
         public override void Draw(DatabaseToAcad block)
         {
             base.Draw(block);
+            // These corrections run before any point is computed, so the cap, the arcs and the
+            // column all use the corrected widths. They also overwrite the fields.
+            if (dzX1 < dzX)
+                dzX1 = dzX;
+            // Equal widths leave no flare, so the arc radius is cleared. A zero radius then forces
+            // equal widths again.
+            if (dzX1 == dzX)
+                dzRW = 0;
+            if (dzRW == 0)
+                dzX1 = dzX;
             double tempH = dzHarcW;
             double tempH1 = dzHcx;
             // The base point sits at the lower of the two side heights, so the taller side adds a
@@ -123,16 +133,6 @@ namespace GARMERIO
                 }
             }
 
-            // These corrections run after the cap lines and arcs are drawn, so they affect only
-            // the column and dimensions below. They also overwrite the fields.
-            if (dzX1 < dzX)
-                dzX1 = dzX;
-            // Equal widths leave no flare, so the arc radius is cleared. A zero radius then forces
-            // equal widths again.
-            if (dzX1 == dzX)
-                dzRW = 0;
-            if (dzRW == 0)
-                dzX1 = dzX;
             if (dzRW == 0)
             {
                 // With no arc, the straight column runs the full height below the cap.
@@ -220,13 +220,13 @@ namespace GARMERIO
             Point3d ptb = new Point3d(pt1[2].X - block.style.DimOffset, pt1[8].Y, 0);
             if (dzRW == 0)
             {
-                block.AddDimContinueVertiDU(ptb, block.style.DimFirstLayer, dzH - dzH1);
+                block.AddDimContinueVertiDU(ptb, block.style.DimFirstLayer, dzH - zzH);
             }
             else
             {
                 block.AddDimContinueVertiDU(new Point3d(ptb.X,ptb.Y+ tempH1,0), 
                     block.style.DimFirstLayer,tempH,dzH1);
-                block.AddDimContinueVertiDU(ptb, block.style.DimSecondLayer,dzH-dzH1);
+                block.AddDimContinueVertiDU(ptb, block.style.DimSecondLayer,dzH-zzH);
             }
 
 

@@ -54,9 +54,9 @@ namespace GARMERIO
         internal double dzHarcI { get { return Math.Sqrt(dzRXI * dzRXI - (dzRXI - (ColumnWTopI - ColumnWI) * 0.5) * (dzRXI - (ColumnWTopI - ColumnWI) * 0.5)); } } //系梁内侧
         /// <summary>
         /// Straight shaft length below the flare: total height minus cap, arc and pad heights.
-        /// Defaults give 7000 − 500 − 1333 − 150 ≈ 5017; it is 0 when the radius is 0.
+        /// Defaults give 7000 − 500 − 1333 − 150 ≈ 5017; with radius 0 the arc height is left out.
         /// </summary>
-        internal double dzHcW { get { return dzRXW != 0 ? dzH - dzHtw - dzHarcW - zzH : 0; } } //直段外侧
+        internal double dzHcW { get { return dzRXW != 0 ? dzH - dzHtw - dzHarcW - zzH : dzH - dzHtw - zzH; } } //直段外侧
         internal double dzHcI { get { return dzRXI != 0 ? dzH - dzHtw - dzHarcI - zzH : 0; } } //直段内侧
 
         internal double drawScale = 1;
@@ -78,6 +78,11 @@ namespace GARMERIO
             #region 变量
             double columnWO = this.ColumnWO, columnWTopO = this.ColumnWTopO;
             #endregion
+            double rXW = dzRXW;
+            if (columnWTopO < columnWO) columnWTopO = columnWO;
+            if (columnWTopO == columnWO) rXW = 0;
+
+            if (rXW == 0) columnWTopO = columnWO;
 
             double lzX = zzX;
 
@@ -120,7 +125,7 @@ namespace GARMERIO
             }
             else
             {
-                if (dzRXW != 0)
+                if (rXW != 0)
                 {
                     // The centre is one radius left of the arc's lower end, so the arc starts at
                     // angle 0 and rises through asin(arcHeight/R). For the outer side this gives
@@ -135,11 +140,6 @@ namespace GARMERIO
             }
 
             //绘制内侧部分
-            if (columnWTopO < columnWO) columnWTopO = columnWO;
-            if (columnWTopO == columnWO) dzRXW = 0;
-
-            if (dzRXW == 0) columnWTopO = columnWO;
-
             double columnWI = this.ColumnWI;
             double columnWTopI = this.ColumnWTopI;
             #region 点的计算
@@ -233,7 +233,7 @@ namespace GARMERIO
             Point3d Vpt = new Point3d(p[2].X - block.style.DimOffset, p[8].Y, 0);
             // With no flare only the total height is dimensioned; otherwise arc and cap heights go
             // on the first layer and the total on the second.
-            if (dzRXW == 0)
+            if (rXW == 0)
             {
 
                 block.AddDimContinueVertiDU(Vpt, block.style.DimFirstLayer,

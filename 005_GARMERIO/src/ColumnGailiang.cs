@@ -139,10 +139,9 @@ namespace GARMERIO
                 }
             }
             else {
-                // For a T section both heights come from Hsub1 alone, so Hsub2 has no effect on
-                // them here.
+                // For a T section each height is Hm less that side's own Hsub.
                 this.H1 = Hm - this.Hsub1;
-                this.H2 = Hm - this.Hsub1;
+                this.H2 = Hm - this.Hsub2;
             }
         }
 
@@ -381,7 +380,7 @@ namespace GARMERIO
             a.MetrialName = MetrialName.C40;
             // Rectangle areas times the full length, less the triangular side chamfers spread over
             // the width; mm³ before the division below.
-            a.Amount = (W1 * H1 + W2 * H2) * (DL + DR) - (sideL1 * sideH1 + sideL2 * sideH2) / 2 * Wsum;
+            a.Amount = (W1 * H1 + W2 * H2) * (DL + DR) - (sideL1 * sideH1 + sideL2 * sideH2) / 2 * (W1 + W2);
             if (isT)
             {
                 a.Amount += Wm * Hm * (DL + DR) - (sideL1 * sideH1 + sideL2 * sideH2) / 2 * Wm;

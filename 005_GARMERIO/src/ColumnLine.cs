@@ -99,9 +99,9 @@ namespace GARMERIO
             b.BriPartName1 = BridgePartName.fnPillar;
             b.BriPartName2 = BridgePartName.XiLiang;
             b.MetrialName = MetrialName.C40;
-            // Tie beam length is the sum of spacings minus one column diameter per column; with an
-            // empty list this gives a negative amount when ColumnD is positive.
-            b.Amount = blockLM.xlH * blockLM.xlW * (Math2.sum(blockLM.ColumnDist) - blockLM.ColumnD * (blockLM.ColumnDist.Count + 1));
+            // Tie beam length is the sum of spacings minus one column diameter per spacing; with an
+            // empty list this gives zero.
+            b.Amount = blockLM.xlH * blockLM.xlW * (Math2.sum(blockLM.ColumnDist) - blockLM.ColumnD * blockLM.ColumnDist.Count);
             b.Amount = b.Amount / 1000000000;
             List<MeterialItem> meterials=new List<MeterialItem>();
             meterials.Add(a);

@@ -126,9 +126,9 @@ namespace GARMERIO
                 double XXXX1 = IsRound ? ColumnD : DY;
                 Point3d spst = new Point3d(pmid.X , pmid.Y , 0);
                 Point3d lst = spst;
-                for (int i = 0; i < ColumnDist.Count; i++)
+                for (int i = 0; i <= ColumnDist.Count; i++)
                 {
-                    Point3d fnp = new Point3d(lst.X + ColumnDist[i], lst.Y, 0);
+                    Point3d fnp = i < ColumnDist.Count ? new Point3d(lst.X + ColumnDist[i], lst.Y, 0) : lst;
                     Point3d p1 = new Point3d(lst.X + (xlW * 0.5), lst.Y - Hsub1 - this.zzH - this.xlHtoTop, 0);
                     Point3d p2 = new Point3d(lst.X - (xlW * 0.5), lst.Y - Hsub1 - this.zzH - this.xlHtoTop, 0);
 

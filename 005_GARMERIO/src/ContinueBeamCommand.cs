@@ -415,8 +415,8 @@ namespace GARMERIO
 
                 ObjectId[] ids = psr.Value.GetObjectIds();
                 // Only the first picked polyline sets the shape. It is moved so the reference
-                // point on the beam top becomes the origin, then normalized; every selected id
-                // reuses this one shape.
+                // point on the beam top becomes the origin, then normalized; one tendon is added
+                // with this shape under the given name.
                 Polyline cs = (Polyline)trans.GetObject(ids[0], OpenMode.ForWrite);
                 cs = (Polyline)AcadAssist.CloneCurve(cs);
                 // The move is applied to a clone, so the polyline in the drawing stays where it
@@ -445,6 +445,7 @@ namespace GARMERIO
                         userTendonMutilLM.bfOffsets.Add(cbBeamTendon.cbDataWrap.cbStructData.NormalSect.Fbl * 0.5);
                         userTendonMutilLM.tendonData = tendonControlDataFUser;
                         cbBeamTendon.userTendon.Add(userTendonMutilLM);
+                        break;
                     }
                     else if (prTdGJ.StringResult == "T(顶板钢束)")
                     { MessageBox.Show("目前不支持顶板钢束"); break; }

@@ -423,8 +423,8 @@ namespace GARMERIO
                 {
                     l1 = AcadAssist.GetOffsetLineToLeft(pm.pillar[0], m_Si);
                     l2 = AcadAssist.GetOffsetLineToLeft(pm.pillar[pm.pillar.Count - 1], -m_Sj);
-                    p1 = AcadAssist.ConvertToPolyline(AcadAssist.CurveToBorder(pm.beamSideUp, l1, l2));
-                    p2 = AcadAssist.ConvertToPolyline(AcadAssist.CurveToBorder(pm.beamSideDn, l1, l2));
+                    p1 = AcadAssist.ConvertToPolyline(AcadAssist.OffsetCurveToBoarder(pm.beamSideUp, pm.XuanBiDnL, l1, l2));
+                    p2 = AcadAssist.ConvertToPolyline(AcadAssist.OffsetCurveToBoarder(pm.beamSideDn, -pm.XuanBiDnR, l1, l2));
                 }
                 // Any zero among deltaH, VT1 and VT2 turns the widening off. The plain offset
                 // edges are returned.

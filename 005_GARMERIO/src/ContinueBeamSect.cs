@@ -1316,7 +1316,8 @@ namespace GARMERIO
             {
                 var c1x = isUserDownCurve ? UserCurve_midDnX : midDnX;
                 var c1y = isUserDownCurve ? UserCurve_midDnY : midDnY;
-                block.AddTextDim(AcadAssist.Mid(fbms[0], fbms[1]), string.Format("{0}x{1}", c1x, c1y), 2);
+                if (nMidWeb > 0)
+                { block.AddTextDim(AcadAssist.Mid(fbms[0], fbms[1]), string.Format("{0}x{1}", c1x, c1y), 2); }
             }
             else
             {

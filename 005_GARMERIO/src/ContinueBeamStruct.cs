@@ -154,6 +154,10 @@ namespace GARMERIO
                     pm.beamSideUp = AcadAssist.ReverseCurve(pm.beamSideUp);
                     pm.beamSideDn = AcadAssist.ReverseCurve(pm.beamSideDn);
                 }
+                else
+                {
+                    return;
+                }
 
                 //绘制支座与中线
                 double distZz = (pm.roadCenter.GetDistAtPoint(pm.roadCenter.EndPoint) - sumLK) * 0.5;
@@ -496,10 +500,9 @@ namespace GARMERIO
             ptmidwidth.RemoveAt(ptmidwidth.Count - 1);
             sect.SetBoxWidthToXuanBi(ptmidwidth.ToArray());
 
-            // List.Remove takes a value here, not an index, so it removes matching angles rather
-            // than the items at these positions.
-            ptmidAngle.Remove(0);
-            ptmidAngle.Remove(ptmidAngle.Count - 1);
+            // The first and last angles belong to the outer webs, so they are dropped by index.
+            ptmidAngle.RemoveAt(0);
+            ptmidAngle.RemoveAt(ptmidAngle.Count - 1);
 
             sect.IsMidFuVarietyl = true;//中腹板角度调整
             sect.midFubanW = new List<double>(Array2.SetArray(sect.nMidWeb, zf));

@@ -412,16 +412,16 @@ namespace GARMERIO
                 sum += fubanTendon[i].bfOffsets.Count;
             for (int i = 0; i < userTendon.Count; i++)
                 sum += userTendon[i].bfOffsets.Count;
-            // Edge webs are added only if some tendon has an edge offset. The first tendon must
-            // then have at least one bfOffset, or the index below throws.
+            // Edge webs are added only if some tendon has an edge offset. The offset is taken
+            // from the first tendon that has at least one bfOffset.
             if (fubanTendon.Count + userTendon.Count == 0 || sum == 0)
                 return;
 
             double offset = 0;
-            if (fubanTendon.Count > 0)
+            if (fubanTendon.Count > 0 && fubanTendon[0].bfOffsets.Count > 0)
                 offset = fubanTendon[0].bfOffsets[0];
             else
-                offset = userTendon[0].bfOffsets[0];
+                offset = fubanTendon.Concat(userTendon).First(t => t.bfOffsets.Count > 0).bfOffsets[0];
             
             // Points 0-1 and 2-3 are used as the left and right edge-web segments at this offset;
             // sL and sR are their lengths, and bl and br are their heights below the deck.

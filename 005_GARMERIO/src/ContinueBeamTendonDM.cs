@@ -188,8 +188,8 @@ namespace GARMERIO
                 }
                 else if (i == arrFubanDistTop.Count - 2)
                 {
-                    RtopX += arrFubanDistTop[i];
-                    RdwonX += arrFubanDistDown[i];
+                    RtopX += arrFubanDistTop[i] * 0.5 + arrFubanDistTop[i + 1];
+                    RdwonX += arrFubanDistDown[i] * 0.5 + arrFubanDistDown[i + 1];
                 }
                 else
                 {
@@ -265,13 +265,12 @@ namespace GARMERIO
                     maxTendioNum = Math.Max(maxTendioNum, arrTendonist.Count);
                     arrTendonist.Sort(new CompairTendonDotX());
                     // The centring term is meant to place a name's labels symmetrically about the
-                    // web. Note that startPointX grows by z·h at each step, so successive gaps are
-                    // h, 2h, 3h and so on. For example, with 3 labels the positions are sLeft−h,
-                    // sLeft, and sLeft+2h.
+                    // web. Note that startPointX grows by h at each step after the first. For
+                    // example, with 3 labels the positions are sLeft−h, sLeft, and sLeft+h.
                     double startPointX = sLeft - tendonTextHeight * (arrTendonist.Count - 1) * .5;
                     for (int z = 0; z < arrTendonist.Count; z++)
                     {
-                        startPointX += z * tendonTextHeight;
+                        if (z > 0) startPointX += tendonTextHeight;
                         Point3d PTop = new Point3d(startPointX,
                             this.upTextPos * block.style.BlockScale - m * tendonTextHeight, 0);
                         Point3d PDown = new Point3d(startPointX,

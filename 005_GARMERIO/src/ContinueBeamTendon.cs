@@ -736,7 +736,7 @@ namespace GARMERIO
                     if (upsideTendon[i].IsDotPoint1(Lx, 1) || upsideTendon[i].IsDotPoint2(Lx, 1))
                     {
                         isHaveGear = true;
-                        gearName = upsideTendon[i].tendonData.GearName1;
+                        gearName = upsideTendon[i].GetTendonCurveLmAll().Select(t => t.IsDotPoint1(Lx, 1) ? t.GearName1 : t.IsDotPoint2(Lx, 1) ? t.GearName2 : null).First(g => g != null);
                     }
                     Point3d p1 = AcadAssist.GetPoint3dAtCurveDist(cbDataWrap.cbStructData.cbPm.roadCenter, Lx);
 
@@ -785,7 +785,7 @@ namespace GARMERIO
                     if (downsideTendon[i].IsDotPoint1(Lx, 1) || downsideTendon[i].IsDotPoint2(Lx, 1))
                     {
                         isHaveGear = true;
-                        gearName = downsideTendon[i].tendonData.GearName1;
+                        gearName = downsideTendon[i].GetTendonCurveLmAll().Select(t => t.IsDotPoint1(Lx, 1) ? t.GearName1 : t.IsDotPoint2(Lx, 1) ? t.GearName2 : null).First(g => g != null);
                     }
 
                     Point3d p1 = AcadAssist.GetPoint3dAtCurveDist(cbDataWrap.cbStructData.cbPm.roadCenter, Lx);

@@ -276,17 +276,18 @@ namespace GARMERIO
                 // chains at that end.
                 if (tendonPTs[i].X < 1000)
                 {
-                    heiList.Add(tendonPTs[i].Y);
+                    heiList.Add(-tendonPTs[i].Y);
                 }
                 if (tendonPTs[i].X > allLength - 1000)
                 {
-                    heiList2.Add(tendonPTs[i].Y);
+                    heiList2.Add(-tendonPTs[i].Y);
                 }
             }
             if (heiList.Count > 0)
             {
                 // Beam height is added as the last value so that the chain of differences ends at
                 // the bottom of the beam.
+                heiList.Sort();
                 heiList.Add(beam.m_H);
                 // SubstructPre gives the gaps between neighbouring values, and the first value is
                 // put back in front. Example: heights {200, 600, 2000} become {200, 400, 1400}.
@@ -297,6 +298,7 @@ namespace GARMERIO
             block.AddDimContinueVertiUD(rightPt, -block.style.DimThirdLayer, new double[] { beam.m_H });
             if (heiList2.Count > 0)
             {
+                heiList2.Sort();
                 heiList2.Add(beam.m_H);
                 var arr1 = CalveFen.Array2.SubstructPre(heiList2);
                 arr1.Insert(0, heiList2[0]);
@@ -463,12 +465,12 @@ namespace GARMERIO
                     string name = this.fubanTendon[i].TendonName;
                     bool isHaveGear = false;
                     // "X1" is the default when the station is not an anchor, and the tendon's own
-                    // GearName1 replaces it when it is.
+                    // gear name for the matching anchor replaces it when it is.
                     string GearName = "X1";
                     if (this.fubanTendon[i].IsDotPoint1(Lx, 1) || fubanTendon[i].IsDotPoint2(Lx, 1))
                     {
                         isHaveGear = true;
-                        GearName = this.fubanTendon[i].tendonData.GearName1;
+                        GearName = this.fubanTendon[i].IsDotPoint1(Lx, 1) ? this.fubanTendon[i].tendonData.GearName1 : this.fubanTendon[i].tendonData.GearName2;
                     }
 
                     double offsetOfPW = 0;
@@ -519,7 +521,7 @@ namespace GARMERIO
                     if (this.userTendon[i].IsDotPoint1(Lx, 1) || this.userTendon[i].IsDotPoint2(Lx, 1))
                     {
                         isHaveGear = true;
-                        GearName = this.userTendon[i].tendonData.GearName1;
+                        GearName = this.userTendon[i].IsDotPoint1(Lx, 1) ? this.userTendon[i].tendonData.GearName1 : this.userTendon[i].tendonData.GearName2;
                     }
 
                     double offsetOfPW = 0;

@@ -145,7 +145,7 @@ namespace GARMERIO
             }
             if (AcadAssist.IsCurveLine(cbPm.beamSideDn))
             {
-                block.AddDimContinueHori(BeamSideDnPoint1, block.style.DimFirstLayer, DistDnUnion2);
+                block.AddDimContinueHori(BeamSideDnPoint1, -block.style.DimFirstLayer, DistDnUnion2);
             }
             else
             {

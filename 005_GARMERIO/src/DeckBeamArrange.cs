@@ -97,7 +97,7 @@ namespace GARMERIO
                 {
                     // The design-line strip is skipped without advancing X, so its width never
                     // counts toward the offsets.
-                    if (deck.deckName[i] == "道路设计线") continue; // 去掉路中线
+                    if (deck.deckName[i] == "道路设计线" && i != deck.deckWidth.Count - 1) continue; // 去掉路中线
 
                     if (deck.deckName[i] != "道路设计线" && deck.deckName[i] != "空白内容")
                     {

@@ -464,7 +464,7 @@ namespace GARMERIO
                     }
                     if (i != this.deckName.Count - 1 && deckName[i + 1].Contains("普通栏杆"))
                     {
-                        dp.StartPoint = GetSlopPoint(x1, itl, itr);
+                        dp.StartPoint = GetSlopPoint(dp.IsLeftLanGan ? x1 - deckWidth[i - 1] : x1, itl, itr);
                         dp.EndPoint = GetSlopPoint(x2 + deckWidth[i + 1], itl, itr);
                         dp.IsRightLanGan = true;
                         dp.W2 = this.deckWidth[i + 1];

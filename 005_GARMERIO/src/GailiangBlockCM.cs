@@ -442,7 +442,7 @@ namespace GARMERIO
                 block.AddDimContinueHori(new Point3d(bP.X + Wtx, bP.Y, 0), -block.style.DimSecondLayer,
                     Wsum - Wtx * 2);
                 //墩柱标注
-                block.AddDimContinueHori(new Point3d(rectR.X - ColumnD * 0.5, rectR.Y - ColumnDrawL + block.style.DimOffset, 0), block.style.DimFirstLayer, ColumnD);
+                block.AddDimContinueHori(new Point3d(rectR.X - h * 0.5, rectR.Y - ColumnDrawL + block.style.DimOffset, 0), block.style.DimFirstLayer, h);
                 //左右竖向标注
                 Point3d vLeft = new Point3d(P1[3].X - block.style.DimSecondLayer, P1[4].Y, 0);
                 Point3d vRight = new Point3d(P2[3].X + block.style.DimSecondLayer, P2[4].Y, 0);
@@ -472,8 +472,8 @@ namespace GARMERIO
                     // closer column-width dimension is added back.
                     block.RemoveDimLayer();
                     //墩柱标注
-                    block.AddDimContinueHori(new Point3d(rectR.X - ColumnD * 0.5, rectR.Y - ColumnDrawL, 0),
-                        0.5 * block.style.DimFirstLayer, ColumnD);
+                    block.AddDimContinueHori(new Point3d(rectR.X - h * 0.5, rectR.Y - ColumnDrawL, 0),
+                        0.5 * block.style.DimFirstLayer, h);
                 }
             }
             else
@@ -527,7 +527,7 @@ namespace GARMERIO
                 block.AddDimContinueHori(bP, -block.style.DimSecondLayer,
         Wsum);
                 //墩柱标注
-                block.AddDimContinueHori(new Point3d(rectR.X - ColumnD * 0.5, rectR.Y - ColumnDrawL + block.style.DimOffset, 0), block.style.DimFirstLayer, ColumnD);
+                block.AddDimContinueHori(new Point3d(rectR.X - h * 0.5, rectR.Y - ColumnDrawL + block.style.DimOffset, 0), block.style.DimFirstLayer, h);
                 //上下标注,左右节点反向标注
                 block.AddDimContinueVertiUD(P1[1], -block.style.DimFirstLayer, H1 - Htx, Htx);
                 block.AddDimContinueVertiUD(P1[4], block.style.DimFirstLayer, H2 - Htx, Htx);
@@ -547,8 +547,8 @@ namespace GARMERIO
                 {
                     block.RemoveDimLayer();
                     //墩柱标注
-                    block.AddDimContinueHori(new Point3d(rectR.X - ColumnD * 0.5, rectR.Y - ColumnDrawL, 0),
-                        0.5 * block.style.DimFirstLayer, ColumnD);
+                    block.AddDimContinueHori(new Point3d(rectR.X - h * 0.5, rectR.Y - ColumnDrawL, 0),
+                        0.5 * block.style.DimFirstLayer, h);
                 }
 
             }

@@ -33,7 +33,7 @@ namespace Tests
             Assert.Equal(4, Host.Entities<Entity>(doc).Count(e => e.Layer == "GS"));
 
             double a = 15 * Math.PI / 180, hBeam = 450 - 250, hGear = 170;
-            double end = 600 * (Math.Tan(a) * hBeam + Math.Tan(a) * hGear + 500 + (hBeam + hGear) / Math.Sin(a));
+            double end = 600 * (Math.Tan(a) * hBeam + Math.Tan(a) * hGear + 500 + (hBeam + hGear) / Math.Tan(a));
             double m3 = (300 * 500 + end) * 0.5 * (hBeam + hGear) / 1e9;
             var m = Regex.Match(output.ToString(), @"混凝土数量:([0-9.Ee+-]+)m3");
             Assert.True(m.Success, output.ToString());

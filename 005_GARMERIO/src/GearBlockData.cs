@@ -67,13 +67,13 @@ namespace GARMERIO
         {
             // Volume of one block, treated as a prism whose two end faces are averaged and
             // multiplied by the block's depth. With the defaults: gear face 300×500 = 150000;
-            // tan15° ≈ 0.268, so x1 ≈ 53.6, x2 ≈ 45.5; x3 = 370/sin15° ≈ 1429.6; end face ≈
-            // 600×2028.7 ≈ 1217220; volume ≈ 1367220×0.5×370 ≈ 2.53e8 in drawing units cubed.
+            // tan15° ≈ 0.268, so x1 ≈ 53.6, x2 ≈ 45.5; x3 = 370/tan15° ≈ 1380.9; end face ≈
+            // 600×1980.0 ≈ 1188000; volume ≈ 1338000×0.5×370 ≈ 2.48e8 in drawing units cubed.
             double gearArea = W1 * L1;
             double ang=Math.Tan(angle) ;
             double x1 =ang * HtoBeam ;
             double x2 = ang * HtoGear;
-            double x3 = (HtoBeam+HtoGear) / Math.Sin(angle) ;
+            double x3 = (HtoBeam+HtoGear) / Math.Tan(angle) ;
             double endArea = W2 * (x2 + x1 + L1 + x3);
             // The last factor is the same value as HtoBeam + HtoGear (200 + 170 = 370 with the
             // defaults), so it changes whenever tendonH2, H1, H2 or HtoGear change.
@@ -208,7 +208,7 @@ namespace GARMERIO
             Point3d midPt = new Point3d(1000, 0, 0);
             double x1 = Math.Tan(angle) * HtoBeam;
             double x2 = Math.Tan(angle) * HtoGear;
-            // This uses Tan, while the volume and the elevation use Sin for the same run. Changing
+            // This uses Tan, as the volume does, while the elevation uses Sin for the same run. Changing
             // one of these formulas therefore changes the plan dimensions and the volume
             // differently.
             double x3 = (HtoBeam + HtoGear) / Math.Tan(angle);

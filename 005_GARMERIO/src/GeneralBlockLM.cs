@@ -261,9 +261,9 @@ namespace GARMERIO
                     if (zpThis.beamType == BeamBase.BeamType.BGContinueBeam)
                     {
                         var dbThis = zpThis as GeneralData.GenDataBeam;
-                        double minHb = dbThis.Hmin * 0.001;
-                        double maxHb = dbThis.Hmax * 0.001;
-                        double l1 = dbThis.HL * 0.001;
+                        double minHb = dbThis.Hmin * 0.001 * scale;
+                        double maxHb = dbThis.Hmax * 0.001 * scale;
+                        double l1 = dbThis.HL * 0.001 * scale;
                         // i is never 0 here, so this branch is taken only when the left span is
                         // not continuous, which makes this the start of a continuous run. The
                         // soffit arc goes from the shallow end to a full-depth haunch of length HL

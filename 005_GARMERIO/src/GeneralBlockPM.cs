@@ -336,7 +336,7 @@ bt[blockName], OpenMode.ForWrite);
                             double angle = xVect.AngleOnPlane(CenLine.GetPlane());
                             Point3d leftLocation = new Point3d();
                             //中间桥墩移动
-                            leftLocation = DocToScr + realDM.MultiplyBy(-drawPillar.dataPillars[i].pillarOffset[pillarIndex] / Math.Cos(drawPillar.dataPillars[i].pillarRotate));
+                            leftLocation = DocToScr + realDM.MultiplyBy(-drawPillar.dataPillars[i].pillarOffset[pillarIndex] * dScale / Math.Cos(drawPillar.dataPillars[i].pillarRotate));
                             string blockKey = "桥墩" + pillarIn[pillarIndex].Name;
                             //左侧桥墩
                             BlockReference pillarBR = new BlockReference(leftLocation, pillarBlock[blockKey]);
@@ -603,12 +603,12 @@ bt[blockName], OpenMode.ForWrite);
 
                 //创建桩位表
                 Table table = AcadAssist.CreateTable(maxCount + 2, dataPillars.Count * 2 + 1);
-                for (int row = 0; row < table.Rows.Count; row++)
+                for (int row = 2; row < table.Rows.Count; row++)
                 {
-                    table.Cells[row, 0].TextString = row.ToString();
+                    table.Cells[row, 0].TextString = (row - 1).ToString();
                 }
-                // The index column is filled with row numbers first, and the two header cells are
-                // then overwritten.
+                // The index column is filled with pile numbers below the two header rows, and the
+                // top header cell is then set.
                 table.SetTextString(0, 0, "桩编号");
                 for (int col = 0; col < drawPillar.dataPillars.Count; col++)
                 {
@@ -639,6 +639,7 @@ bt[blockName], OpenMode.ForWrite);
                     if (!dataPillars[i].isAbutment)
                     {
                         List<PillarData> pillarIn = drawPillar.GetPillarEntitiesClone(i);
+                        int rowBase = 0;
                         for (int pillarIndex = 0; pillarIndex < pillarIn.Count; pillarIndex++)
                         {
                             //左幅
@@ -663,11 +664,12 @@ bt[blockName], OpenMode.ForWrite);
                                 // Text angles for AddTextDimAngle are given in degrees, so the
                                 // bridge chord angle is converted from radians.
                                 double txtangle = (((angleh * 180) / Math.PI));
-                                block1.AddTextDimAngle(v, (col + 1).ToString(), txtangle + 45, 5 * block1.style.BlockScale, txtangle);
+                                block1.AddTextDimAngle(v, (rowBase + col + 1).ToString(), txtangle + 45, 5 * block1.style.BlockScale, txtangle);
                                 //1+y（列） 2+x(行)
-                                table.Cells[col + 2, i * 2 + 1].TextString = string.Format("{0:F3}", v.Y);
-                                table.Cells[col + 2, i * 2 + 2].TextString = string.Format("{0:F3}", v.X);
+                                table.Cells[rowBase + col + 2, i * 2 + 1].TextString = string.Format("{0:F3}", v.Y);
+                                table.Cells[rowBase + col + 2, i * 2 + 2].TextString = string.Format("{0:F3}", v.X);
                             }
+                            rowBase += list.Count;
                         }
                     }
                     else

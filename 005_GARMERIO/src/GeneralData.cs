@@ -132,7 +132,7 @@ namespace GARMERIO
                 }
                 else if (Op == BaseEntity.SubEntityOp.Copy)
                 {
-                    GenDataBeam curBeam = FindGenBeam(entName);
+                    GenDataBeam curBeam = (GenDataBeam)FindGenBeam(entName).Clone();
                     curBeam.Name = entName;
                     dataBeams.Add(curBeam);
                 }
@@ -155,7 +155,7 @@ namespace GARMERIO
                 }
                 else if (Op == BaseEntity.SubEntityOp.Copy)
                 {
-                    PillarData curPillar = FindPillar(entName);
+                    PillarData curPillar = (PillarData)FindPillar(entName).Clone();
                     curPillar.Name = entName;
                     realPillar.Add(curPillar);
                 }
@@ -977,11 +977,10 @@ namespace GARMERIO
                     blockDM.isDrawPillar = true;
                     for (int idx = 0; idx < dataPillars[pmInex].pillarTypes.Count; idx++)
                     {
-                        // FindPillar returns the shared instance from realPillar, not a copy.
-                        // SetSubH and OffsetToRoad below therefore change the stored pillar type,
-                        // and the block keeps a reference to it.
-                        PillarData pd = FindPillar(dataPillars[pmInex].pillarTypes[idx]);
-                        pd.SetSubH(GetBeamH1(pmInex), GetBeamH1(pmInex));
+                        // A copy of the pillar type from realPillar is taken, so SetSubH and
+                        // OffsetToRoad below change only the block's own instance.
+                        PillarData pd = (PillarData)FindPillar(dataPillars[pmInex].pillarTypes[idx]).Clone();
+                        pd.SetSubH(GetBeamH1(pmInex), GetBeamH2(pmInex));
                         if (!isAutoUpdata)
                         {
                             // Only when auto update is off is the per-pillar offset written over
@@ -1154,7 +1153,7 @@ namespace GARMERIO
 
             DatabaseToAcad blockTableDXG = new DatabaseToAcad(LMDimScale_MM);
             blockPM.DrawPilePostion(blockTableDXG);
-            Point3d blockTableMP = new Point3d(framePoint.X + 50 * LMDimScale_MM, framePoint.Y - 200 * LMDimScale_MM, 0);
+            Point3d blockTableMP = new Point3d(framePoint.X + 50 * LMDimScale_MM * LMDMDrawScale, framePoint.Y - 200 * LMDimScale_MM * LMDMDrawScale, 0);
             blockTableDXG.MoveBlock(blockTableMP.GetAsVector());
             if (!IsDrawMM)
             {
@@ -1162,7 +1161,7 @@ namespace GARMERIO
             }
             blockTableDXG.AddToAutoCAD(trans, btr);
 
-            PaperLayout pl5 = new PaperLayout(1 * LMDimScale_MM);
+            PaperLayout pl5 = new PaperLayout(LMDimScale_MM * LMDMDrawScale);
             pl5.DownSideSpace = 20;
             pl5.AddBlock(e4);
             pl5.AutoLayoutBlock_OneColumn(true);

@@ -153,7 +153,7 @@ namespace GARMERIO
                 return;
             }
 
-            double drawscale = hwBridge.m_lmblockScale;            
+            double drawscale = hwBridge.LMDimScale_MM * hwBridge.LMDMDrawScale;
 
             Point3d point1 = new Point3d(proPoint.Value.X, proPoint.Value.Y, 0);
             // The frame is inserted before the transaction starts, at the picked point and the

@@ -59,16 +59,16 @@ namespace GARMERIO
                     db2.AddCenterSquare(p3, 420, 297, CommonLayer.zerolayer);
 
                     Polyline pl1 = new Polyline();
-                    pl1.AddVertexAt(0, new Point2d(p4.X - widthd / 2, p4.Y + widtha / 2), 0.0, 0.006 * scale, 0.006 * scale);
-                    pl1.AddVertexAt(1, new Point2d(p4.X + widthd / 2, p4.Y + widtha / 2), 0.0, 0.006 * scale, 0.006 * scale);
-                    pl1.AddVertexAt(2, new Point2d(p4.X + widthd / 2, p4.Y - widtha / 2), 0.0, 0.006 * scale, 0.006 * scale);
-                    pl1.AddVertexAt(3, new Point2d(p4.X - widthd / 2, p4.Y - widtha / 2), 0.0, 0.006 * scale, 0.006 * scale);
+                    pl1.AddVertexAt(0, new Point2d(p4.X - widthd / 2, p4.Y + widtha / 2), 0.0, 0.006, 0.006);
+                    pl1.AddVertexAt(1, new Point2d(p4.X + widthd / 2, p4.Y + widtha / 2), 0.0, 0.006, 0.006);
+                    pl1.AddVertexAt(2, new Point2d(p4.X + widthd / 2, p4.Y - widtha / 2), 0.0, 0.006, 0.006);
+                    pl1.AddVertexAt(3, new Point2d(p4.X - widthd / 2, p4.Y - widtha / 2), 0.0, 0.006, 0.006);
                     pl1.Closed = true;
                     db2.AddCurve(pl1, CommonLayer.zerolayer);
 
                     Polyline pl2 = new Polyline();
-                    pl2.AddVertexAt(0, new Point2d(p4.X - widthd / 2, p4.Y - widtha / 2 + btit), 0.0, 0.006 * scale, 0.006 * scale);
-                    pl2.AddVertexAt(1, new Point2d(p4.X + widthd / 2, p4.Y - widtha / 2 + btit), 0.0, 0.006 * scale, 0.006 * scale);
+                    pl2.AddVertexAt(0, new Point2d(p4.X - widthd / 2, p4.Y - widtha / 2 + btit), 0.0, 0.006, 0.006);
+                    pl2.AddVertexAt(1, new Point2d(p4.X + widthd / 2, p4.Y - widtha / 2 + btit), 0.0, 0.006, 0.006);
                     db2.AddCurve(pl2, CommonLayer.zerolayer);
                     // Geometry is built at 1:1 sheet size and scaled about insertPoint in one
                     // step, so the insertion corner stays fixed.

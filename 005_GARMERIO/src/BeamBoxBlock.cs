@@ -157,8 +157,8 @@ namespace GARMERIO
 
                 // The joint widths are dimensioned perpendicular to each pier line, with the two
                 // going in opposite directions.
-                block.AddDimAligned(pier1LStart, pier1LStart + pier1LVer * m_glWidth1, 0.5 * block.style.DimFirstLayer);
-                block.AddDimAligned(pier2LStart, pier2LStart + pier2LVer * m_glWidth2, -0.5 * block.style.DimFirstLayer);
+                block.AddDimAligned(pier1LStart, pier1LStart + pier1LVer * m_glWidth1 * m_drawScale, 0.5 * block.style.DimFirstLayer);
+                block.AddDimAligned(pier2LStart, pier2LStart + pier2LVer * m_glWidth2 * m_drawScale, -0.5 * block.style.DimFirstLayer);
 
                 block.AddLine(pier1L, CommonLayer.cenlayer);
                 block.AddLine(pier2L, CommonLayer.cenlayer);

@@ -113,12 +113,12 @@ namespace GARMERIO {
                 Vector3d vec = kxb_hqx_line1.StartPoint.GetVectorTo(kxb_hqx_line1.EndPoint);
                 vec=vec.GetNormal();
                 Vector3d uniStart = vec.RotateBy(Math.PI / 2, Vector3d.ZAxis);
-                block.AddDimAligned(kxb_midPointStart, kxb_midPointStart + uniStart * m_glWidth1, 0.5 * block.style.DimFirstLayer);
+                block.AddDimAligned(kxb_midPointStart, kxb_midPointStart + uniStart * m_glWidth1 * m_drawScale, 0.5 * block.style.DimFirstLayer);
                 Point3d kxb_midPointEnd = kxb_hqx_line2.GetPointAtDist(0);
                 vec = kxb_hqx_line2.StartPoint.GetVectorTo(kxb_hqx_line2.EndPoint);
                 vec = vec.GetNormal();
                 Vector3d uniEnd = vec.RotateBy(-Math.PI / 2, Vector3d.ZAxis);
-                block.AddDimAligned(kxb_midPointEnd, kxb_midPointEnd + uniEnd * m_glWidth2, -0.5 * block.style.DimFirstLayer);
+                block.AddDimAligned(kxb_midPointEnd, kxb_midPointEnd + uniEnd * m_glWidth2 * m_drawScale, -0.5 * block.style.DimFirstLayer);
                 block.AddLine(kxb_hqx_line1, CommonLayer.cenlayer);
                 block.AddLine(kxb_hqx_line2, CommonLayer.cenlayer);
                 Curve newCurveZX = AcadAssist.CurveToBorder(user_curveZX, user_pierline1, user_pierline2);

@@ -57,12 +57,12 @@ namespace GARMERIO
             block.AddLine(pt1, pt1 - Vector3d.YAxis * H, CommonLayer.gz1layer);
             block.AddLine(pt2, pt2 - Vector3d.YAxis * H, CommonLayer.gz1layer);
 
-            // Each step widens by DH2[i] on both sides and sits lower by the previous DH2 entry,
-            // so DH2 is used both as step width and step height. DX2 is not used here.
+            // Each step widens by DX2[i] on both sides and sits lower by the previous DH2 entry,
+            // so DX2 gives the step widths and DH2 the step heights.
             for (int i = 1; i < DH2.Count; i++)
             {
-                pt1 = new Point3d(pt1.X -DH2[i], pt1.Y-DH2[i-1], 0);
-                pt2 = new Point3d(pt2.X +DH2[i], pt2.Y-DH2[i-1], 0);              
+                pt1 = new Point3d(pt1.X -DX2[i], pt1.Y-DH2[i-1], 0);
+                pt2 = new Point3d(pt2.X +DX2[i], pt2.Y-DH2[i-1], 0);              
                 block.AddLine(pt1, pt2, CommonLayer.gz1layer);          
                 block.AddLine(pt1, pt1 - Vector3d.YAxis * DH2[i], CommonLayer.gz1layer);
                 block.AddLine(pt2, pt2 - Vector3d.YAxis * DH2[i], CommonLayer.gz1layer);

@@ -106,9 +106,9 @@ namespace GARMERIO
                 ); block.AddLine(p9, p10, CommonLayer.gz1layer
                 );
 
-            // InSideL is not multiplied by drawScale here, unlike the head outline, so with a
-            // non-unit scale the centreline top does not follow the head.
-            Point3d p11 = new Point3d(StartPoint.X, StartPoint.Y + InSideL + 0.5 * drawScale + block.style.BlockScale, 0.0);
+            // InSideL is multiplied by drawScale here, like the head outline, so with a
+            // non-unit scale the centreline top follows the head.
+            Point3d p11 = new Point3d(StartPoint.X, StartPoint.Y + InSideL * drawScale + 0.5 * drawScale + block.style.BlockScale, 0.0);
             Point3d p12 = new Point3d(StartPoint.X, StartPoint.Y - PileDrawL * drawScale - block.style.BlockScale, 0.0);
             block.AddLine(p11, p12, CommonLayer.cenlayer
                 );
@@ -124,11 +124,11 @@ namespace GARMERIO
                 CommonLayer.dimlayer = CommonLayer.txtlayer;
                 string text = string.Format("%%c{0}{1}", D, PileName);
                
-                // PileDrawL and D in the note position are also used unscaled.
-                Point3d p13 = new Point3d(StartPoint.X, StartPoint.Y - PileDrawL + block.style.DimSecondLayer, 0.0);
+                // PileDrawL and D in the note position are scaled as in the outline.
+                Point3d p13 = new Point3d(StartPoint.X, StartPoint.Y - PileDrawL * drawScale + block.style.DimSecondLayer, 0.0);
                
                 block.AddTextDimAngle(p13, text, 0.0,
-                    (D*0.5) + block.style.DimFirstLayer, 0.0);
+                    (D * drawScale * 0.5) + block.style.DimFirstLayer, 0.0);
                 
                 block.AddArrow(p13, Vector3d.XAxis);
                 CommonLayer.dimlayer = oldLayer;

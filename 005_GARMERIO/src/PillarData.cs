@@ -112,12 +112,14 @@ namespace GARMERIO
                 // 300 give 1000, 1000, 1420, 1000, 1000.
                 for (int i = 0; i < beamArrange.beams.Count; i++)
                 {
-                    // Only this branch runs for a single beam, so one beam yields just two entries
-                    // with no closing end width. With n >= 2 beams the list holds 2n + 1 entries.
+                    // Only this branch runs for a single beam, so it also adds the closing end
+                    // width for that case. With n >= 2 beams the list holds 2n + 1 entries.
                     if (i == 0)
                     {
                         columnGailiang.zzDistToBlock.Add(columnGailiang.xjdkWx + beamArrange.beams[0].TopWidth * 0.5 - beamArrange.beams[0].BeamZX2);
                         columnGailiang.zzDistToBlock.Add(beamArrange.beams[0].BeamZX2 * 2);
+                        if (beamArrange.beams.Count == 1)
+                            columnGailiang.zzDistToBlock.Add(beamArrange.beams[0].TopWidth * 0.5 - beamArrange.beams[0].BeamZX2 + columnGailiang.xjdkWx);
                     }
                     else if (i == beamArrange.beams.Count - 1)
                     {
@@ -284,8 +286,9 @@ namespace GARMERIO
                     baseChentai.blockPM.PileInSide = 150;
                     baseChentai.blockPM.pile.Clear();
                     double poffset = -Math2.sum(columnLine.blockLM.ColumnDist) * 0.5;
-                    // Count - 1 points are added. A single spacing therefore adds no pile points.
-                    for (int i = 0; i < columnLine.blockLM.ColumnDist.Count - 1; i++)
+                    baseChentai.blockPM.pile.Add(new Point3d(poffset, 0, 0));
+                    // One point is added at the start and one after each spacing, one per column.
+                    for (int i = 0; i < columnLine.blockLM.ColumnDist.Count; i++)
                     {
                         poffset += columnLine.blockLM.ColumnDist[i];
                         baseChentai.blockPM.pile.Add(new Point3d(poffset, 0, 0));
@@ -814,24 +817,25 @@ namespace GARMERIO
                     nameStr.Add(general.dataPillars[i].GetPillarMileString());
                     nameStr.Add(general.dataPillars[i].RealChenTaiLevel.ToString("F3"));
                     nameStr.Add(general.dataPillars[i].RealChenTaiLevel.ToString("F3"));
+                    nameStr.Add(general.dataPillars[i].RealChenTaiLevel.ToString("F3"));
 
                     List<double> sideLevel = new List<double>();
-                    for (int j = 0; j <= geiliangListDist.Count; j++)
+                    for (int j = 1; j < geiliangListDist.Count; j++)
                     {
                         double designSideLevel = 3;
                         sideLevel.Add(designSideLevel);
                         nameStr.Add(designSideLevel.ToString("F3"));
                     }
+                    nameStr.Add(general.dataPillars[i].RealChenTaiLevel.ToString("F3"));
+                    // The pile bottom level is the cap level less this pier's cap height ctH. The
+                    // same ctH is used for every row.
+                    double level_D = general.dataPillars[i].RealChenTaiLevel - baseChentai.ctH / 1000.0;
+                    nameStr.Add(level_D.ToString("F3"));
                     for (int j = 0; j < sideLevel.Count; j++)
                     {
                         double geiliangH = sideLevel[j] - general.dataPillars[i].RealChenTaiLevel;
                         nameStr.Add(geiliangH.ToString("F3"));
                     }
-                    nameStr.Add(general.dataPillars[i].RealChenTaiLevel.ToString("F3"));
-                    // The pile bottom level is the cap level less this pier's cap height ctH. The
-                    // same ctH is used for every row.
-                    double level_D = general.dataPillars[i].RealChenTaiLevel - baseChentai.ctH;
-                    nameStr.Add(level_D.ToString("F3"));
                     AcadAssist.SetTableRows(table, i + 1, nameStr.ToArray());
                 }
                 AcadAssist.FormatTable(table, CommonSimbel.tableRowHeight, CommonSimbel.tableRowHeight * 3, block.style.BlockScale);

@@ -378,15 +378,14 @@ namespace GARMERIO
                     Arc2D arc = Arc2D.CalArcPointBulge(pt1, pt2, tendonCurve.GetBulgeAt(i));
                     this.R1 = arc.m_R;
                 }
-                // The test holds only when i is the middle index of an odd vertex count; for five
-                // vertices that is i = 2.
-                if (i == (vertex - 1 - i ) && tendonCurve.GetBulgeAt(vertex - 1 - i) != 0)
+                // Mirror of the R1 test: vertex - 3 is read for R2, the arc that ends right before
+                // the end anchor vertex.
+                if (i == 2 && tendonCurve.GetBulgeAt(vertex - 1 - i) != 0)
                 {
                     Point3d pt1 = tendonCurve.GetPoint3dAt(vertex - 1 - i);
                     Point3d pt2 = tendonCurve.GetPoint3dAt(vertex - i);
-                    // The bulge is read at i and not at vertex - 1 - i, but under the condition
-                    // above the two indexes are equal.
-                    Arc2D arc = Arc2D.CalArcPointBulge(pt1, pt2, tendonCurve.GetBulgeAt(i));
+                    // The bulge is read at vertex - 1 - i, the start of the second arc.
+                    Arc2D arc = Arc2D.CalArcPointBulge(pt1, pt2, tendonCurve.GetBulgeAt(vertex - 1 - i));
                     this.R2 = arc.m_R;
                 }
             }

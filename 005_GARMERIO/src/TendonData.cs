@@ -169,11 +169,13 @@ namespace GARMERIO
             tendonData.PointX2 = hfbPointX2;
 
             // Mirroring reverses the tendon direction, so the start and end bend data, the anchor
-            // names and the left/right type all trade places. The angles are not swapped.
+            // names and the left/right type all trade places. The angles are swapped as well.
             tendonData.PWStartToX1 = PWEndToX2;
             tendonData.PWStartOffset = PWEndOffset;
             tendonData.PWEndToX2 = PWStartToX1;
             tendonData.PWEndOffset = PWStartOffset;
+            tendonData.PWAngle1_360 = PWAngle2_360;
+            tendonData.PWAngle2_360 = PWAngle1_360;
             tendonData.GearName1 = this.GearName2;
             tendonData.GearName2 = this.GearName1;
             // The second test reads this, not the copy, so the first assignment cannot trigger the

@@ -333,12 +333,12 @@ namespace GARMERIO
                         yl = YSdRight;
                     }
                     // 左端
-                    else if (zlType == 1 || zlType == 3)
+                    else if (zlType == 1)
                     {
                         yl = 0;
                     }
                     // 右端
-                    else if (zlType == 2)
+                    else if (zlType == 2 || zlType == 3)
                     {
                         yl = YSsRight;
                     }

@@ -31,6 +31,7 @@ namespace GARMERIO
             Editor ed = Application.DocumentManager.MdiActiveDocument.Editor;
             //提示选择中心点
             PromptPointResult prPoint = ed.GetPoint("中心点");
+            if (prPoint.Status != PromptStatus.OK) return;
 
             //创建新实体对象
             using (Transaction tran = targetDb.TransactionManager.StartTransaction())

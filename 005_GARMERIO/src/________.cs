@@ -45,16 +45,17 @@ namespace GARMERIO
             //绘制桩基、序号、桩基间距离
             Point3d startP = new Point3d(StartPoint.X + offset - Lsum * 0.5, StartPoint.Y, 0);
             block.AddPilePlane(startP, PileD, 0, CommonLayer.gz1layer, true);
+            Dim.AddTextDim(startP, "1", 1);
             Point3d p = startP;
 
             // The loop draws the second pile onward, so the row holds PileDists.Count + 1 piles.
-            // Numbering starts at "1" on the second pile, and the first pile gets no number.
+            // The first pile is numbered "1" above, and each later pile is numbered by its position.
             for (int i = 0; i < PileDists.Count; i++)
             {
                 p = new Point3d(p.X + PileDists[i], StartPoint.Y, 0);
                 block.AddPilePlane(p, PileD, 0, CommonLayer.gz1layer, true);
 
-                Dim.AddTextDim(p, (i + 1).ToString(), 1);
+                Dim.AddTextDim(p, (i + 2).ToString(), 1);
 
                 // The two tie lines run from this pile's left chord point back to the previous
                 // pile's right chord point. Their length is the spacing minus 2·d1, so they end at

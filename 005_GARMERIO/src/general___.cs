@@ -28,9 +28,8 @@ namespace GARMERIO
                 dis.AddRange(DbArrMath.DivideByLen(zx.m_FL[i * 2 + 0], 1));//bearing1-支座1
                 // This is the inner length between the bearings of span i, after the haunch and
                 // bearing lengths are removed.
-                double len1 = lks[i] - zx.m_HL[i] - zx.m_HL[i * 2 + 1] - zx.m_FL[i * 2 + 0] - zx.m_FL[i * 2 + 0];
+                double len1 = lks[i] - zx.m_HL[i * 2 + 0] - zx.m_HL[i * 2 + 1] - zx.m_FL[i * 2 + 0] - zx.m_FL[i * 2 + 1];
                 dis.AddRange(DbArrMath.DivideByLen(len1, 1));//支座1-支座2
-                dis.AddRange(DbArrMath.DivideByLen(len1, 1));
 
                 dis.AddRange(DbArrMath.DivideByLen(zx.m_FL[i * 2 + 1], 1));
                 dis.AddRange(DbArrMath.DivideByCount(zx.m_HL[i * 2 + 1] - zx.m_Si, 3));

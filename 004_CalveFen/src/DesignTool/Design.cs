@@ -56,7 +56,7 @@ namespace CalveFen.DesignTool {
         case 20: result = 2.466f; break;
         case 22: result = 2.98f; break;
         case 24: result = 3.551f; break;
-        case 26: result = 3.85f; break;
+        case 26: result = 4.17f; break;
         case 28: result = 4.833f; break;
         case 30: result = 5.549f; break;
         case 32: result = 6.31f; break;
@@ -132,7 +132,7 @@ namespace CalveFen.DesignTool {
     }
 
     /// <summary>
-    /// Spreads the leftover y over the last c spacings, each of which becomes s + y. For example,
+    /// Spreads the leftover y over the last c spacings, each of which becomes s + y / c. For example,
     /// 1000 with s 300 and min 200 gives y = 100 and c = 1, so the result is [300, 300, 400]. When
     /// c is not smaller than picker, it falls back to equal spacings through BJ1.
     /// </summary>
@@ -159,16 +159,16 @@ namespace CalveFen.DesignTool {
             result.Add(s + y);
         }
 
-        // c is the number of trailing spacings that receive y, scaled by how far s may shrink to
+        // c is the number of trailing spacings that share y, scaled by how far s may shrink to
         // min.
-        int c = Convert.ToInt32(y / (s - min));
+        int c = Math.Max(1, Math.Abs(Convert.ToInt32(y / (s - min))));
 
         if (picker > c) {
           int i = 0;
           for (; i < picker - c; i++)
             result.Add(s);
           for (; i < picker; i++)
-            result.Add(s + y);
+            result.Add(s + y / c);
         } else {
           int nCount = Convert.ToInt32(length / s);
           if (nCount == 0)
@@ -203,6 +203,7 @@ namespace CalveFen.DesignTool {
       if (count == 0) {
         result.Add(pick);
         result.Add(pick);
+        return result.ToArray();
       }
       while ((length - count * s) * 0.5 < min && count > 0) {
         count--;
@@ -427,8 +428,8 @@ namespace CalveFen.DesignTool {
             for (int i = 0; i < t; i++)
               r2.Add(k);
             r2.Add(c2 / 2 + c2 % 2);
-            r2.Add(c2 / 2 + c2 % 2);
-            r2.Add(c2 / 2 + c2 % 2);
+            r2.Add(c2 / 2);
+            r2.Add(c2 / 2);
             r2.Add(c2 / 2 + c2 % 2);
 
             for (int i = 0; i < t; i++)

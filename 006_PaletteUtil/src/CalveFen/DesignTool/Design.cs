@@ -68,7 +68,7 @@ namespace CalveFen.DesignTool
                 case 20: wide = 2.466f; break;
                 case 22: wide = 2.98f; break;
                 case 24: wide = 3.551f; break;
-                case 26: wide = 3.85f; break;
+                case 26: wide = 4.17f; break;
                 case 28: wide = 4.833f; break;
                 case 30: wide = 5.549f; break;
                 case 32: wide = 6.31f; break;
@@ -204,7 +204,7 @@ namespace CalveFen.DesignTool
                 return result.ToArray();
             }
 
-            int subLen = Convert.ToInt32(sum / (s - min));
+            int subLen = Math.Max(1, Math.Abs(Convert.ToInt32(sum / (s - min))));
             if (len > subLen)
             {
                 int i = 0;
@@ -214,7 +214,7 @@ namespace CalveFen.DesignTool
                 }
                 for (; i < len; i++)
                 {
-                    result.Add(s + sum);
+                    result.Add(s + sum / subLen);
                 }
             }
             else//空间不足 
@@ -260,6 +260,7 @@ namespace CalveFen.DesignTool
             {
                 result.Add(sum);
                 result.Add(sum);
+                return result.ToArray();
             }
             // Each pass moves one interior s into the ends, half to each, until each end reaches
             // min or no interior piece is left. Example: length 1000, s 300, min 150: ends 50,
@@ -559,8 +560,8 @@ namespace CalveFen.DesignTool
                     rs.Add(k);
                 }
                 rs.Add(Sum / 2 + (Sum % 2));
-                rs.Add(Sum / 2 + (Sum % 2));
-                rs.Add(Sum / 2 + (Sum % 2));
+                rs.Add(Sum / 2);
+                rs.Add(Sum / 2);
                 rs.Add(Sum / 2 + (Sum % 2));
                 for (int i = 0; i < num; i++)
                 {

@@ -28,7 +28,10 @@ namespace CalveFen.GeoObject
             public void Initialize(PointF pt1, PointF pt2)
             {
                 Geometry.CalFillet(pt1, m_X, pt2, m_R, out m_P1, out m_P2, out m_0);
-                m_alfa = 0;
+                double d = Math.Atan2(pt2.Y - m_X.Y, pt2.X - m_X.X) - Math.Atan2(m_X.Y - pt1.Y, m_X.X - pt1.X);
+                if (d > Math.PI) d -= 2 * Math.PI;
+                if (d < -Math.PI) d += 2 * Math.PI;
+                m_alfa = Convert.ToSingle(d);
                 m_dir = 0;
                 if (m_alfa > 0) m_dir = 1;
                 if (m_alfa < 0) m_dir = -1;
@@ -102,10 +105,10 @@ namespace CalveFen.GeoObject
             int np2 = np1 == 0 ? np : np + 1;
             x = new float[np2 + 1];
             y = new float[np2 + 1];
-            x[x.Length - 1] = length;
+            x[x.Length - 1] = controlPoint[controlPoint.Count - 1].m_X.X;
             for (int i = 0; i <= np; i++)
             {
-                x[i] = i * space;
+                x[i] = controlPoint[0].m_X.X + i * space;
             }
             for (int i = 0; i < x.Length; i++)
             {

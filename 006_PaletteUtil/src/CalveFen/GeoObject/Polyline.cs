@@ -5,8 +5,8 @@ using System.Collections.Generic;
 namespace CalveFen.GeoObject
 {
     /// <summary>
-    /// A polyline whose vertex bulge describes the arc to the next vertex; SegementsLength reads
-    /// the bulge from the end vertex, while GetCoordY reads it from the start vertex.
+    /// A polyline whose vertex bulge describes the arc to the next vertex; SegementsLength and
+    /// GetCoordY read the bulge from the start vertex.
     /// </summary>
     [Serializable]
     public class Polyline 
@@ -71,17 +71,17 @@ namespace CalveFen.GeoObject
             float[] length = new float[m_vertexes.Count - 1];
             for (int i = 1; i < m_vertexes.Count; i++)
             {
-                if (m_vertexes[i].IsLine())// 直线距离
+                if (m_vertexes[i - 1].IsLine())// 直线距离
                 {
                     length[i - 1] = Math2.distance(m_vertexes[i - 1].m_vertex, m_vertexes[i].m_vertex);
                 }
                 else// 曲线长度
                 {
                     Arc arc = Arc.CalArcPointChord(m_vertexes[i - 1].m_vertex, m_vertexes[i].m_vertex,
-                                                   m_vertexes[i].m_bulge);
+                                                   m_vertexes[i - 1].m_bulge);
                     // The arc length is radius times sweep; for example, a half circle of radius 2
                     // gives 2π.
-                    length[i - 1] = arc.m_R * arc.SweepAngle2PI;
+                    length[i - 1] = arc.m_R * 4 * (float)System.Math.Atan(System.Math.Abs(m_vertexes[i - 1].m_bulge));
                 }
             }
             return length;
@@ -108,7 +108,7 @@ namespace CalveFen.GeoObject
             float[] length = new float[m_vertexes.Count - 1];
             for (int i = 1; i < m_vertexes.Count; i++)
             {
-                if (m_vertexes[i].IsLine())// 直线距离
+                if (m_vertexes[i - 1].IsLine())// 直线距离
                 {
                     length[i - 1] =
                         System.Math.Abs(Math2.distance(m_vertexes[i - 1].m_vertex, m_vertexes[i].m_vertex));
@@ -116,7 +116,7 @@ namespace CalveFen.GeoObject
                 else
                 {
                     Arc arc = Arc.CalArcPointChord(m_vertexes[i - 1].m_vertex, m_vertexes[i].m_vertex,
-                                                   m_vertexes[i].m_bulge);
+                                                   m_vertexes[i - 1].m_bulge);
                     // For arcs this gives only the horizontal span of the chord endpoints, not the
                     // true arc length.
                     length[i - 1] = System.Math.Abs(arc.m_P1.X - arc.m_P2.X);
@@ -172,10 +172,10 @@ namespace CalveFen.GeoObject
                         arc = arc.GetArcVeseClockWise(); // 顺时针
 
                         // Both circle intersections at X are computed, and the one whose angle
-                        // lies within the sweep is returned. A rounding error can make the square
-                        // root negative and give NaN.
-                        float Y1 = arc.m_0.Y + Convert.ToSingle(System.Math.Sqrt(arc.m_R * arc.m_R - (X - arc.m_0.X) * (X - arc.m_0.X)));
-                        float Y2 = arc.m_0.Y - Convert.ToSingle(System.Math.Sqrt(arc.m_R * arc.m_R - (X - arc.m_0.X) * (X - arc.m_0.X)));
+                        // lies within the sweep is returned. A value under the square root that
+                        // rounds below zero is taken as zero.
+                        float Y1 = arc.m_0.Y + Convert.ToSingle(System.Math.Sqrt(System.Math.Max(0f, arc.m_R * arc.m_R - (X - arc.m_0.X) * (X - arc.m_0.X))));
+                        float Y2 = arc.m_0.Y - Convert.ToSingle(System.Math.Sqrt(System.Math.Max(0f, arc.m_R * arc.m_R - (X - arc.m_0.X) * (X - arc.m_0.X))));
 
                         float angle1 = Arc.Angle360(new PointF(X - arc.m_0.X, Y1 - arc.m_0.Y));
                         float angle2 = Arc.Angle360(new PointF(X - arc.m_0.X, Y2 - arc.m_0.Y));

@@ -141,10 +141,10 @@ namespace CalveFen {
 			List<PointF> referencePonits = new List<PointF>();
 			for (int i = 1; i < line.Length; i++) {
 				for (int j = 0; j < points_reference.Length; j++) {
-					// A segment takes points with Y in (line[i].Y, line[i-1].Y], so the polyline
-					// must run with Y decreasing; points on a shared vertex go only to the earlier
-					// segment.
-					if (points_reference[j].Y <= line[i - 1].Y && points_reference[j].Y > line[i].Y) {
+					// A segment takes points with Y in (line[i].Y, line[i-1].Y], and the first
+					// segment also takes points above the first vertex, so the polyline must run
+					// with Y decreasing; points on a shared vertex go only to the earlier segment.
+					if ((i == 1 || points_reference[j].Y <= line[i - 1].Y) && points_reference[j].Y > line[i].Y) {
 						referencePonits.Add(points_reference[j]);
 					}
 				}
@@ -153,10 +153,10 @@ namespace CalveFen {
 				pot.AddRange(ponitsArr);
 				referencePonits.Clear();
 			}
-			// Points below the last vertex are projected onto an extension of the final segment.
+			// Points at or below the last vertex are projected onto an extension of the final segment.
 			// The polyline needs at least two points, or line.Length - 2 is out of range.
 			for (int j = 0; j < points_reference.Length; j++) {
-				if (points_reference[j].Y < line[line.Length - 1].Y) {
+				if (points_reference[j].Y <= line[line.Length - 1].Y) {
 					referencePonits.Add(points_reference[j]);
 				}
 			}
@@ -233,7 +233,7 @@ namespace CalveFen {
 			List<float> sameValue = new List<float>();
 
 			// Equal consecutive gaps are merged into runs; zero-length gaps (duplicate points) are
-			// skipped but still counted in the index below.
+			// skipped and stepped over in the index below.
 			for (int i = 1; i < points.Length; i++) {
 				if (Math2.distance(points[i], points[i - 1]) < float.Epsilon) {
 					continue;
@@ -258,9 +258,11 @@ namespace CalveFen {
 			pts.Add(points[amount]);
 			
 			for(int i = 0; i < SameAmount.Count; ++i) {
-				amount += SameAmount[i];
-				// amount indexes from the run lengths alone, so skipped duplicate points shift the
-				// chosen points backwards.
+				for (int k = 0; k < SameAmount[i]; ++k) {
+					do { amount++; } while (Math2.distance(points[amount], points[amount - 1]) < float.Epsilon);
+				}
+				// amount advances one non-zero gap at a time, stepping over skipped duplicate
+				// points.
 				pts.Add(points[amount]);
 				string str1 = (SameAmount[i] > 1) ? (SameAmount[i].ToString() + "×") : "";
 				float f1 = sameValue[i];
@@ -286,9 +288,9 @@ namespace CalveFen {
 		/// </summary>
 		public static PointF[] CirclePoints(float r, int n, float angle1, float angle2) {
 			PointF[] points = new PointF[n];
-			float angle = 2 * (float)Math.PI / n;
+			float angle = (angle2 - angle1) / n;
 			for (int i = 0; i < n; i++) {
-				points[i] = new PointF(r * Math2.Cos(i * angle), r * Math2.Sin(i * angle));
+				points[i] = new PointF(r * Math2.Cos(angle1 + i * angle), r * Math2.Sin(angle1 + i * angle));
 			}
 			return points;
 		}

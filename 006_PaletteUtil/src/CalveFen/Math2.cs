@@ -198,9 +198,9 @@ namespace CalveFen
             int deltaY = p2.Y - p1.Y;
             int deltaX = p2.X - p1.X;
             int iDist = (deltaY * deltaY) + (deltaX * deltaX);
-            // Adding 0.5 rounds the root half-up, so (0,0) to (3,4) gives 5 and (0,0) to (1,1)
+            // Convert.ToInt32 rounds the root to the nearest integer, so (0,0) to (3,4) gives 5 and (0,0) to (1,1)
             // gives 1. The int sum of squares overflows beyond about 46340 pixels per axis.
-            return Convert.ToInt32(Math.Sqrt(Convert.ToDouble(iDist)) + 0.5);
+            return Convert.ToInt32(Math.Sqrt(Convert.ToDouble(iDist)));
         }
         #endregion
         #region 各种函数重写

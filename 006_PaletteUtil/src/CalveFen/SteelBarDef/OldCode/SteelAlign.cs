@@ -119,6 +119,7 @@ namespace CalveFen.SteelBarDef.OldCode
         }
         public void RemoveFirst()
         {
+            m_start += this.m_data[0];
             this.m_data.RemoveAt(0);
         }
         public void RemoveLast()
@@ -186,9 +187,9 @@ namespace CalveFen.SteelBarDef.OldCode
             int bord2;
             SteelAlign res = AlignBordIndex(x1, x2, out  bord1, out bord2);
             int count = bord2 - bord1;
-            if (x1 - res.FirstrColumn < double.Epsilon)
+            if (x1 - res.Start < double.Epsilon)
                 count++;
-            if (res.FirstrColumn - x2 < double.Epsilon)
+            if (ColumnPosition[bord2 + 1] - x2 < double.Epsilon)
                 count++;
             return count;
         }

@@ -286,9 +286,11 @@ namespace CalveFen.SteelBarDef
             {
                 if (pos[i] >= x1 && pos[i] <= x2)
                     align.pos.Add(pos[i]);
+                else if (pos[i] < x1 && i + 1 < pos.Count && pos[i + 1] > x1)
+                    align.pos.Add(pos[i]);
+                else if (pos[i] > x2 && i > 0 && pos[i - 1] < x2)
+                    align.pos.Add(pos[i]);
             }
-            align.pos[0] = x1;
-            align.pos[align.pos.Count - 1] = x2;
             return align;
         }
 

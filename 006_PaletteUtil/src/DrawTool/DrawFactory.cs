@@ -470,7 +470,7 @@ namespace DrawTool
             {
                 to.X = from.X + dis[i] * sin;
                 to.Y = to.Y + dis[i] * cos;
-                this.AddDim(from, to, from, string.Empty);
+                this.AddDim(from, to, bLeft ? this.DimLayerOffset : -this.DimLayerOffset, string.Empty);
                 from = to;
             }
         }
@@ -645,7 +645,10 @@ namespace DrawTool
             PointF ptCircleCenter = lines[lines.Length - 1];
             // The leader ends at the circle edge instead of at its centre.
             lines[lines.Length - 1] = Geometry.ExtendLine(lines[lines.Length - 2], lines[lines.Length - 1], -this.MarkRadius);
-            this.AddPoints(lines);
+            for (int i = 0; i < lines.Length - 1; i++)
+            {
+                this.AddLine(lines[i], lines[i + 1]);
+            }
             float len = Math2.distance(lines[1], lines[0]);
             // This guard avoids dividing by zero when the first segment has no length.
             if (len > 0)
@@ -961,7 +964,7 @@ namespace DrawTool
 
         public void AddSteelBarMarkLiner(PointF[] points, bool bLeft, double distance, string strR, int nbzCount)
         {
-            if (points.Length < 1)
+            if (points.Length < 2)
             {
                 throw new Exception("Liner");
             }
@@ -973,7 +976,7 @@ namespace DrawTool
 
         public void AddSteelBarMarkBrokenLine(PointF[] points, bool bLeft, double distance, string strR, int nbzCount)
         {
-            if (points.Length < 1)
+            if (points.Length < 2)
             {
                 throw new Exception("BrokenLine");
             }

@@ -79,7 +79,7 @@ namespace DrawTool
 			PrintText[4] = new PointF(region[0].X+4*Region.Width/5.0f,region[0].Y);
 			PrintText[5] = new PointF(region[0].X+5*Region.Width/5.0f,region[0].Y);
 			PointF[] PrintTextEnd;
-			CalveFen.Geometry.MovePoints(PrintText,out PrintTextEnd,0,-15);
+			CalveFen.Geometry.MovePoints(PrintText,out PrintTextEnd,0,15);
 			draw.AddLines(PrintText,PrintTextEnd);	
 			draw.AddLine(PrintTextEnd[0],PrintTextEnd[PrintTextEnd.Length-1]);
 

@@ -535,8 +535,7 @@ namespace PaletteUtil
 		#endregion 实现接口 IHitTest 的方法。
 
 		/// <summary>
-		/// Only the extension points are moved. The define point and text2D keep their positions,
-		/// so the offset and the label are recomputed from the new extension points.
+		/// The extension points, the define point and text2D are all moved by the same offset.
 		/// </summary>
 		public override void Move(float x, float y)
 		{
@@ -544,6 +543,16 @@ namespace PaletteUtil
 			this.extend1.Y += y;
 			this.extend2.X += x;
 			this.extend2.Y += y;
+			this.define.X += x;
+			this.define.Y += y;
+			this.text2D.Move(x, y);
+		}
+
+		public override Object2D Clone()
+		{
+			Dim copy = (Dim)base.Clone();
+			copy.text2D = (Text2D)text2D.Clone();
+			return copy;
 		}
 	}
 }

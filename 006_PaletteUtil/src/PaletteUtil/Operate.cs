@@ -135,7 +135,8 @@ namespace PaletteUtil
         {
             if (action == 0)
             {
-                selectOp.MouseDown(sender, e);
+                if (e.Button != MouseButtons.Right)
+                    selectOp.MouseDown(sender, e);
                 return;
             }
             else if (action == 1)
@@ -211,7 +212,8 @@ namespace PaletteUtil
         {
             if (action == 0)
             {
-                selectOp.MouseDown(sender, e);
+                if (e.Button != MouseButtons.Right)
+                    selectOp.MouseDown(sender, e);
                 return;
             }
             else if (action == 1)

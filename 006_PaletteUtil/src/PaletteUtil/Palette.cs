@@ -215,6 +215,7 @@ namespace PaletteUtil
             Draw(e.Graphics, transform);
             e.Graphics.DrawImage(bp, 0, 0);
             graph.Dispose();
+            bp.Dispose();
         }
         public float scale
         {
@@ -358,10 +359,11 @@ namespace PaletteUtil
             {
                 PointF objectPoint=(PointF)_object;
                 PointF wObjectPoint=DatabaseToWindow(objectPoint);
+                this.Refresh();
                 System.Drawing.Graphics graph = this.CreateGraphics();
                 graph.DrawRectangle(new Pen(Color.Red, 0), wObjectPoint.X - snapRadius, wObjectPoint.Y - snapRadius, snapRadius * 2, snapRadius * 2);
+                graph.Dispose();
                 oldSnapPoint = objectPoint;
-                this.Refresh();
             }
         }
         /// <summary>

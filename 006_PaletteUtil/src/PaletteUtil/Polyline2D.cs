@@ -152,10 +152,11 @@ namespace PaletteUtil
 
        public PointF[] Intersect(Line2D line)
        {
+           List<PointF> pts = GetVertexes();
            List<PointF> vertex = new List<PointF>();
-           for (int i = 0; i < vertex.Count - 1; i++)
+           for (int i = 0; i < pts.Count - 1; i++)
            {
-               PointF x = CalveFen.Geometry.XLineLine(vertex[i], vertex[i+1], line.Point1, line.Point2);
+               PointF x = CalveFen.Geometry.XLineLine(pts[i], pts[i+1], line.Point1, line.Point2);
                vertex.Add(x);               
            }
            return vertex.ToArray();

@@ -156,22 +156,20 @@ namespace PaletteUtil
                 SaveFileDialog sfd = new SaveFileDialog();
                 sfd.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 sfd.Filter = "Project Files (*.drw)|*.drw|All Files (*.*)|*.*";
-                if (sfd.ShowDialog() == DialogResult.OK)
-                {
-                    filename = sfd.FileName;
-                    FileStream str = new FileStream(filename, FileMode.OpenOrCreate);
-                    BinaryFormatter f = new BinaryFormatter();
-                    List<CDatabase> databases = new List<CDatabase>();
-                    foreach (Palette p in Palettes)
-                    {
-                        databases.Add(p.Database);
-                    }
-                    f.Serialize(str, databases);
-                    str.Close();
-                    return true;
-                }
+                if (sfd.ShowDialog() != DialogResult.OK)
+                    return false;
+                filename = sfd.FileName;
             }
-            return false;
+            FileStream str = new FileStream(filename, FileMode.OpenOrCreate);
+            BinaryFormatter f = new BinaryFormatter();
+            List<CDatabase> databases = new List<CDatabase>();
+            foreach (Palette p in Palettes)
+            {
+                databases.Add(p.Database);
+            }
+            f.Serialize(str, databases);
+            str.Close();
+            return true;
         }
 
         // open a doc with the specified file name

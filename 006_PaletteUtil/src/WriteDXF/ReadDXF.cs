@@ -5,6 +5,7 @@ using System.Text;
 using System.IO;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
+using System.Globalization;
 using PaletteUtil;
 
 namespace WriteDXF
@@ -67,9 +68,12 @@ namespace WriteDXF
 		/// <param name="strCodeList"></param>
 		private void ReadObject_InDXF(string dxfFile, string strObject, List<string> strCodeList)
 		{
-			// The input is read from a temporary copy. The copy is deleted only when the scan
-			// reaches its end normally.
-			string tmp = Path.GetTempFileName() + ".dxf";
+			// The input is read from a temporary copy. The copy is deleted when the scan
+			// finishes, whether or not it succeeds.
+			string tmpBase = Path.GetTempFileName();
+			string tmp = tmpBase + ".dxf";
+			try
+			{
 			File.Copy(dxfFile, tmp, true);
 			using (StreamReader reader = new StreamReader(tmp, System.Text.Encoding.Default))
 			{
@@ -123,6 +127,12 @@ namespace WriteDXF
 				reader.Close();
 				File.Delete(tmp);
 			}
+			}
+			finally
+			{
+				File.Delete(tmp);
+				File.Delete(tmpBase);
+			}
 		}
 
 		/// <summary>
@@ -144,7 +154,7 @@ namespace WriteDXF
 			// include bit 1, are read as open.
 			polyline.IsClosed = Convert.ToInt32(val) == 1 ? true : false;
 			string res = reader.ReadToEnd();
-			res = res.Replace("\r\n", ",");
+			res = "," + res.Replace("\r\n", ",");
 			// The remaining text is flattened to "code,value," form and split at each 10 group, so
 			// every piece holds one vertex with its 20 and optional 42 (bulge) values.
 			int nIndex=res.IndexOf(",10,");
@@ -177,10 +187,10 @@ namespace WriteDXF
 			string stry		= ReadNextCode(reader, 20);
 			string strz		= ReadNextCode(reader, 30);
 			string radius	= ReadNextCode(reader, 40);
-			// The Z value is read only to move past it. Numbers are parsed with the current
-			// culture, so a locale that uses a decimal comma can misread them.
-			circle.Center	= new PointF(Convert.ToSingle(strx), Convert.ToSingle(stry));
-			circle.Radius   = Convert.ToSingle(radius);
+			// The Z value is read only to move past it. Numbers are parsed with the invariant
+			// culture, matching the dot-decimal format of DXF.
+			circle.Center	= new PointF(Convert.ToSingle(strx, CultureInfo.InvariantCulture), Convert.ToSingle(stry, CultureInfo.InvariantCulture));
+			circle.Radius   = Convert.ToSingle(radius, CultureInfo.InvariantCulture);
 		} // End of ReadCircle().
 
 		private Codes ReadCode(StreamReader reader)
@@ -260,10 +270,10 @@ namespace WriteDXF
 			string val1 = GetFirstStringValue(dxf, ",10,");
 			string val2 = GetFirstStringValue(dxf, ",20,");
 			string val3 = GetFirstStringValue(dxf, ",42,");
-			pt = new PointF(Convert.ToSingle(val1), Convert.ToSingle(val2));
+			pt = new PointF(Convert.ToSingle(val1, CultureInfo.InvariantCulture), Convert.ToSingle(val2, CultureInfo.InvariantCulture));
 			if (val3 != "")
 			{
-				bg = Convert.ToSingle(val3);
+				bg = Convert.ToSingle(val3, CultureInfo.InvariantCulture);
 			}
 		} // End of ReadPoint().
 		#endregion 读取DXF文件相关函数定义

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using PaletteUtil;
 
@@ -18,14 +19,14 @@ namespace WriteDXF
         {
             try
             {
-                // If opening fails the error is only printed and w stays null, so any later write
-                // throws.
+                // If opening fails the error is printed and then rethrown to the caller.
                 w = new StreamWriter(path);
 
             }
             catch (Exception ex)
             {
                 Console.WriteLine("可能是文件没有关闭。\n" + ex.Message);
+                throw;
             }
         }
 
@@ -119,9 +120,9 @@ namespace WriteDXF
             w.WriteLine("70");
             w.WriteLine("0");
             w.WriteLine("10");
-            w.WriteLine(block.Point.X);
+            w.WriteLine(block.Point.X.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("20");
-            w.WriteLine(block.Point.Y);
+            w.WriteLine(block.Point.Y.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("30");
             w.WriteLine("0.0");
             w.WriteLine("3");
@@ -132,7 +133,7 @@ namespace WriteDXF
             // same fixed values.
             for(int i =0;i<block.Database.Objects.Count;i++)
             {
-                w.WriteLine("1001\r\nAcDbBlockRepETag\r\n1070\r\n1\r\n1071\r\n3\r\n1005\r\n194\r\n");
+                w.WriteLine("1001\r\nAcDbBlockRepETag\r\n1070\r\n1\r\n1071\r\n3\r\n1005\r\n194");
             }
             w.WriteLine("0");
             w.WriteLine("ENDBLK");
@@ -204,15 +205,15 @@ namespace WriteDXF
             w.WriteLine("8");
             w.WriteLine(layer);
             w.WriteLine("10");
-            w.WriteLine(startPoint.X);
+            w.WriteLine(startPoint.X.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("20");
-            w.WriteLine(startPoint.Y);
+            w.WriteLine(startPoint.Y.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("30");
             w.WriteLine("0.0");
             w.WriteLine("11");
-            w.WriteLine(endPoint.X);
+            w.WriteLine(endPoint.X.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("21");
-            w.WriteLine(endPoint.Y);
+            w.WriteLine(endPoint.Y.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("31");
             w.WriteLine("0.0");
         }
@@ -224,13 +225,13 @@ namespace WriteDXF
             w.WriteLine("8");
             w.WriteLine(layer);
             w.WriteLine("10");
-            w.WriteLine(centerPoint.X);
+            w.WriteLine(centerPoint.X.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("20");
-            w.WriteLine(centerPoint.Y);
+            w.WriteLine(centerPoint.Y.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("30");
             w.WriteLine("0.0");
             w.WriteLine("40");
-            w.WriteLine(radius);
+            w.WriteLine(radius.ToString(CultureInfo.InvariantCulture));
         }
         // 写圆弧
         public void WriteArc(PointF centerPoint, double radius, double startAngle, double endAngle, string layer)
@@ -240,17 +241,17 @@ namespace WriteDXF
             w.WriteLine("8");
             w.WriteLine(layer);
             w.WriteLine("10");
-            w.WriteLine(centerPoint.X);
+            w.WriteLine(centerPoint.X.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("20");
-            w.WriteLine(centerPoint.Y);
+            w.WriteLine(centerPoint.Y.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("30");
             w.WriteLine("0.0");
             w.WriteLine("40");
-            w.WriteLine(radius);
+            w.WriteLine(radius.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("50");
-            w.WriteLine(startAngle);
+            w.WriteLine(startAngle.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("51");
-            w.WriteLine(endAngle);
+            w.WriteLine(endAngle.ToString(CultureInfo.InvariantCulture));
         }
 
         // 写多段线
@@ -286,15 +287,15 @@ namespace WriteDXF
             for (int i = 0; i < vertexs.Length; i++)
             {
                 w.WriteLine("10");
-                w.WriteLine(vertexs[i].X);
+                w.WriteLine(vertexs[i].X.ToString(CultureInfo.InvariantCulture));
                 w.WriteLine("20");
-                w.WriteLine(vertexs[i].Y);
+                w.WriteLine(vertexs[i].Y.ToString(CultureInfo.InvariantCulture));
                 // Bulges at or near zero are left out, since an absent group 42 already means a
                 // straight segment.
                 if (Math.Abs(bulge[i]) > 0.0000001)
                 {
                     w.WriteLine("42");
-                    w.WriteLine(bulge[i]);
+                    w.WriteLine(bulge[i].ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -306,13 +307,13 @@ namespace WriteDXF
             w.WriteLine("8");
             w.WriteLine(layer);
             w.WriteLine("10");
-            w.WriteLine(position.X);
+            w.WriteLine(position.X.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("20");
-            w.WriteLine(position.Y);
+            w.WriteLine(position.Y.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("30");
             w.WriteLine("0.0");
             w.WriteLine("40");
-            w.WriteLine(height);
+            w.WriteLine(height.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("1");
             w.WriteLine(text);
             w.WriteLine("41");
@@ -340,16 +341,16 @@ namespace WriteDXF
             // Every dimension refers to the same anonymous block name.
             w.WriteLine("*D1");
             w.WriteLine("10");
-            w.WriteLine(dimPoint.X);
+            w.WriteLine(dimPoint.X.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("20");
-            w.WriteLine(dimPoint.Y);
+            w.WriteLine(dimPoint.Y.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("30");
             w.WriteLine("0.0");
             w.WriteLine("11");
             // Text position uses the same point as the dimension line, so text sits on that line.
-            w.WriteLine(dimPoint.X);
+            w.WriteLine(dimPoint.X.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("21");
-            w.WriteLine(dimPoint.Y);
+            w.WriteLine(dimPoint.Y.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("31");
             w.WriteLine("0.0");
             w.WriteLine("42");
@@ -364,15 +365,15 @@ namespace WriteDXF
             w.WriteLine("100");
             w.WriteLine("AcDbAlignedDimension");
             w.WriteLine("13");
-            w.WriteLine(xlinePoint1.X);
+            w.WriteLine(xlinePoint1.X.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("23");
-            w.WriteLine(xlinePoint1.Y);
+            w.WriteLine(xlinePoint1.Y.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("33");
             w.WriteLine("0.0");
             w.WriteLine("14");
-            w.WriteLine(xlinePoint2.X);
+            w.WriteLine(xlinePoint2.X.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("24");
-            w.WriteLine(xlinePoint2.Y);
+            w.WriteLine(xlinePoint2.Y.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("34");
             w.WriteLine("0.0");
             w.WriteLine("100");
@@ -395,19 +396,19 @@ namespace WriteDXF
             w.WriteLine("100");
             w.WriteLine("AcDbBlockReference");
             w.WriteLine("10");
-            w.WriteLine(point.X);
+            w.WriteLine(point.X.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("20");
-            w.WriteLine(point.Y);
+            w.WriteLine(point.Y.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("30");
             w.WriteLine("0.0");
             w.WriteLine("41");
-            w.WriteLine(xScale);
+            w.WriteLine(xScale.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("42");
-            w.WriteLine(yScale);
+            w.WriteLine(yScale.ToString(CultureInfo.InvariantCulture));
             w.WriteLine("43");
             w.WriteLine("1");
             w.WriteLine("50");
-            w.WriteLine(rotation);
+            w.WriteLine(rotation.ToString(CultureInfo.InvariantCulture));
         }
     
         // 画水平标注（在dimExtY高度处，为点集points画标注)

@@ -112,6 +112,22 @@ namespace Tests
             cb.zx.Radiu = 0;
             Assert.Null(Host.CatchMessageBox(() => cb.UpdataPMByZx(true)));
             Assert.Equal(0, cb.cbPm.roadCenter.GetPointAtDist(45000).Y, 6);
+            // a radius below the beam length (90000) builds no plan: it warns and throws nothing
+            cb.zx.Radiu = 50000;
+            Assert.Equal("输入半径过小，请修改。", Host.CatchMessageBox(() => cb.UpdataPMByZx(true)));
+            Assert.Empty(cb.cbPm.pillar);
+        }
+
+        [Fact]
+        public void ASingleCellBeamWithAUserBottomCurveIsDrawn()
+        {
+            var doc = Host.NewDrawing("0,0");
+            var cb = new ContinueBeamStruct();
+            cb.NormalSect.SetBoxWidthToSide(new double[0]);
+            cb.NormalSect.isUserDownCurve = true;
+            cb.UpdataPMByZx(true);
+            Assert.Null(Host.CatchMessageBox(() => ContinueBeamCommand.DrawStructMethod(cb)));
+            Assert.Contains(Host.Entities<DBText>(doc), t => t.TextString == "1-1");
         }
 
         [Fact]

@@ -97,6 +97,19 @@ namespace Tests
         }
 
         [Fact]
+        public void ASeparatedDeckEndingAtTheDesignLineLaysBeamsUnderBothCarriageways()
+        {
+            var gd = FourPierBridge(new GeneralData());
+            gd.deck.deckName = new List<string> { "普通栏杆", "人行道", "机动车道", "空白内容", "机动车道", "人行道", "普通栏杆", "道路设计线" };
+            gd.deck.deckWidth = new List<double> { 250, 2000, 7000, 1000, 7000, 2000, 250, 0 };
+            gd.deck.AutoUpdata("上部结构");
+            gd.CreateDeckBeamArrange();
+            var groups = gd.realBeam[0].beamArrange;
+            Assert.Equal(2, groups.Count);
+            Assert.Equal(new[] { -19500.0, -9250 }, groups.Select(g => g.deckStartX));
+        }
+
+        [Fact]
         public void SubStructuresAreAddedCopiedAndDeletedFromTheBrowser()
         {
             using (var browser = new BridgeBrowser.BrowserForm())

@@ -30,6 +30,8 @@ namespace Tests
             f.AddLine(P(0, 0), P(100, 0));
             f.AddHoriDimToPoints(P(0, -10), 1, P(0, 0), P(100, 0), P(200, 0), P(300, 0), P(350, 0));
             Assert.Equal(new[] { "3×100.0", "50.0" }, db.Objects.OfType<Dim>().Select(d => d.Text));
+            f.AddSteelMark(P(0, 200), P(100, 200), "1");
+            Assert.Contains(db.Objects.OfType<Line2D>(), l => l.Point1 == P(0, 200) && l.Point2 == P(100 - f.MarkRadius, 200));   // the leader
 
             var bar = new SteelBar { Name = "N1", Count = 4, Shape = new SteelBarShape() };
             bar.Shape.SetHoriLine(1000);
@@ -64,6 +66,9 @@ namespace Tests
             Assert.Equal(new[] { 300f, 300, 400 }, Design.BJ3(1000, 300, 300));
             Assert.Equal(new[] { 200f, 300, 300, 200 }, Design.BJ4(1000, 300, 150));
             Assert.Equal(new[] { 3, 2, 3, 3 }, Design.BG0_2(11, 3));
+            Assert.Equal(1080f, Design.BJ3(1080, 100, 80).Sum());
+            Assert.Equal(new[] { 4, 3, 3, 4 }, Design.BG2(14, 4));
+            Assert.Equal(4.17f, new SteelBar { Diameter = 26 }.UnitWeight, 2);
             Assert.Equal(3.85, Design2.SteelBarWeight(25), 2);
             var list = new List<int> { 1, 2, 3 };
             ListSize.SetSize(list, 5);
@@ -93,6 +98,10 @@ namespace Tests
             curve.AddControlPoint(200, 4, 0);
             Assert.Equal(curve.GetCoordY(50), curve.GetCoordY(150), 4);
             Assert.InRange(curve.GetCoordY(100), 4.9, 5.0);
+            var pl = new Polyline();
+            pl.AddVertex(0, 0, -1);
+            pl.AddVertex(4, 0);
+            Assert.Equal(2 * Math.PI, pl.TotelLength(), 4);
             Assert.Equal(5f, Math2.distance(new PointF(0, 0), new PointF(3, 4)));
             Assert.Equal(2f, Geometry.PerpendicularLength(new PointF(5, 2), new PointF(0, 0), new PointF(10, 0)), 4);
         }

@@ -104,6 +104,23 @@ namespace Tests
             p.Operation = new CopyOperate(p);
             p.Press(295, -5); p.Press(315, 5); p.Press(0, 0, MouseButtons.Right); p.Press(0, 0); p.Press(0, 50);
             Assert.Equal(new PointF(300, 0), pline.StartPoint);   // the copy has its own vertices
+
+            var dim = new Dim(new PointF(0, 300), new PointF(100, 300), new PointF(50, 320));
+            p.Database.AddDrawObject(dim);
+            RectangleF dimBox = dim.BoundingBox;
+            p.Operation = new CopyOperate(p);
+            p.Press(-5, 295); p.Press(105, 305); p.Press(0, 0, MouseButtons.Right); p.Press(0, 0); p.Press(0, 50);
+            Assert.Equal(dimBox, dim.BoundingBox);                // the copy has its own label
+            Dim dimCopy = p.Objects<Dim>()[1];
+            Assert.Equal(new PointF(0, 370), dimCopy.DefPoint1);  // the dimension line keeps its offset
+            Assert.Equal(dimBox.Y + 50, dimCopy.BoundingBox.Y);   // and the label goes with it
+
+            var move = new MoveOperate(p);
+            p.Operation = move;
+            p.Press(-5, -5); p.Press(35, 5); p.Press(0, 0, MouseButtons.Right); p.Press(0, 0); p.Press(0, 100);
+            p.Operation = move;                                   // MOVE again, as a blank command line repeats it
+            p.Press(295, -5); p.Press(315, 5);
+            Assert.Same(pline, p.selectObjects.Single());
         }
 
         [Fact]
@@ -196,6 +213,12 @@ namespace Tests
             Dialog.Answer(sheetFile);
             Assert.True(sheet2.Open());
             Assert.Equal(Pline().GetVertexes(), ((Polyline2D)sheet2.Palettes.Single().Database.Objects[0]).GetVertexes());
+            sheet2.Palettes[0].Database.AddDrawObject(new Circle2D(5, 5, 2));
+            Assert.True(sheet2.Save());                // saved to the file it was opened from
+            var sheet3 = new Sheet { ActivePaletteChangedEvent = delegate { } };
+            Dialog.Answer(sheetFile);
+            Assert.True(sheet3.Open());
+            Assert.Equal(2, sheet3.Palettes.Single().Database.Objects.Count);
             foreach (string f in new[] { drw, drw2, sheetFile }) File.Delete(f);
         }
 
@@ -215,6 +238,8 @@ namespace Tests
             Assert.Equal(1, CountOf(text, "\nLINE\n"));
             var arcBack = new Arc2D(new PointF(10, 0), 10, 180, 360);
             Assert.Equal(arcBack.HitTest()[1], ((Arc2D)arc.Explode()[0]).HitTest()[1]);
+            var arcUp = new Arc2D(new PointF(0, 0), new PointF(20, 0), -1);     // clockwise: the half circle above the chord
+            Assert.Equal(new Arc2D(new PointF(10, 0), 10, 0, 180).HitTest()[1], arcUp.HitTest()[1]);
 
             var r = new ReadDXF();
             r.ReadDXF_Objects(path);
@@ -231,6 +256,12 @@ namespace Tests
             Polyline2D pl = r.GetPolyline().Single();
             Assert.Equal("OUT", pl.Layer);
             Assert.Equal(new[] { new PointF(0, 0), new PointF(11, 5), new PointF(30, 0) }, pl.GetVertexes());
+
+            File.WriteAllText(path, "0\r\nSECTION\r\n2\r\nENTITIES\r\n0\r\nLWPOLYLINE\r\n8\r\n0\r\n90\r\n2\r\n70\r\n0\r\n"
+                + "10\r\n1.5\r\n20\r\n2\r\n10\r\n7\r\n20\r\n8\r\n0\r\nENDSEC\r\n0\r\nEOF\r\n");   // no 43 group
+            r = new ReadDXF();
+            r.ReadDXF_Objects(path);
+            Assert.Equal(new[] { new PointF(1.5f, 2), new PointF(7, 8) }, r.GetPolyline().Single().GetVertexes());
             File.Delete(path);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
@@ -67,6 +68,37 @@ namespace Tests
             int row = Enumerable.Range(1, table.NumRows - 1).Single(r => table.Cells[r, 0].TextString == "桥台" && table.Cells[r, 1].TextString == "桩基");
             int col = Enumerable.Range(2, table.NumColumns - 2).Single(c => table.Cells[0, c].TextString == "C30");
             Assert.Equal((2 * Math.PI * 0.8 * 0.8 / 4 * 30 * 4).ToString("F1"), table.Cells[row, col].TextString);
+        }
+
+        [Fact]
+        public void APileCapAndAWidenedFootingAreCountedInTheMaterialTable()
+        {
+            // the material cell of the two piers' (P1) foundation row, for P1 on that foundation
+            string PierCell(Action<PillarData> foundation, string part, string material)
+            {
+                var doc = Host.NewDrawing("0,0");
+                var gd = GeneralDrawingTests.FourPierBridge(new GeneralData());
+                gd.DrawControl_IsDrawZTOnly = false;
+                foundation(gd.realPillar.Single(p => p.Name == "P1"));
+                gd.CreateDeckBeamArrange();
+                HeightWayDataCommand.DrawGeneralDataZongTuMethod(gd);
+                var table = Host.Entities<Table>(doc).Single(t => t.Cells[0, 0].TextString == "结构");
+                int row = Enumerable.Range(1, table.NumRows - 1).Single(r => table.Cells[r, 0].TextString == "桥墩" && table.Cells[r, 1].TextString == part);
+                int col = Enumerable.Range(2, table.NumColumns - 2).Single(c => table.Cells[0, c].TextString == material);
+                return table.Cells[row, col].TextString;
+            }
+            // a cap on the default 2 x 2 grid: 4 piles of 30 m, 3 tubes each, under two piers
+            Assert.Equal("720.0", PierCell(p => p.pillarDownSidetype = PillarData.PillarDownType.ChenTai, "桩基", "声测管(m)"));
+            // two layers, 1 m thick: 1 x 1 m on 2 x 2 m, so 1 + 4 m³ under each of the two piers
+            Assert.Equal("10.0", PierCell(p =>
+            {
+                p.pillarDownSidetype = PillarData.PillarDownType.KuoDaBase;
+                p.baseKuoda.blockPM.X = p.baseKuoda.blockPM.Y = 1000;
+                p.baseKuoda.blockPM.DX2 = new List<double> { 1000, 500 };
+                p.baseKuoda.blockPM.DY2 = new List<double> { 1000, 500 };
+                p.baseKuoda.H = 1000;
+                p.baseKuoda.DH2 = new List<double> { 1000, 1000 };
+            }, "扩大基础", "C30"));
         }
 
         [Fact]

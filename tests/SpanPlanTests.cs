@@ -74,6 +74,8 @@ namespace Tests
             Assert.True(division.Count >= 13);
             Assert.Contains(Host.Entities<RotatedDimension>(doc), d => d.DimensionText.StartsWith("12×990"));
             Assert.StartsWith("6*990", data.kxbBlock.widthOffsetUpL);
+            // the two 0.02 m joints at the pier lines are dimensioned at their drawn 20 mm
+            Assert.Equal(2, Host.Entities<RotatedDimension>(doc).Count(d => Math.Abs(d.Measurement - 20) < 1e-6));
             // the plan's start point lands on the picked point
             Assert.Contains(Host.Entities<Line>(doc), l => l.Layer == CommonLayer.cenlayer && l.GetClosestPointTo(new Point3d(50000, 0, 0), false).DistanceTo(new Point3d(50000, 0, 0)) < 1);
         }
@@ -107,6 +109,33 @@ namespace Tests
             Assert.All(hatches, h => Assert.Equal("ANSI31", h.PatternName));
             Assert.Equal(4, Host.Entities<DBText>(doc).Count(t => t.TextString.Contains("中心线")));
             Assert.Equal(2, Host.Entities<DBText>(doc).Count(t => t.TextString == "分孔线桩号"));
+            // the two 0.04 m joints at the pier lines are dimensioned at their drawn 40 mm
+            Assert.Equal(2, Host.Entities<RotatedDimension>(doc).Count(d => Math.Abs(d.Measurement - 40) < 1e-6));
+        }
+
+        [Theory]
+        [InlineData(0, false)]
+        [InlineData(1, false)]
+        [InlineData(0, true)]
+        [InlineData(1, true)]
+        public void PickedRibLinesKeepTheirStationsAndSkews(int structType, bool rightToLeft)
+        {
+            var doc = Host.NewDrawing();
+            var box = new BeamBoxBlock { m_drawScale = 1000, structType = structType, isDrawBeam = true, isUserhgbCount = false };
+            SetCurves(box, doc, AddSpanCurves(doc));
+            // ribs at x = 5000 (skewed), 10000 and 15000 (square); the plan starts where the first
+            // pier line crosses the centre line, at x = 267.86, so they cross y = 0 at 5263.4,
+            // 9732.1 and 14732.1
+            var ribs = new[] { new Line(new Point3d(5000, -8000, 0), new Point3d(6000, 8000, 0)), new Line(new Point3d(10000, -8000, 0), new Point3d(10000, 8000, 0)), new Line(new Point3d(15000, -8000, 0), new Point3d(15000, 8000, 0)) };
+            box.user_hgbLines.AddRange(rightToLeft ? ribs.Reverse() : ribs);
+            Host.Answer("0,0");
+            BeamBoxCommand.DrawBeamBoxBBTMethod(box);
+            var cen = Host.Entities<Line>(doc).Where(l => l.Layer == CommonLayer.cenlayer && l.StartPoint.Y * l.EndPoint.Y < 0).ToList();
+            Line At(double x) => Assert.Single(cen, l => Math.Abs(l.StartPoint.X - x) < 100 && Math.Abs(l.EndPoint.X - x) < 100);
+            double Skew(Line l) => (l.EndPoint.X - l.StartPoint.X) / (l.EndPoint.Y - l.StartPoint.Y);
+            Line r1 = At(5263.4), r2 = At(9732.1), r3 = At(14732.1);
+            Assert.Equal(Skew(r2), Skew(r3), 6);
+            Assert.True(Skew(r1) - Skew(r2) > 0.03);
         }
     }
 }

@@ -97,6 +97,31 @@ namespace Tests
         }
 
         [Fact]
+        public void EdgeWebDetailsComeFromALaterTendonsOffsetAndOneEndJackingShowsBothElongations()
+        {
+            var doc = Host.NewDrawing("0,0");
+            Table table;
+            using (var browser = new BridgeBrowser.BrowserForm())
+            {
+                var cb = NewTendons((ContinueBeamDataWrap)browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "连续梁").Tag);
+                // only F2, not the first tendon F1, has an edge-web offset
+                var f2 = new TendonControlDataFb { tendonName = "F2" };
+                f2.LKx.AddRange(new double[] { 0, 30000 });
+                f2.dndist.Add(400);
+                cb.fubanTendon.Add(new TendenMutilLM { tendonData = f2, bfOffsets = { 500 } });
+                cb.downsideTendon[0].tendonData.zlType = 3;
+                Assert.Null(RunTendonForm(browser, f => Host.FormButton(f, "绘图").PerformClick()));
+                table = Host.Entities<Table>(doc).Single();
+            }
+            Assert.Contains("F2'钢束立面", Host.Entities<DBText>(doc).Select(t => t.TextString));
+            // D1 is symmetric: either end gives the same non-zero elongation
+            int d1 = Enumerable.Range(2, table.NumRows - 3).Single(r => table.Cells[r, 0].TextString == "D1");
+            string[] both = table.Cells[d1, 6].TextString.Split('\\');
+            Assert.Equal(both[0], both[1]);
+            Assert.NotEqual("0", both[1]);
+        }
+
+        [Fact]
         public void AUserTendonComesFromAPolylineAndADuplicateNameIsRefused()
         {
             var doc = Host.NewDrawing();

@@ -52,7 +52,40 @@ namespace Tests
             Assert.Equal(PillarData.PillarUpType.LineColumn, pier.pillarUpSidetype);
             AssertOnTheSheet(doc, new Point3d(100000, 50000, 0), pier.DimScale);
             Assert.DoesNotContain(Host.Entities<DBText>(doc), t => t.TextString == "盖梁平面");
+            // the side view shows the cross tie beam under the column, with its depth dimensioned
+            Assert.Contains(Host.Entities<RotatedDimension>(doc), d => d.Rotation == Math.PI / 2 && Math.Abs(d.Measurement - pier.columnLine.blockLM.xlH) < 1e-6);
             Assert.Equal(0, doc.LockCount);
+        }
+
+        [Theory]
+        [InlineData(3000, 6000)]
+        [InlineData(1500, 6000)]
+        [InlineData(3000, 0)]
+        public void AFlowerColumnPierShowsOneColumnHeightInElevationAndSection(double capWidth, double capRadius)
+        {
+            var doc = Host.NewDrawing("0,0");
+            var pier = new PillarData { pillarUpSidetype = PillarData.PillarUpType.FlowerColumn, pillarDownSidetype = PillarData.PillarDownType.ChenTai };
+            pier.columnFlower1.blockLM.dzX1 = capWidth;
+            pier.columnFlower1.blockLM.dzRW = capRadius;
+            PillarCommand.DrawPillarMethod(pier);
+            AssertOnTheSheet(doc, Point3d.Origin, pier.DimScale);
+            // both views dimension the column below the pads: dzH - zzH
+            double h = pier.columnFlower1.dzH - pier.columnFlower1.blockLM.zzH;
+            Assert.Equal(2, Host.Entities<RotatedDimension>(doc).Count(d => Math.Abs(d.Measurement - h) < 1e-6));
+        }
+
+        [Theory]
+        [InlineData(0)]
+        [InlineData(6000)]
+        public void AFlowerColumn2PierWithoutAFlareIsDrawn(double radius)
+        {
+            var doc = Host.NewDrawing("0,0");
+            var pier = new PillarData { pillarUpSidetype = PillarData.PillarUpType.FlowerColumn2, pillarDownSidetype = PillarData.PillarDownType.ChenTai };
+            pier.columnFlower2.blockLM.dzRXW = radius;
+            // top 2500 + 2 × 1050 equals the shaft 2200 + 2 × 1200
+            pier.columnFlower2.blockLM.ColumnWTopX = 1050;
+            Assert.Null(Host.CatchMessageBox(() => PillarCommand.DrawPillarMethod(pier)));
+            AssertOnTheSheet(doc, Point3d.Origin, pier.DimScale);
         }
 
         [Fact]

@@ -110,6 +110,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AContinuousGirderIsDrawnWithItsHaunchesAtFullSize()
+        {
+            Host.NewDrawing();
+            var gd = FourPierBridge(new GeneralData());
+            gd.dataBeams[1].beamType = BeamBase.BeamType.BGContinueBeam; // B2: spans 2 and 3
+            GeneralBlockLM lm = gd.GetGeneralBlockLM();
+            var block = new DatabaseToAcad(lm.DimScale);
+            lm.Draw(block);
+            // in mm like the spans: the haunch of HL 1500 at support 2 (road +200), Hmax 2500 under the 160 deck; the soffit at Hmin 2000 at support 1 (road +100)
+            Assert.Contains(block.result.OfType<Line>(), l => l.StartPoint.DistanceTo(new Point3d(40000 - 1500, 200 - 160 - 2500, 0)) < 1e-6 && Math.Abs(l.Length - 1500) < 1e-6);
+            Assert.Contains(block.result.OfType<Arc>(), a => a.EndPoint.DistanceTo(new Point3d(20000, 100 - 160 - 2000, 0)) < 1e-6);
+        }
+
+        [Fact]
         public void SubStructuresAreAddedCopiedAndDeletedFromTheBrowser()
         {
             using (var browser = new BridgeBrowser.BrowserForm())

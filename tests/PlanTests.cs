@@ -34,13 +34,26 @@ namespace Tests
         {
             var doc = Host.NewDrawing("0,0");
             var gd = GeneralDrawingTests.FourPierBridge(new GeneralData());
+            // support 1 carries a second pier type 6 m aside: its piles follow the first one's in the table
+            gd.SetNewSubEntity(BaseEntity.SubEntityOp.Add, "P2", "桥墩结构");
+            gd.FindPillar("P2").OffsetToRoad = 6000;
+            gd.dataPillars[1].pillarTypes.Add("P2");
+            gd.dataPillars[1].pillarOffset.Add(6);
             gd.CreateDeckBeamArrange();
             HeightWayDataCommand.DrawGeneralDataZWTMethod(gd);
             Assert.Empty(Host.Entities<DotNetEntity>(doc));
-            Assert.Single(Host.Entities<BlockReference>(doc));
+            var frame = Assert.Single(Host.Entities<BlockReference>(doc));
             var table = Assert.Single(Host.Entities<Table>(doc));
             Assert.Equal(4 * 2 + 1, table.NumColumns);
             Assert.Equal("X(m)", table.Cells[1, 1].TextString);
+            Assert.Equal("", table.Cells[1, 0].TextString);
+            Assert.Equal("1", table.Cells[2, 0].TextString);
+            double Cell(int row, int col) => double.Parse(table.Cells[row, col].TextString, CultureInfo.InvariantCulture);
+            Assert.Equal(6, Math.Sqrt(Math.Pow(Cell(3, 3) - Cell(2, 3), 2) + Math.Pow(Cell(3, 4) - Cell(2, 4), 2)), 3);
+            // the sheet is at 1:1000 in metres: the 65 m long plan and the table lie within the 420 x 297 frame
+            Assert.Equal(1, frame.ScaleFactors.X);
+            Assert.InRange(table.Position.X, 0, 420);
+            Assert.InRange(table.Position.Y, -297, 0);
             // each support's piles lie within a few metres of its coordinates (north under X, east under Y)
             for (int col = 0; col < 4; col++)
             {
@@ -62,6 +75,13 @@ namespace Tests
             HeightWayDataCommand.DrawGeneralDataZongTuMethod(gd);
             Assert.Empty(Host.Entities<DotNetEntity>(doc));
             Assert.Contains(Host.Entities<DBText>(doc), t => t.TextString == "材料数量表");
+            // the pile sheet's frame is placed 840 below the start point at 1:1000 in metres; its table and plan lie within it
+            var pileTable = Host.Entities<Table>(doc).Single(t => t.Cells[0, 0].TextString == "桩编号");
+            Assert.InRange(pileTable.Position.X, 0, 420);
+            Assert.InRange(pileTable.Position.Y, -840 - 297, -840);
+            var pierLines = Host.Entities<Line>(doc).Where(l => l.Layer == CommonLayer.cenlayer && Math.Abs(l.Length - 40) < 1e-6 && l.StartPoint.Y < -840).ToList();
+            Assert.Equal(4, pierLines.Count);
+            Assert.All(pierLines, l => { Assert.InRange(l.StartPoint.X, 0, 420); Assert.InRange(l.EndPoint.Y, -840 - 297, -840); });
             Assert.True(Host.Entities<BlockReference>(doc).Count >= 3);
             // both abutments' piles (4 piles of %%c800, 30 m long each) are summed into one cell
             var table = Host.Entities<Table>(doc).Single(t => t.Cells[0, 0].TextString == "结构");

@@ -16,9 +16,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
     {
         public Polyline() { }
         public Polyline(int vertices) { }
-        private readonly List<Point2d> points = new List<Point2d>();
-        private readonly List<double> bulges = new List<double>();
-        private readonly List<double[]> widths = new List<double[]>();
+        private List<Point2d> points = new List<Point2d>();
+        private List<double> bulges = new List<double>();
+        private List<double[]> widths = new List<double[]>();
         public bool Closed { get; set; }
         public int NumberOfVertices => points.Count;
         public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth)
@@ -38,9 +38,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public override object Clone()
         {
             var c = (Polyline)base.Clone();
-            typeof(Polyline).GetField("points", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c, new List<Point2d>(points));
-            typeof(Polyline).GetField("bulges", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c, new List<double>(bulges));
-            typeof(Polyline).GetField("widths", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(c, new List<double[]>(widths));
+            c.points = new List<Point2d>(points);
+            c.bulges = new List<double>(bulges);
+            c.widths = new List<double[]>(widths);
             return c;
         }
         public double Length => TotalLength;

@@ -12,7 +12,7 @@ namespace Tests
     public class CrossBeamTests
     {
         /// <summary>Two tendons in model space: a straight one and a lower, sagging polyline.</summary>
-        static string[] AddTendons(Autodesk.AutoCAD.ApplicationServices.Document doc)
+        static string AddTendons(Autodesk.AutoCAD.ApplicationServices.Document doc)
         {
             var straight = new Line(new Point3d(-5700, -1000, 0), new Point3d(5700, -1000, 0));
             var sag = new Polyline();
@@ -21,7 +21,7 @@ namespace Tests
             sag.AddVertexAt(2, new Point2d(-5700, -1400), 0, 0, 0);
             using (var t = doc.Database.TransactionManager.StartTransaction())
             {
-                var ms = Host.ModalSpaceForWrite(t, doc);
+                var ms = Host.ModelSpaceForWrite(t, doc);
                 foreach (Curve c in new Curve[] { straight, sag })
                 {
                     ms.AppendEntity(c);
@@ -29,14 +29,14 @@ namespace Tests
                 }
                 t.Commit();
             }
-            return new[] { straight.Handle.ToString("X") + " " + sag.Handle.ToString("X") };
+            return straight.Handle.ToString("X") + " " + sag.Handle.ToString("X");
         }
 
         [Fact]
         public void TheBrowserPicksTwoTendonsAndDrawsTheElevationDetailsAndThreeSections()
         {
             var doc = Host.NewDrawing();
-            string handles = AddTendons(doc)[0];
+            string handles = AddTendons(doc);
             Host.Answer(handles, "1000,2000");
             using (var browser = new BridgeBrowser.BrowserForm())
             {

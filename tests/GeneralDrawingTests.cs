@@ -144,8 +144,7 @@ namespace Tests
                 Assert.Single(gd.dataBeams);
                 Assert.Single(beams.Nodes.Cast<TreeNode>());
                 browser.tree.SelectedNode = beams.Nodes[0];
-                var beamForm = Assert.IsType<BeamForm1>(BridgeBrowser.GetNodeForm(beams.Nodes[0]));
-                beamForm.Dispose();
+                Assert.IsType<BeamForm1>(BridgeBrowser.GetNodeForm(beams.Nodes[0])).Dispose();
             }
         }
 

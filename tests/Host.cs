@@ -64,7 +64,7 @@ namespace Tests
             Console.SetIn(new StringReader(string.Join("\n", answers) + "\n"));
         }
 
-        public static BlockTableRecord ModalSpaceForWrite(Transaction t, Document doc)
+        public static BlockTableRecord ModelSpaceForWrite(Transaction t, Document doc)
         {
             var bt = (BlockTable)t.GetObject(doc.Database.BlockTableId, OpenMode.ForRead);
             return (BlockTableRecord)t.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);

@@ -68,8 +68,7 @@ namespace Tests
             dnet.SetManagedObject(block);
             using (Transaction t = doc.Database.TransactionManager.StartTransaction())
             {
-                var ms = Host.ModalSpaceForWrite(t, doc);
-                ms.AppendEntity(dnet);
+                Host.ModelSpaceForWrite(t, doc).AppendEntity(dnet);
                 t.AddNewlyCreatedDBObject(dnet, true);
                 t.Commit();
             }

@@ -58,8 +58,8 @@ namespace Tests
             for (int col = 0; col < 4; col++)
             {
                 Assert.Equal(gd.dataPillars[col].pillarIndex, table.Cells[0, col * 2 + 1].TextString);
-                double north = double.Parse(table.Cells[2, col * 2 + 1].TextString, CultureInfo.InvariantCulture);
-                double east = double.Parse(table.Cells[2, col * 2 + 2].TextString, CultureInfo.InvariantCulture);
+                double north = Cell(2, col * 2 + 1);
+                double east = Cell(2, col * 2 + 2);
                 Assert.InRange(north - gd.dataPillars[col].pillarPoint.Y, -20, 20);
                 Assert.InRange(east - gd.dataPillars[col].pillarPoint.X, -20, 20);
             }

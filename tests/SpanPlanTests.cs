@@ -27,21 +27,23 @@ namespace Tests
             };
             using (var t = doc.Database.TransactionManager.StartTransaction())
             {
-                var ms = Host.ModalSpaceForWrite(t, doc);
+                var ms = Host.ModelSpaceForWrite(t, doc);
                 foreach (var c in curves) { ms.AppendEntity(c); t.AddNewlyCreatedDBObject(c, true); }
                 t.Commit();
             }
             return curves.Select(c => c.Handle.ToString("X")).ToArray();
         }
 
+        /// <summary>The curve fields of a span plan block, in the order AddSpanCurves adds the curves.</summary>
+        static readonly string[] CurveFields = { "user_curveZX", "user_cvBoardUp", "user_cvBoardDn", "user_pierline1", "user_pierline2" };
+
         static void SetCurves(object block, Document doc, string[] handles)
         {
-            string[] names = { "user_curveZX", "user_cvBoardUp", "user_cvBoardDn", "user_pierline1", "user_pierline2" };
             using (var t = doc.Database.TransactionManager.StartTransaction())
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < CurveFields.Length; i++)
                 {
-                    var id = Host.Entities<Curve>(doc).Single(c => c.Handle.ToString("X") == handles[i]);
-                    block.GetType().GetField(names[i], System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(block, id.Clone());
+                    var curve = Host.Entities<Curve>(doc).Single(c => c.Handle.ToString("X") == handles[i]);
+                    block.GetType().GetField(CurveFields[i], System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(block, curve.Clone());
                 }
         }
 
@@ -62,7 +64,7 @@ namespace Tests
                 Control EditorOf(string field) => controls[controls.FindIndex(c => c is Label && c.Text == field) + 1];
                 EditorOf("m_drawScale").Text = "1000";
                 form.Show();
-                foreach (string f in new[] { "user_curveZX", "user_cvBoardUp", "user_cvBoardDn", "user_pierline1", "user_pierline2" })
+                foreach (string f in CurveFields)
                     ((Button)EditorOf(f)).PerformClick();
                 Host.FormButton(form, "绘图").PerformClick();
                 form.Close();

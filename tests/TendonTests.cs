@@ -131,7 +131,7 @@ namespace Tests
             pl.AddVertexAt(2, new Point2d(21000, -200), 0, 0, 0);
             using (var t = doc.Database.TransactionManager.StartTransaction())
             {
-                Host.ModalSpaceForWrite(t, doc).AppendEntity(pl);
+                Host.ModelSpaceForWrite(t, doc).AppendEntity(pl);
                 t.AddNewlyCreatedDBObject(pl, true);
                 t.Commit();
             }

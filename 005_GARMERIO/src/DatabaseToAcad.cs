@@ -527,7 +527,6 @@ namespace GARMERIO
                 y += heights[i];
             Point3d top = pt + Vector3d.YAxis * y;
             AddLine(pt - Vector3d.YAxis * style.DimFirstLayer, top, CommonLayer.dimlayer);
-            y = 0;
             for (int i = 0; i < texts.Length; i++)
             {
                 Point3d p = pt - Vector3d.YAxis * (style.DimFirstLayer + i * style.RealTextHeigth * 1.5);

@@ -40,9 +40,9 @@ namespace TX_IllustratorNet
             Draw(db);
             db.TransformBy(Matrix3d.Scaling(DrawScale, Point3d.Origin));
             db.TransformBy(Matrix3d.Rotation(Rotate, Vector3d.ZAxis, Point3d.Origin));
-            foreach (var ent in db.result)
+            foreach (Entity ent in db.result)
             {
-                if (ent is Autodesk.AutoCAD.DatabaseServices.Dimension dim)
+                if (ent is Dimension dim)
                 {
                     dim.Dimlfac *= IsDrawScaleWithDim ? DimLfac / DrawScale : DimLfac;
                     dim.Dimdec = DimDec;

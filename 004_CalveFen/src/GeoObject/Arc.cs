@@ -137,11 +137,11 @@ namespace CalveFen.GeoObject
         public double GetAbsBulge()
         {
             PointD MiddlePoint = new PointD((StartPoint.X + EndPoint.X) * 0.5, (StartPoint.Y + EndPoint.Y) * 0.5);
+            PointD arcMiddlePoint = this.GetArcMidPoint();
             // h is the sagitta and zh is half the chord. Example: a semicircle has its centre on
             // the chord midpoint, so h = zh = R and the result is ±1.
-            double h = Math2.distance(MiddlePoint, this.GetArcMidPoint());
+            double h = Math2.distance(MiddlePoint, arcMiddlePoint);
             double zh = Math2.distance(this.StartPoint, this.EndPoint) * 0.5;
-            PointD arcMiddlePoint = this.GetArcMidPoint();
             PointD zhVector = Geometry.GetVector(StartPoint, EndPoint);
             PointD hVector = Geometry.GetVector(StartPoint, arcMiddlePoint);
             int dir = -Math.Sign(Math2.GetRotateAngle(zhVector, hVector));

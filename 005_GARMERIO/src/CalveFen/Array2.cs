@@ -12,10 +12,6 @@ namespace CalveFen
     public static class Array2
     {
         /// <summary>
-        /// Returns the differences between neighbours, so the result is one shorter than the input:
-        /// [1, 4, 6] gives [3, 2]. Fewer than two values give an empty list.
-        /// </summary>
-        /// <summary>
         /// 求和
         /// </summary>
         public static double sum(this List<double> array)
@@ -23,6 +19,10 @@ namespace CalveFen
             return Math2.sum(array);
         }
 
+        /// <summary>
+        /// Returns the differences between neighbours, so the result is one shorter than the input:
+        /// [1, 4, 6] gives [3, 2]. Fewer than two values give an empty list.
+        /// </summary>
         public static List<double> SubstructPre(List<double> arr)
         {
             List<double> a = new List<double>();

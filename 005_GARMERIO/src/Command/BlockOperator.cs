@@ -34,10 +34,10 @@ namespace GARMERIO.Command
         /// </summary>
         internal static void Explode(DotNetEntity dnet, Transaction trans, BlockTableRecord btr)
         {
-            DatabaseToAcad block2 = ((BaseBlock)dnet.ManagedObject).GetTransformDatabase();
-            block2.MoveBlock(dnet.Position.GetAsVector());
-            block2.AddToAutoCAD(trans, btr);
-            block2.ExplodeEntity(trans, btr);
+            DatabaseToAcad block = ((BaseBlock)dnet.ManagedObject).GetTransformDatabase();
+            block.MoveBlock(dnet.Position.GetAsVector());
+            block.AddToAutoCAD(trans, btr);
+            block.ExplodeEntity(trans, btr);
             dnet.Erase();
         }
 

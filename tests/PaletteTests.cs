@@ -219,6 +219,14 @@ namespace Tests
             Dialog.Answer(sheetFile);
             Assert.True(sheet3.Open());
             Assert.Equal(2, sheet3.Palettes.Single().Database.Objects.Count);
+
+            foreach (string f in new[] { drw, sheetFile })   // a file holding other objects than a drawing is refused before they are made
+                using (var s = File.Create(f))
+                    new BinaryFormatter().Serialize(s, new System.Collections.Generic.List<object> { new Version(1, 0) });
+            Dialog.Answer(drw);
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => q.Operation = new OpenOperate(q));
+            Dialog.Answer(sheetFile);
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => sheet3.Open());
             foreach (string f in new[] { drw, drw2, sheetFile }) File.Delete(f);
         }
 

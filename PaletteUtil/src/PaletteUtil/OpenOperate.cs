@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Drawing;
 
@@ -25,12 +26,38 @@ namespace PaletteUtil
                 string strSrcFilename = openFileDialog.FileName;
                 FileStream file = new FileStream(strSrcFilename, FileMode.Open);
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new DrawingBinder();
                 CDatabase db = (CDatabase)bf.Deserialize(file);
                 palette.Database.Clear();
                 palette.Database.AddDatabase(db);
                 file.Close();
             }
 
+        }
+    }
+
+    /// <summary>
+    /// Lets a drawing file name only the types a drawing is saved as, so a file from elsewhere
+    /// cannot make any other object while it is read.
+    /// </summary>
+    public class DrawingBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName);
+            if (type == null || !IsDrawingType(type))
+                throw new SerializationException("Not a drawing type: " + typeName);
+            return type;
+        }
+
+        static bool IsDrawingType(Type type)
+        {
+            if (type.IsArray)
+                return IsDrawingType(type.GetElementType());
+            if (type.IsGenericType)
+                return type.GetGenericTypeDefinition() == typeof(List<>) && IsDrawingType(type.GetGenericArguments()[0]);
+            return type.Assembly == typeof(DrawingBinder).Assembly || type.IsPrimitive || type == typeof(string)
+                || type == typeof(PointF) || type == typeof(RectangleF) || type == typeof(Color);
         }
     }
 

@@ -186,6 +186,7 @@ namespace PaletteUtil
                 filename = ofd.FileName;
                 FileStream str = new FileStream(filename, FileMode.OpenOrCreate);
                 BinaryFormatter f = new BinaryFormatter();
+                f.Binder = new DrawingBinder();
                 List<CDatabase> drws = (List<CDatabase>)f.Deserialize(str);
                 str.Close();
                 for (int i = 0; i < drws.Count; i++)

@@ -13,6 +13,8 @@ namespace Tests
         {
             var c = new Concreate("C40");
             Assert.Equal(18.4, c.fcd);
+            Assert.Equal(2.01, new Concreate("C30标准").ftd);           // a standard grade gives its characteristic values
+            Assert.Equal(0.60, Concreate.hnt_JiXian(new Concreate("C55"), new SteelBar("R235", 20, "")));
             Assert.Equal(330.0, new SteelBar("HRB400", 20, "").fsd);
             var p = new PreSteel { GuShu = 7 };
             Assert.Equal(7 * 139.0, p.SumAraeMM);

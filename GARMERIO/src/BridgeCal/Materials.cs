@@ -160,7 +160,7 @@ namespace BridgeCal
                     case "C80":
                         return 2.14;
                     case "C30标准":
-                        return 1.39;
+                        return 2.01;
                     case "C40标准":
                         return 2.40;
                     default:
@@ -318,7 +318,7 @@ namespace BridgeCal
             {
                 if (s.Name.Contains("R235"))
                 {
-                    K = 0.62;
+                    K = 0.60;
                     return K;
                 }
 

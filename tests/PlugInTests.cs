@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
+using Autodesk.AutoCAD.Runtime;
 using GARMERIO;
 using GARMERIO.Command;
 using Xunit;
@@ -16,6 +18,18 @@ namespace Tests
             Host.NewDrawing();
             var ex = Assert.Throws<Exception>(() => new MyApp().Initialize());
             Assert.Equal("该模块无法使用，请购买正版或联系技术支持。", ex.Message);
+        }
+
+        [Fact]
+        public void TypedCommandsTakeNoArgumentsAndDrawTheBrowsersObjects()
+        {
+            var commands = typeof(MyApp).Assembly.GetTypes()
+                .SelectMany(t => t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static))
+                .Where(m => m.IsDefined(typeof(CommandMethodAttribute), false));
+            Assert.All(commands, m => Assert.Empty(m.GetParameters()));   // the host calls a command with no arguments
+            var doc = Host.NewDrawing("0,0");
+            GearBlockCommand.DrawGearBlockMethod();
+            Assert.Contains(Host.Entities<DBText>(doc), t => t.TextString == "T1齿块立面");
         }
 
         [Fact]

@@ -12,7 +12,15 @@ namespace GARMERIO
     class BeamBoxCommand
     {
         #region 画箱梁 No3
+        /// <summary>
+        /// The typed command draws the layout that the browser edits.
+        /// </summary>
         [CommandMethod("DrawBoxBT")]
+        internal static void DrawBeamBoxBBTMethod()
+        {
+            DrawBeamBoxBBTMethod((BeamBoxBlock)Command.BridgeBrowser.blocks["箱梁T梁布置图"]);
+        }
+
         internal static void DrawBeamBoxBBTMethod(BeamBoxBlock boxBeamData)
         {
             // Silently stops when any required line (alignment, two board edges, two pier lines)

@@ -18,10 +18,14 @@ namespace GARMERIO
   class ContinueBeamCommand
     {
         /// <summary>
-        /// The command takes a parameter, so AutoCAD's command line cannot supply it; the method is
-        /// reached by direct calls that pass the tendon data.
+        /// The typed command opens the tendons of the continuous beam that the browser edits.
         /// </summary>
         [CommandMethod("InitTendon")]
+        internal static void InitTendonMethod()
+        {
+            InitTendonMethod(((ContinueBeamDataWrap)BridgeBrowser.entities.Find(e => e is ContinueBeamDataWrap)).cbTendonData);
+        }
+
         internal static void InitTendonMethod(ContinueBeamTendon cbBeam)
         {
             // The beam is handed over through a static field before the form is constructed, so

@@ -18,6 +18,10 @@ namespace GARMERIO {
         /// 画交叉梁。
         /// </summary>
         [CommandMethod("DrawCrossBeam")]
+        internal static void DrawCrossBeamMethod() {
+            DrawCrossBeamMethod(CrossBeamData.GetCrossBeam());
+        }
+
         internal static void DrawCrossBeamMethod(CrossBeamData csBeam) {
             // 初始化样式
             if (!StyleInit.StyleInitMethod())

@@ -10,7 +10,14 @@ namespace GARMERIO
 {
     class GearBlockCommand
     {
+        /// <summary>
+        /// The typed command draws the block that the browser edits.
+        /// </summary>
         [CommandMethod("DrawGearBlock")]
+        internal static void DrawGearBlockMethod() {
+            DrawGearBlockMethod((GearBlockData)Command.BridgeBrowser.entities.Find(e => e is GearBlockData));
+        }
+
         internal static void DrawGearBlockMethod(GearBlockData gearblock) {
             if (!StyleInit.StyleInitMethod())
                 return;

@@ -28,7 +28,15 @@ namespace GARMERIO
 {
     class KXBCommand
     {
+        /// <summary>
+        /// The typed command draws the hollow slab that the browser edits.
+        /// </summary>
         [CommandMethod("DrawKXBBBT")]
+        internal static void DrawKXBBBTMethod()
+        {
+            DrawKXBBBTMethod(((KXBData)BridgeBrowser.entities.Find(e => e is KXBData)).kxbBlock);
+        }
+
         internal static void DrawKXBBBTMethod(KXBBlock kxbData)
         {
             // Without all five curves the command ends silently.

@@ -179,8 +179,14 @@ namespace Tests
             using (var form = Assert.IsType<DrawSetForm>(NodeForm(browser, "出图设置")))
             {
                 form.textBoxScale.Text = "2000";
+                form.textBox10.Text = "x";             // not a number: nothing is written and the dialog stays open
                 form.Show();
-                ((Button)typeof(DrawSetForm).GetField("buttonOK", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).PerformClick();
+                var ok = (Button)typeof(DrawSetForm).GetField("buttonOK", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Assert.Equal("输入不是数字，请修改。", Host.CatchMessageBox(ok.PerformClick));
+                Assert.Equal(DialogResult.None, form.DialogResult);
+                Assert.Equal(1000, gd.m_lmblockScale);
+                form.textBox10.Text = "100";
+                ok.PerformClick();
             }
             Assert.Equal(2000, gd.m_lmblockScale);
             gd.m_lmblockScale = 1000;

@@ -90,9 +90,18 @@ namespace GARMERIO
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
+            // Every number is checked before any setting is written, so text that is not a number
+            // keeps the dialog open and leaves general untouched.
+            foreach (TextBox box in new TextBox[] { textBoxScale, textBoxScale2, textBoxScale3, textBox7, textBox8, textBox9, textBox10 })
+            {
+                if (!double.TryParse(box.Text, out _))
+                {
+                    MessageBox.Show("输入不是数字，请修改。");
+                    this.DialogResult = DialogResult.None;
+                    return;
+                }
+            }
             general.IsDrawMM = !this.checkBox101.Checked;
-            // Non-numeric text throws FormatException. Settings assigned earlier in this handler
-            // keep their new values, and the ones after it are not written.
             general.m_lmblockScale = Convert.ToDouble(this.textBoxScale.Text);
             general.m_dmblockScale = Convert.ToDouble(this.textBoxScale2.Text);
             general.m_qwtblockScale = Convert.ToDouble(this.textBoxScale3.Text);

@@ -173,10 +173,8 @@ namespace GARMERIO
                 Vector3d movevector = new Vector3d(point1.X + 20 * drawscale, point1.Y - 40 * drawscale, 0);
                 blockP.MoveBlock(movevector);
                 blockP.AddToAutoCAD(acTrans,acBlkMS);
-                acTrans.Commit();
-
-                // Explodes after the commit, while the transaction is still open.
                 blockP.ExplodeEntity(acTrans, acBlkMS);
+                acTrans.Commit();
             }
 
             GARMERIO.Command.BlockOperator.AutoExplodeNetEntities();

@@ -54,6 +54,10 @@ namespace Tests
             Assert.Contains("D1钢束立面", texts);
             Assert.Contains("钢束数量表", texts);
             Assert.Contains("1-1", texts);
+            // the working length is written at both jacked ends, each text aligned where it stands
+            var working = Host.Entities<DBText>(doc).Where(t => t.TextString.StartsWith("工作长度")).ToList();
+            Assert.True(working.Count >= 2);
+            Assert.All(working, t => Assert.Equal(t.Position, t.AlignmentPoint));
             Table table = Host.Entities<Table>(doc).Single();
             // the detail sheet starts below the plan sheet, whose blocks run past its frame
             double planBottom = Host.Entities<DBText>(doc).Where(t => t.TextString == "底平面").Min(t => t.Position.Y);

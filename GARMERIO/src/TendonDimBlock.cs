@@ -387,6 +387,7 @@ namespace GARMERIO
                 text0.WidthFactor = 0.75;
                 text0.HorizontalMode = TextHorizontalMode.TextLeft;
                 text0.VerticalMode = TextVerticalMode.TextBottom;
+                text0.AlignmentPoint = sp + vec.GetNormal().MultiplyBy(1.5 * DimScale);
                 text0.Position =sp + vec.GetNormal().MultiplyBy(1.5 * DimScale);
                 text0.Rotation = vec.AngleOnPlane(tendonCurve.GetPlane());
                 text0.TransformBy(Matrix3d.Displacement(dimOffset2));
@@ -774,6 +775,7 @@ namespace GARMERIO
                 text0.WidthFactor = 0.75;
                 text0.HorizontalMode = TextHorizontalMode.TextLeft;
                 text0.VerticalMode = TextVerticalMode.TextBottom;
+                text0.AlignmentPoint = sp + vec.GetNormal().MultiplyBy(1.5 * DimScale);
                 text0.Position = sp + vec.GetNormal().MultiplyBy(1.5 * DimScale);
                 text0.Rotation = vec.AngleOnPlane(tendonCurve.GetPlane());
                 text0.TransformBy(Matrix3d.Displacement(dimOffset2));

@@ -16,8 +16,9 @@ namespace GARMERIO
         public double V = 1.04;
         public double Temp1 = 30;
         public double Temp2 = -25;
-        internal ContinueBeamDesign()
+        internal ContinueBeamDesign(ContinueBeamDataWrap wrap)
         {
+            cbDataWrap = wrap;
             ContinueBeamLM zx = cbStruct.zx;
             List<double> lks = new List<double>(cbStruct.zx.m_LK);
             List<double> dis = new List<double>();

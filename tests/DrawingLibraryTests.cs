@@ -102,6 +102,8 @@ namespace Tests
             pl.AddVertex(0, 0, -1);
             pl.AddVertex(4, 0);
             Assert.Equal(2 * Math.PI, pl.TotelLength(), 4);
+            pl.AddVertex(7, 4);                             // a sloped line projects its X run, as the arc does
+            Assert.Equal(new[] { 4f, 3f }, pl.SegementsProjections());
             Assert.Equal(5f, Math2.distance(new PointF(0, 0), new PointF(3, 4)));
             Assert.Equal(2f, Geometry.PerpendicularLength(new PointF(5, 2), new PointF(0, 0), new PointF(10, 0)), 4);
         }

@@ -109,10 +109,9 @@ namespace CalveFen.GeoObject
             double[] projections = new double[m_vertexes.Count - 1];
             for (int i = 1; i < m_vertexes.Count; i++)
             {
-                // Straight segments store their full length, arcs only the X distance between
-                // their end points.
+                // Each segment stores the X distance between its end points.
                 if (m_vertexes[i - 1].IsLine())
-                    projections[i - 1] = Math.Abs(Math2.distance(m_vertexes[i - 1].m_vertex, m_vertexes[i].m_vertex));
+                    projections[i - 1] = Math.Abs(m_vertexes[i - 1].m_vertex.X - m_vertexes[i].m_vertex.X);
                 else
                 {
                     Arc arc = Arc.CalArcPointBulge(m_vertexes[i - 1].m_vertex, m_vertexes[i].m_vertex,

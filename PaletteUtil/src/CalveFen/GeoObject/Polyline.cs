@@ -111,7 +111,7 @@ namespace CalveFen.GeoObject
                 if (m_vertexes[i - 1].IsLine())// 直线距离
                 {
                     length[i - 1] =
-                        System.Math.Abs(Math2.distance(m_vertexes[i - 1].m_vertex, m_vertexes[i].m_vertex));
+                        System.Math.Abs(m_vertexes[i - 1].m_vertex.X - m_vertexes[i].m_vertex.X);
                 }
                 else
                 {

@@ -144,5 +144,29 @@ namespace Tests
             Assert.Equal("桥墩断面(1)", Assert.Single(Host.Entities<DBText>(doc), t => t.TextString.Contains("断面")).TextString);
             Assert.Contains(Host.Entities<DBText>(doc), t => t.TextString == "T梁");
         }
+
+        [Fact]
+        public void AOneSpanBridgeOnFootedAbutmentsDimensionsTheWholeFooting()
+        {
+            var doc = Host.NewDrawing("0,0");
+            var sm = (SmallBridgeData)BridgeBrowser.entities.Single(e => e is SmallBridgeData);
+            var spans = new List<double>(sm.Span);
+            using (var browser = new BridgeBrowser.BrowserForm())
+            {
+                var form = (SmallBridgeForm)BridgeBrowser.GetNodeForm(browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "小桥总图"));
+                var table = form.Controls.OfType<TableLayoutPanel>().Single();
+                Control Field(string name) => table.Controls[table.Controls.IndexOf(table.Controls.OfType<Label>().Single(l => l.Text == name)) + 1];
+                ((ComboBox)Field("AbutmentType")).SelectedItem = "ZhongLi";
+                Field("Span").Text = "16000";
+                form.Show();
+                Host.FormButton(form, "绘图").PerformClick();
+                form.Close();
+            }
+            sm.Span = spans;
+            sm.AbutmentType = default(AbutmentData.QTType);
+            // the abutment section's pile chain spans the footing, 200 past each wall: its total says so too
+            Assert.Contains(Host.Entities<DBText>(doc), t => t.TextString == "桥台断面");
+            Assert.Contains(Host.Entities<RotatedDimension>(doc), d => Math.Abs(d.Measurement - (16000 + 2 * 200)) < 1e-6);
+        }
     }
 }

@@ -379,7 +379,7 @@ namespace GARMERIO
                     {
                         block.RemoveDimLayer();
                         block.AddDimContinueHori(footLeftBottom, -block.style.DimFirstLayer, pileDist.ToArray());
-                        block.AddDimContinueHori(footLeftBottom, -block.style.DimSecondLayer, LL);
+                        block.AddDimContinueHori(footLeftBottom, -block.style.DimSecondLayer, LL + ctB1 * 2);
                         block.AddDimContinueVertiDU(leftDimBottom, block.style.DimSecondLayer, ctH);
                         block.AddDimContinueVertiDU(rightDimBottom, -block.style.DimSecondLayer, ctH);
                     }

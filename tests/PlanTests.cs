@@ -71,6 +71,7 @@ namespace Tests
             var doc = Host.NewDrawing("0,0");
             var gd = GeneralDrawingTests.FourPierBridge(new GeneralData());
             gd.DrawControl_IsDrawZTOnly = false;
+            gd.deck.deckName[0] = "防撞栏杆";
             gd.CreateDeckBeamArrange();
             HeightWayDataCommand.DrawGeneralDataZongTuMethod(gd);
             Assert.Empty(Host.Entities<DotNetEntity>(doc));
@@ -88,6 +89,13 @@ namespace Tests
             int row = Enumerable.Range(1, table.NumRows - 1).Single(r => table.Cells[r, 0].TextString == "桥台" && table.Cells[r, 1].TextString == "桩基");
             int col = Enumerable.Range(2, table.NumColumns - 2).Single(c => table.Cells[0, c].TextString == "C30");
             Assert.Equal((2 * Math.PI * 0.8 * 0.8 / 4 * 30 * 4).ToString("F1"), table.Cells[row, col].TextString);
+            // the crash barrier at one edge is billed as such, the plain railing at the other as plain
+            foreach (string railing in new[] { "防撞栏杆", "普通栏杆" })
+            {
+                row = Enumerable.Range(1, table.NumRows - 1).Single(r => table.Cells[r, 1].TextString == railing);
+                col = Enumerable.Range(2, table.NumColumns - 2).Single(c => table.Cells[0, c].TextString == railing + "(m)");
+                Assert.NotEqual("", table.Cells[row, col].TextString);
+            }
         }
 
         [Fact]

@@ -732,8 +732,8 @@ namespace GARMERIO
             mi4.Amount = npz1 * L;
 
             mi5.BriPartName1 = BridgePartName.fnSubPart;
-            mi5.BriPartName2 = BridgePartName.LanGanPT;
-            mi5.MetrialName = MetrialName.LanGanPT;
+            mi5.BriPartName2 = BridgePartName.LanGanFZ;
+            mi5.MetrialName = MetrialName.LanGanFZ;
             mi5.Amount = npz2 * L;
 
             //返回结果

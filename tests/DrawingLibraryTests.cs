@@ -115,13 +115,19 @@ namespace Tests
         public void ParametersAndFormValuesRoundTrip()
         {
             var sw = new StringWriter();
-            using (var w = new XmlTextWriter(sw))
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            using (var w = new XmlTextWriter(sw))         // written where the decimal separator is a comma
             {
                 w.WriteStartElement("Data");
                 XmlHelper.WritePara(w, "Span", 1.5);
                 XmlHelper.WritePara(w, "Piles", new[] { 3, 4 });
+                w.WriteStartElement("Form");
+                XMlFiler.WritePara(w, 2.5, "Skew");
+                w.WriteEndElement();
                 w.WriteEndElement();
             }
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
             var doc = new XmlDocument();
             doc.LoadXml(sw.ToString());
             XmlHelper.ReadPara(doc.DocumentElement, "Span", out double span);
@@ -129,11 +135,18 @@ namespace Tests
             Assert.Equal(1.5, span);
             Assert.Equal(new[] { 3, 4 }, piles);
             Assert.Throws<XmlException>(() => XmlHelper.ReadPara(doc.DocumentElement, "Width", out double w2));
+            double skew = 0, width = 12;
+            XMlFiler.ReaderPara(doc.DocumentElement["Form"], ref skew, "Skew");
+            XMlFiler.ReaderPara(doc.DocumentElement["Form"], ref width, "Width");   // a setting the file lacks keeps its value
+            Assert.Equal(2.5, skew);
+            Assert.Equal(12, width);
 
             var form = new Form();
             var text = new TextBox { Name = "Span", Text = "25" };
             var check = new CheckBox { Name = "Skew", Checked = true };
-            form.Controls.Add(text); form.Controls.Add(check);
+            var panel = new Panel();                      // fields in a plain panel are saved too
+            panel.Controls.Add(text);
+            form.Controls.Add(panel); form.Controls.Add(check);
             string path = Path.GetTempFileName();
             XMlFiler.SaveFile(form, path, "Bridge");
             text.Text = ""; check.Checked = false;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 namespace CalveFen
@@ -21,15 +22,14 @@ namespace CalveFen
 
         public static void WritePara(XmlTextWriter myWriter, string Name, double value)
         {
-            // ToString uses the current culture, so a machine with a comma decimal separator
-            // writes "1,5" where another writes "1.5"; the Convert readers parse with the current
-            // culture too, so files only round-trip under matching settings.
-            WritePara(myWriter, Name, value.ToString());
+            // Numbers are written and read in the invariant culture, so a file reads the same on
+            // a machine with a comma decimal separator.
+            WritePara(myWriter, Name, value.ToString(CultureInfo.InvariantCulture));
         }
 
         public static void WritePara(XmlTextWriter myWriter, string Name, float value)
         {
-            WritePara(myWriter, Name, value.ToString());
+            WritePara(myWriter, Name, value.ToString(CultureInfo.InvariantCulture));
         }
 
         public static void WritePara(XmlTextWriter myWriter, string Name, int value)
@@ -54,7 +54,7 @@ namespace CalveFen
             myWriter.WriteStartElement(Name);       // <Name>
             for (int i = 0; i < value.Length; i++)
             {
-                WritePara(myWriter, "value", value[i].ToString()); // <value>value</value>
+                WritePara(myWriter, "value", value[i].ToString(CultureInfo.InvariantCulture)); // <value>value</value>
             }
             myWriter.WriteEndElement();             // </Name>
         }
@@ -64,7 +64,7 @@ namespace CalveFen
             myWriter.WriteStartElement(Name);       // <Name>
             for (int i = 0; i < value.Length; i++)
             {
-                WritePara(myWriter, "value", value[i].ToString()); // <value>value</value>
+                WritePara(myWriter, "value", value[i].ToString(CultureInfo.InvariantCulture)); // <value>value</value>
             }
             myWriter.WriteEndElement();             // </Name>
         }
@@ -127,14 +127,14 @@ namespace CalveFen
             ReadPara(element, Name, out val);
             // An empty or non-numeric string throws FormatException, and a value outside the
             // double range throws OverflowException.
-            value = Convert.ToDouble(val);
+            value = Convert.ToDouble(val, CultureInfo.InvariantCulture);
         }
 
         public static void ReadPara(XmlElement element, string Name, out float value)
         {
             string val = "";
             ReadPara(element, Name, out val);
-            value = Convert.ToSingle(val);
+            value = Convert.ToSingle(val, CultureInfo.InvariantCulture);
         }
 
         public static void ReadPara(XmlElement element, string Name, out int value)
@@ -160,7 +160,7 @@ namespace CalveFen
             value = new List<double>();
             for (int i = 0; i < val.Count; i++)
             {
-                value.Add(Convert.ToDouble(val[i]));
+                value.Add(Convert.ToDouble(val[i], CultureInfo.InvariantCulture));
             }
         }
 
@@ -171,7 +171,7 @@ namespace CalveFen
             value = new List<float>();
             for (int i = 0; i < val.Count; i++)
             {
-                value.Add(Convert.ToSingle(val[i]));
+                value.Add(Convert.ToSingle(val[i], CultureInfo.InvariantCulture));
             }
         }
 
@@ -193,7 +193,7 @@ namespace CalveFen
             value = new float[val.Count];
             for (int i = 0; i < val.Count; i++)
             {
-                value[i] = Convert.ToSingle(val[i]);
+                value[i] = Convert.ToSingle(val[i], CultureInfo.InvariantCulture);
             }
         }
 
@@ -204,7 +204,7 @@ namespace CalveFen
             value = new double[val.Count];
             for (int i = 0; i < val.Count; i++)
             {
-                value[i] = Convert.ToDouble(val[i]);
+                value[i] = Convert.ToDouble(val[i], CultureInfo.InvariantCulture);
             }
         }
         #endregion

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 using System.IO;
@@ -130,8 +131,8 @@ namespace CalveFen
         {
 
             // Dispatch uses the exact runtime type name, so a class derived from TextBox or any
-            // other listed control matches no case and is skipped. Controls of other types write
-            // nothing, but their children are not visited either.
+            // other listed control matches no case. Controls of other types write nothing
+            // themselves, but their children are visited.
             string ControlType = control.GetType().Name;
             switch (ControlType)
             {
@@ -163,6 +164,7 @@ namespace CalveFen
                     WritePara(myWriter, (TabPage)control);
                     break;
                 default:
+                    ToXMLFiler(control, myWriter);
                     break;
             }
         }
@@ -172,7 +174,7 @@ namespace CalveFen
         public static void ReaderPara(XmlElement element, Control control)
         {
             // This must accept the same type names as WritePara so that each control read back was
-            // written the same way; controls inside an unlisted container are never restored.
+            // written the same way; controls inside an unlisted container are visited as well.
             string ControlType = control.GetType().Name;
             switch (ControlType)
             {
@@ -204,6 +206,7 @@ namespace CalveFen
                     ReaderPara(element, (TabPage)control);
                     break;
                 default:
+                    FromXMLFiler(control, element);
                     break;
             }
         }
@@ -241,9 +244,8 @@ namespace CalveFen
                     return nodes[i].Attributes["value"].Value;
                 }
             }
-            // An empty string means "not found" to the control readers, which then leave the
-            // control untouched; the ref readers pass it on to Convert, which throws a
-            // FormatException for a number or a flag.
+            // An empty string means "not found": the control readers then leave the control
+            // untouched and the ref readers leave their value.
             return "";
         }
 
@@ -498,7 +500,7 @@ namespace CalveFen
         }
         public static void WritePara(XmlWriter myWriter, double value, string Name)
         {
-            WritePara(myWriter, Name, value.ToString());
+            WritePara(myWriter, Name, value.ToString(CultureInfo.InvariantCulture));
         }
         public static void WritePara(XmlWriter myWriter, int Value, string Name)
         {
@@ -520,9 +522,9 @@ namespace CalveFen
                 myWriter.WriteValue(i);
                 myWriter.WriteEndAttribute();
                 myWriter.WriteStartAttribute("Value");
-                // Items are written with ToString under the current culture, and readers only
-                // exist for double and int lists.
-                myWriter.WriteValue(value[i].ToString());
+                // Items are written in the invariant culture, and readers only exist for double
+                // and int lists.
+                myWriter.WriteValue(Convert.ToString(value[i], CultureInfo.InvariantCulture));
                 myWriter.WriteEndAttribute();
                 myWriter.WriteEndElement();
             }
@@ -532,20 +534,22 @@ namespace CalveFen
         {
             string vStr = ReaderPara(element, Name);
           
-            // A missing entry gives an empty string, and then Convert throws instead of leaving
-            // value unchanged.
-            value = Convert.ToBoolean(vStr);
+            // A missing entry gives an empty string, and then value keeps what it held.
+            if (vStr != "")
+                value = Convert.ToBoolean(vStr);
         }
         public static void ReaderPara(XmlElement element, ref double value, string Name)
         {
             string vStr = ReaderPara(element, Name);            
-            value = Convert.ToDouble(vStr);
+            if (vStr != "")
+                value = Convert.ToDouble(vStr, CultureInfo.InvariantCulture);
   
         }
         public static void ReaderPara(XmlElement element, ref int value, string Name)
         {
             string vStr = ReaderPara(element, Name);
-            value = Convert.ToInt32(vStr);
+            if (vStr != "")
+                value = Convert.ToInt32(vStr);
         }
         public static void ReaderPara(XmlElement element, List<double> value, string Name)
         {
@@ -573,7 +577,7 @@ namespace CalveFen
                     string vStr=ItemElement.GetAttribute("Value");
                     // Items are placed by their order in the file, i, not by their Index
                     // attribute; index is parsed, which throws on a bad value, but not used.
-                    value[i] = Convert.ToDouble(vStr);
+                    value[i] = Convert.ToDouble(vStr, CultureInfo.InvariantCulture);
                 }
             }
         }

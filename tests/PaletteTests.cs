@@ -121,6 +121,13 @@ namespace Tests
             p.Operation = move;                                   // MOVE again, as a blank command line repeats it
             p.Press(295, -5); p.Press(315, 5);
             Assert.Same(pline, p.selectObjects.Single());
+
+            foreach (var box in new[] { new[] { 290, 190, 310, 210 }, new[] { 290, 198, 310, 202 } })
+            {                                                     // a box around the circle, and one across it with its corners outside
+                p.Operation = new MoveOperate(p);
+                p.Press(box[0], box[1]); p.Press(box[2], box[3]);
+                Assert.IsType<Circle2D>(p.selectObjects.Single());
+            }
         }
 
         [Fact]

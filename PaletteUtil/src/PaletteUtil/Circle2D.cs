@@ -100,8 +100,8 @@ namespace PaletteUtil
 			float d4 = CalveFen.Math2.distance(center, p4);
 
 			bool inner = false;
-			// A hit needs at least one corner of the rectangle inside the circle and at least one
-			// outside it, so the rectangle must cross the circle's edge.
+			// A hit needs the rectangle to cross or cover the circle's edge, so one with all four
+			// corners inside the circle is not.
 			if (d1 < radius
 				&& d2 < radius
 				&& d3 < radius
@@ -111,13 +111,18 @@ namespace PaletteUtil
 				inner = true;
 			}
 
-			// A rectangle that lies wholly inside the circle is not a hit. Neither is one that
-			// covers the circle or cuts a chord with all four corners outside.
+			// A rectangle that lies wholly inside the circle is not a hit.
 			if (!inner && (d1 < radius
 				|| d2 < radius
 				|| d3 < radius
 				|| d4 < radius
 				))
+				return true;
+			// One that covers the circle, or cuts a chord with all four corners outside, holds
+			// the rectangle point nearest the centre within the circle.
+			PointF near = new PointF(Math.Max(rect.X, Math.Min(center.X, rect.X + rect.Width)),
+				Math.Max(rect.Y, Math.Min(center.Y, rect.Y + rect.Height)));
+			if (!inner && CalveFen.Math2.distance(center, near) < radius)
 				return true;
 
 			return false;

@@ -76,6 +76,16 @@ namespace Tests
             Assert.Equal(0, line.StartPoint.X, 6);
             Assert.Equal(-150, line.StartPoint.Y, 6);
             Assert.Equal("100~300", block.result.OfType<DBText>().Single().TextString);
+
+            var u5 = (SteelBarShapeU5)SteelbarShapeFactory.Creat("类型U5");
+            foreach (bool detail in new[] { false, true })           // display size, then the real length; both labelled with it
+            {
+                u5.IsOutLine = detail;
+                block = new DatabaseToAcad(1);
+                u5.Draw(block);
+                Assert.Equal(detail ? 5000 : 10, block.result.OfType<Line>().First().Length, 6);
+                Assert.Equal("5000", block.result.OfType<DBText>().First().TextString);
+            }
         }
 
         [Fact]

@@ -431,14 +431,14 @@ namespace GARMERIO
 
 
         [SteelBarDYAttribute]
-        internal Double LL { get { return isOutLine ? ol_L : L; } }
+        internal Double LL { get { return isOutLine ? L : ol_L; } }
         [SteelBarDYAttribute]
-        internal Double YY { get { return isOutLine ? ol_Y : Y1; } }
+        internal Double YY { get { return isOutLine ? Y1 : ol_Y; } }
         [SteelBarDYAttribute]
-        internal Double BB { get { return isOutLine ? ol_B : B1; } }
+        internal Double BB { get { return isOutLine ? B1 : ol_B; } }
         public override void Draw(DatabaseToAcad block)
         {
-            AddLineWithText(block, new Point3d(-LL * 0.5, 0, 0), new Point3d(LL * 0.5, 0, 0), LL.ToString());
+            AddLineWithText(block, new Point3d(-LL * 0.5, 0, 0), new Point3d(LL * 0.5, 0, 0), L.ToString());
             AddLineWithText(block, new Point3d(-LL * 0.5, 0, 0), new Point3d(-LL * 0.5 - BB * 0.5, YY * 0.5, 0), B1.ToString(), false);
             AddLineWithText(block, new Point3d(LL * 0.5, 0, 0), new Point3d(LL * 0.5 + BB * 0.5, YY * 0.5, 0), B2.ToString(), false);
             AddLineWithText(block, new Point3d(-LL * 0.5 - BB * 0.5, YY * 0.5, 0), new Point3d(-LL * 0.5 - BB * 0.5, YY * 0.5, 0), Y1.ToString());
@@ -570,14 +570,14 @@ namespace GARMERIO
         /// greater than Y2.
         /// </summary>
         internal Double Y3 { get { return Y2 - Y1; } }
-        internal Double XX1 { get { return isOutLine ? ol_X1 : X1; } }
-        internal Double XX2 { get { return isOutLine ? ol_X2 : X2; } }
+        internal Double XX1 { get { return isOutLine ? X1 : ol_X1; } }
+        internal Double XX2 { get { return isOutLine ? X2 : ol_X2; } }
         internal Double XX3 { get { return XX1 + XX2; } }
-        internal Double YY1 { get { return isOutLine ? ol_Y1 : Y1; } }
-        internal Double YY2 { get { return isOutLine ? ol_Y2 : Y2; } }
-        internal Double YY3 { get { return isOutLine ? ol_Y2 - ol_Y1 : Y3; } }
+        internal Double YY1 { get { return isOutLine ? Y1 : ol_Y1; } }
+        internal Double YY2 { get { return isOutLine ? Y2 : ol_Y2; } }
+        internal Double YY3 { get { return isOutLine ? Y3 : ol_Y2 - ol_Y1; } }
 
-        internal Double DD { get { return isOutLine ? ol_D : D; } }
+        internal Double DD { get { return isOutLine ? D : ol_D; } }
 
         public override void Draw(DatabaseToAcad block)
         {
@@ -592,11 +592,11 @@ namespace GARMERIO
         }
 
         /// <summary>
-        /// DD enters twice, once for each hook. With the defaults: 100+100+200+100+100+0+20 = 620.
+        /// D enters twice, once for each hook. With the defaults: 100+100+200+100+100+0+20 = 620.
         /// </summary>
         internal override Double GetSumL()
         {
-            return X1 + X2 + X3 + Y1 + Y2 + Y3 + DD * 2;
+            return X1 + X2 + X3 + Y1 + Y2 + Y3 + D * 2;
         }
     }
 
@@ -616,10 +616,10 @@ namespace GARMERIO
         /// </summary>
         internal Double B2 { get { Double dx = X1 - X2; Double dy = Y1 - Y2; return System.Math.Sqrt(dx * dx + dy * dy); } }
 
-        internal Double XX1 { get { return isOutLine ? ol_X1 : X1; } }
-        internal Double XX2 { get { return isOutLine ? ol_X2 : X2; } }
-        internal Double YY1 { get { return isOutLine ? ol_Y1 : Y1; } }
-        internal Double YY2 { get { return isOutLine ? ol_Y2 : Y2; } }
+        internal Double XX1 { get { return isOutLine ? X1 : ol_X1; } }
+        internal Double XX2 { get { return isOutLine ? X2 : ol_X2; } }
+        internal Double YY1 { get { return isOutLine ? Y1 : ol_Y1; } }
+        internal Double YY2 { get { return isOutLine ? Y2 : ol_Y2; } }
 
         public override void Draw(DatabaseToAcad block)
         {

@@ -70,6 +70,8 @@ namespace Tests
             Assert.Equal(new[] { 4, 3, 3, 4 }, Design.BG2(14, 4));
             Assert.Equal(4.17f, new SteelBar { Diameter = 26 }.UnitWeight, 2);
             Assert.Equal(3.85, Design2.SteelBarWeight(25), 2);
+            // 12 bars in 6 groups start at 0, 2, ..., 10: the pairs span two groups each, the first too
+            Assert.Equal(new[] { new Point(0, 4), new Point(2, 8), new Point(6, 10) }, Design2.DivdePoisiton(new float[12], 6));
             var list = new List<int> { 1, 2, 3 };
             ListSize.SetSize(list, 5);
             Assert.Equal(new[] { 1, 2, 3, 0, 0 }, list);

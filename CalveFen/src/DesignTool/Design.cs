@@ -511,7 +511,7 @@ namespace CalveFen.DesignTool {
         result[1].Y = 3;
       } else if (goPos.Length > 4) {
         result[0].X = 0;
-        result[0].Y = 2;
+        result[0].Y = goPos[2];
 
         int ix = 1;
         int iy = 4;

@@ -709,7 +709,7 @@ namespace CalveFen.DesignTool
             else if (pos.Length > 4)
             {
                 returnValue[0].X = 0;
-                returnValue[0].Y = 2;
+                returnValue[0].Y = pos[2];
                 int first = 1, three = 4;
                 for (int i = 1; i < returnValue.Length - 1; i++)
                 {

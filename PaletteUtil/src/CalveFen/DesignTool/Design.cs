@@ -749,7 +749,7 @@ namespace CalveFen.DesignTool
             }
             else if (pos.Length > 4)
             {
-                set[0].X = 0; set[0].Y = 2;
+                set[0].X = 0; set[0].Y = pos[2];
                 int left = 1, right = 4;
                 for (int i = 1; i < set.Length - 1; i++)
                 {

@@ -29,7 +29,8 @@ namespace Tests
             Assert.All(commands, m => Assert.Empty(m.GetParameters()));   // the host calls a command with no arguments
             var doc = Host.NewDrawing("0,0");
             GearBlockCommand.DrawGearBlockMethod();
-            Assert.Contains(Host.Entities<DBText>(doc), t => t.TextString == "T1齿块立面");
+            var gear = (GearBlockData)BridgeBrowser.entities.Single(e => e is GearBlockData);
+            Assert.Contains(Host.Entities<DBText>(doc), t => t.TextString == gear.name + "齿块立面");
         }
 
         [Fact]

@@ -17,7 +17,7 @@ namespace Tests
         [InlineData("类型I", typeof(SteelBarShapeI), 50, 1)]
         [InlineData("类型L", typeof(SteelBarShapeL), 200, 2)]
         [InlineData("类型U", typeof(SteelBarShapeU), 100, 1)]
-        [InlineData("类型U5", typeof(SteelBarShapeU5), 0, 5)] // U5 has no GetSumL of its own: the base's 0
+        [InlineData("类型U5", typeof(SteelBarShapeU5), 5400, 5)]
         [InlineData("类型EQ", typeof(SteelBarShapeEQ), 420, 5)]
         [InlineData("类型R", typeof(SteelBarShapeRect), 2400, 6)]
         [InlineData("类型RL", typeof(SteelBarShapeLRect), 620, 6)]
@@ -31,6 +31,7 @@ namespace Tests
             var block = new DatabaseToAcad(1);
             shape.Draw(block);
             Assert.Equal(bars, block.result.OfType<Line>().Count(l => l.Layer == CommonLayer.gjlayer));
+            Assert.All(block.result.OfType<Line>(), l => Assert.True(l.Length > 0 && l.StartPoint.Z == 0 && l.EndPoint.Z == 0));
             Assert.Equal(bars, block.result.OfType<DBText>().Count(t => t.Layer == CommonLayer.dimlayer));
             Assert.Equal(sumL, shape.GetSumL(), 6);
         }
@@ -85,7 +86,19 @@ namespace Tests
                 u5.Draw(block);
                 Assert.Equal(detail ? 5000 : 10, block.result.OfType<Line>().First().Length, 6);
                 Assert.Equal("5000", block.result.OfType<DBText>().First().TextString);
+                var u5Bars = block.result.OfType<Line>().ToList();   // each end leg runs on outward from the top of its slope
+                Assert.Equal(u5Bars[1].EndPoint, u5Bars[3].StartPoint);
+                Assert.Equal(u5Bars[2].EndPoint, u5Bars[4].StartPoint);
+                Assert.True(u5Bars[3].EndPoint.X < u5Bars[3].StartPoint.X && u5Bars[4].EndPoint.X > u5Bars[4].StartPoint.X);
             }
+
+            var u = (SteelBarShapeU)SteelbarShapeFactory.Creat("类型U");
+            u.IsHori = false; u.YY2 = 50; u.IsOutLine = true;
+            block = new DatabaseToAcad(1);
+            u.Draw(block);
+            var legs = block.result.OfType<Line>().Skip(1).ToList();     // a standing U: a leg of Y across each end of its base
+            Assert.Equal(new[] { -50.0, 50 }, legs.Select(l => l.StartPoint.Y));
+            Assert.All(legs, l => Assert.Equal(new Vector3d(50, 0, 0), l.StartPoint.GetVectorTo(l.EndPoint)));
         }
 
         [Fact]

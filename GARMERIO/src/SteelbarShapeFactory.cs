@@ -361,8 +361,8 @@ namespace GARMERIO
                 block.AddText(new Point3d(-CommonSimbel.dimTextHeight, 0, 0), len, CommonSimbel.dimTextHeight, Math.PI * 0.5, CommonLayer.dimlayer, true);
                 if (Y == 0)
                     return;
-                AddLineWithText(block, new Point3d(0, - AutoDL * 0.5, 0), new Point3d(AutoDY, AutoDL * 0.5, 0), Y.ToString());
-                AddLineWithText(block, new Point3d( 0, -AutoDL * 0.5, 0), new Point3d(AutoDY, AutoDL * 0.5, 0), Y.ToString(),false);
+                AddLineWithText(block, new Point3d(0, - AutoDL * 0.5, 0), new Point3d(AutoDY, -AutoDL * 0.5, 0), Y.ToString());
+                AddLineWithText(block, new Point3d( 0, AutoDL * 0.5, 0), new Point3d(AutoDY, AutoDL * 0.5, 0), Y.ToString(),false);
 
             }
         }
@@ -441,9 +441,16 @@ namespace GARMERIO
             AddLineWithText(block, new Point3d(-LL * 0.5, 0, 0), new Point3d(LL * 0.5, 0, 0), L.ToString());
             AddLineWithText(block, new Point3d(-LL * 0.5, 0, 0), new Point3d(-LL * 0.5 - BB * 0.5, YY * 0.5, 0), B1.ToString(), false);
             AddLineWithText(block, new Point3d(LL * 0.5, 0, 0), new Point3d(LL * 0.5 + BB * 0.5, YY * 0.5, 0), B2.ToString(), false);
-            AddLineWithText(block, new Point3d(-LL * 0.5 - BB * 0.5, YY * 0.5, 0), new Point3d(-LL * 0.5 - BB * 0.5, YY * 0.5, 0), Y1.ToString());
-            AddLineWithText(block, new Point3d(LL * 0.5 - BB * 0.5, YY * 0.5, 0), new Point3d(LL * 0.5 + BB * 0.5, YY * 0.5, 0), Y2.ToString(), false);
+            AddLineWithText(block, new Point3d(-LL * 0.5 - BB * 0.5, YY * 0.5, 0), new Point3d(-LL * 0.5 - BB * 0.5 - YY, YY * 0.5, 0), Y1.ToString());
+            AddLineWithText(block, new Point3d(LL * 0.5 + BB * 0.5, YY * 0.5, 0), new Point3d(LL * 0.5 + BB * 0.5 + YY, YY * 0.5, 0), Y2.ToString(), false);
 
+        }
+        /// <summary>
+        /// Base, both sloped segments and both end legs. With the defaults: 5000+4*100 = 5400.
+        /// </summary>
+        internal override Double GetSumL()
+        {
+            return L + B1 + B2 + Y1 + Y2;
         }
         /// <summary>
         /// Reads L, B1, B2, Y1, Y2 and then the display sizes, matching ToFiler's write order.
@@ -624,8 +631,8 @@ namespace GARMERIO
         public override void Draw(DatabaseToAcad block)
         {
             AddLineWithText(block, new Point3d(0, -YY1 * 0.5 - DD, 0), new Point3d(0, YY1 * 0.5, 0), X1.ToString());
-            AddLineWithText(block, new Point3d(0, YY1 * 0.5, 0), new Point3d(0, YY1 * 0.5, XX1), X1.ToString());
-            AddLineWithText(block, new Point3d(-DD, -YY1 * 0.5, 0), new Point3d(0, -YY1 * 0.5, XX2), X1.ToString());
+            AddLineWithText(block, new Point3d(0, YY1 * 0.5, 0), new Point3d(XX1, YY1 * 0.5, 0), X1.ToString());
+            AddLineWithText(block, new Point3d(-DD, -YY1 * 0.5, 0), new Point3d(XX2, -YY1 * 0.5, 0), X1.ToString());
             AddLineWithText(block, new Point3d(YY1 * 0.5, 0, 0), new Point3d(YY1 * 0.5, XX1*0.5, 0), X1.ToString());
             AddLineWithText(block, new Point3d(-XX2, YY1 * 0.5, 0), new Point3d(XX1, YY1 * 0.5- YY2 * 0.5, 0), X1.ToString());
 

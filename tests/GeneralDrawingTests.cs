@@ -85,7 +85,7 @@ namespace Tests
         [Fact]
         public void FewerThanTwoSupportsDrawNothingAndAnUnknownPierTypeNamesIt()
         {
-            var doc = Host.NewDrawing("0,0");
+            var doc = Host.NewDrawing("0,0", "0,0");
             var gd = new GeneralData();
             gd.dataPillars.Add(new GeneralData.GenDataPillar());
             HeightWayDataCommand.DrawGeneralDataZongTuMethod(gd);
@@ -94,6 +94,8 @@ namespace Tests
             gd.dataPillars[1].pillarTypes[0] = "P9";
             gd.CreateDeckBeamArrange();
             Assert.Contains("P9", Assert.ThrowsAny<Exception>(() => HeightWayDataCommand.DrawGeneralDataZongTuMethod(gd)).Message);
+            Assert.Equal("操作发生错误未找到桥墩类型P9", Host.CatchMessageBox(() => Assert.ThrowsAny<Exception>(() => HeightWayDataCommand.DrawGeneralDataZWTMethod(gd))));
+            Assert.Equal(0, doc.LockCount);                             // the failed drawings leave the document unlocked
         }
 
         [Fact]

@@ -129,6 +129,13 @@ namespace Tests
             }, "扩大基础", "C30"));
         }
 
+        /// <summary>The form's editor for the field of that name: the control after its label.</summary>
+        static Control Field(Form form, string name)
+        {
+            var table = form.Controls.OfType<TableLayoutPanel>().Single();
+            return table.Controls[table.Controls.IndexOf(table.Controls.OfType<Label>().Single(l => l.Text == name)) + 1];
+        }
+
         [Fact]
         public void TheSmallBridgeFormPlacesPiersAtTheSpanSumsAndDraws()
         {
@@ -138,8 +145,7 @@ namespace Tests
             {
                 TreeNode node = browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "小桥总图");
                 var form = Assert.IsType<SmallBridgeForm>(BridgeBrowser.GetNodeForm(node));
-                var table = form.Controls.OfType<TableLayoutPanel>().Single();
-                ((ComboBox)table.Controls[table.Controls.IndexOf(table.Controls.OfType<Label>().Single(l => l.Text == "SubStructType")) + 1]).SelectedItem = "TBeam";
+                ((ComboBox)Field(form, "SubStructType")).SelectedItem = "TBeam";
                 form.Show();
                 Host.FormButton(form, "绘图").PerformClick();
                 form.Close();
@@ -162,10 +168,8 @@ namespace Tests
             using (var browser = new BridgeBrowser.BrowserForm())
             {
                 var form = (SmallBridgeForm)BridgeBrowser.GetNodeForm(browser.tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "小桥总图"));
-                var table = form.Controls.OfType<TableLayoutPanel>().Single();
-                Control Field(string name) => table.Controls[table.Controls.IndexOf(table.Controls.OfType<Label>().Single(l => l.Text == name)) + 1];
-                ((ComboBox)Field("AbutmentType")).SelectedItem = "ZhongLi";
-                Field("Span").Text = "16000";
+                ((ComboBox)Field(form, "AbutmentType")).SelectedItem = "ZhongLi";
+                Field(form, "Span").Text = "16000";
                 form.Show();
                 Host.FormButton(form, "绘图").PerformClick();
                 form.Close();
